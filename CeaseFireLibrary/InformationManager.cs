@@ -1,0 +1,33 @@
+using System;
+using System.Data;
+
+namespace CeaseFireLibrary
+{
+    /// <summary>The lists and records the pages show.</summary>
+    public static class InformationManager
+    {
+        /// <summary>The stored row of a table by its key, with the table's schema; null when there is none.</summary>
+        public static DataRow GetDataRow(string tableName, string keyColumn, string keyValue)
+        {
+            DataTable table = TransactionManager.FillWithSchema(tableName, "select * from " + tableName + " where " + keyColumn + "::text = @p0", keyValue);
+            return table.Rows.Count > 0 ? table.Rows[0] : null;
+        }
+
+        /// <summary>The active employee with this code and password, with office and company; null when none.</summary>
+        public static DataRow GetLogInEmployee(string employeeCode, string password)
+        {
+            DataTable table = TransactionManager.ExecuteDataSet(@"select c.companyname as ""CompanyName"", e.employeeid as ""EmployeeID"",
+                e.employeecode as ""EmployeeCode"", e.employeename as ""EmployeeName"", e.employeename || ' [' || e.employeecode || ']' as ""EmployeeCodeName"",
+                o.officeid as ""OfficeID"", o.officename || ' [' || o.officecode || ']' as ""OfficeCodeName"", o.isheadoffice as ""IsHeadOffice""
+                from employeemaster e join officemaster o on o.officeid = e.officeid join companymaster c on c.companyid = o.companyid
+                where e.employeecode = @p0 and e.password = md5(@p1) and e.isactive", employeeCode, password).Tables[0];
+            return table.Rows.Count > 0 ? table.Rows[0] : null;
+        }
+
+        public static DataSet GetVendorTypeMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select vendortypeid as ""VendorTypeID"", vendortype as ""Vendor Type"",
+                case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
+        }
+    }
+}

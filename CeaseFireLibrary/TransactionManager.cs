@@ -1,0 +1,169 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using Npgsql;
+
+namespace CeaseFireLibrary
+{
+    /// <summary>Generic data access: rows shaped like a table, saved, updated and deleted by its primary key.</summary>
+    public static class TransactionManager
+    {
+        internal static NpgsqlConnection OpenConnection()
+        {
+            string connection = Environment.GetEnvironmentVariable("FMS_CONNECTION");
+            if (string.IsNullOrEmpty(connection)) connection = ConfigurationManager.ConnectionStrings["FMS"].ConnectionString;
+            NpgsqlConnection con = new NpgsqlConnection(connection);
+            con.Open();
+            return con;
+        }
+
+        /// <summary>A command with its values as parameters @p0, @p1 ...; on the transaction's connection when one is given.</summary>
+        internal static T Run<T>(DbTransaction tran, Func<NpgsqlCommand, T> action, string sql, params object[] values)
+        {
+            NpgsqlConnection con = tran == null ? OpenConnection() : ((Transaction)tran).Inner.Connection;
+            try
+            {
+                using (NpgsqlCommand cmd = new NpgsqlCommand(sql, con, tran == null ? null : ((Transaction)tran).Inner))
+                {
+                    for (int i = 0; i < values.Length; i++)
+                        cmd.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+                    return action(cmd);
+                }
+            }
+            finally
+            {
+                if (tran == null) con.Dispose();
+            }
+        }
+
+        internal static DataSet ExecuteDataSet(string sql, params object[] values)
+        {
+            return Run(null, cmd =>
+            {
+                DataSet ds = new DataSet();
+                new NpgsqlDataAdapter(cmd).Fill(ds);
+                return ds;
+            }, sql, values);
+        }
+
+        internal static object ExecuteScalar(string sql, params object[] values)
+        {
+            return ExecuteScalar(null, sql, values);
+        }
+
+        internal static object ExecuteScalar(DbTransaction tran, string sql, params object[] values)
+        {
+            object result = Run(tran, cmd => cmd.ExecuteScalar(), sql, values);
+            return result == DBNull.Value ? null : result;
+        }
+
+        internal static int ExecuteNonQuery(DbTransaction tran, string sql, params object[] values)
+        {
+            return Run(tran, cmd => cmd.ExecuteNonQuery(), sql, values);
+        }
+
+        /// <summary>A table's rows with its schema (columns, types, primary key), filled by the given query.</summary>
+        internal static DataTable FillWithSchema(string tableName, string sql, params object[] values)
+        {
+            return Run(null, cmd =>
+            {
+                DataTable table = new DataTable(tableName);
+                NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(cmd);
+                adapter.FillSchema(table, SchemaType.Source);
+                adapter.Fill(table);
+                return table;
+            }, sql, values);
+        }
+
+        public static DataTable CreateDataTable(string tableName)
+        {
+            return FillWithSchema(tableName, "select * from " + tableName + " where false");
+        }
+
+        public static DataRow CreateDataRow(string tableName)
+        {
+            return CreateDataTable(tableName).NewRow();
+        }
+
+        private static DataColumn[] KeyColumns(DataRow row, string tableName)
+        {
+            DataColumn[] keys = row.Table.PrimaryKey;
+            if (keys.Length == 0)
+                keys = CreateDataTable(tableName).PrimaryKey.Select(c => row.Table.Columns[c.ColumnName]).ToArray();
+            return keys;
+        }
+
+        /// <summary>Inserts the row's columns that hold a value, so column defaults apply to the rest.</summary>
+        public static bool Save(DataRow row, string tableName)
+        {
+            return Save(row, tableName, null);
+        }
+
+        public static bool Save(DataRow row, string tableName, DbTransaction tran)
+        {
+            DataColumn[] columns = row.Table.Columns.Cast<DataColumn>().Where(c => row[c] != DBNull.Value).ToArray();
+            string sql = "insert into " + tableName + " (" + string.Join(", ", columns.Select(c => c.ColumnName)) + ") values ("
+                + string.Join(", ", columns.Select((c, i) => "@p" + i)) + ")";
+            return ExecuteNonQuery(tran, sql, columns.Select(c => row[c]).ToArray()) > 0;
+        }
+
+        /// <summary>Updates every column of the stored row found by the table's primary key.</summary>
+        public static bool Update(DataRow row, string tableName)
+        {
+            return Update(row, tableName, null);
+        }
+
+        public static bool Update(DataRow row, string tableName, DbTransaction tran)
+        {
+            DataColumn[] keys = KeyColumns(row, tableName);
+            DataColumn[] columns = row.Table.Columns.Cast<DataColumn>().Where(c => !keys.Contains(c)).ToArray();
+            string sql = "update " + tableName + " set " + string.Join(", ", columns.Select((c, i) => c.ColumnName + " = @p" + i))
+                + " where " + string.Join(" and ", keys.Select((c, i) => c.ColumnName + " = @p" + (columns.Length + i)));
+            return ExecuteNonQuery(tran, sql, columns.Concat(keys).Select(c => row[c]).ToArray()) > 0;
+        }
+
+        /// <summary>Deletes the stored row with the row's primary key.</summary>
+        public static bool Delete(DataRow row, string tableName)
+        {
+            DataColumn[] keys = KeyColumns(row, tableName);
+            string sql = "delete from " + tableName + " where " + string.Join(" and ", keys.Select((c, i) => c.ColumnName + " = @p" + i));
+            return ExecuteNonQuery(null, sql, keys.Select(c => row[c]).ToArray()) > 0;
+        }
+
+        /// <summary>Opens a connection and begins a transaction; its connection is closed when it is committed or rolled back.</summary>
+        public static DbTransaction CreateTransaction()
+        {
+            return new Transaction(OpenConnection().BeginTransaction());
+        }
+
+        private sealed class Transaction : DbTransaction
+        {
+            internal readonly NpgsqlTransaction Inner;
+            private NpgsqlConnection connection;
+
+            internal Transaction(NpgsqlTransaction inner)
+            {
+                Inner = inner;
+                connection = inner.Connection;
+            }
+
+            protected override DbConnection DbConnection { get { return connection; } }
+            public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
+
+            public override void Commit() { End(Inner.Commit); }
+            public override void Rollback() { End(Inner.Rollback); }
+
+            private void End(Action action)
+            {
+                try { action(); }
+                finally
+                {
+                    if (connection != null) connection.Dispose();
+                    connection = null;
+                }
+            }
+        }
+    }
+}

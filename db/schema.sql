@@ -1,0 +1,35 @@
+-- FMS database: the tables under the names the code uses. Keys are uuid.
+
+create table companymaster (
+    companyid uuid primary key,
+    companyname varchar(200) not null
+);
+
+create table officemaster (
+    officeid uuid primary key,
+    companyid uuid not null references companymaster,
+    officecode varchar(50) not null unique,
+    officename varchar(200) not null,
+    isheadoffice boolean not null default false,
+    isactive boolean not null default true
+);
+
+create table employeemaster (
+    employeeid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeecode varchar(50) not null unique,
+    employeename varchar(200) not null,
+    password varchar(100),
+    isactive boolean not null default true
+);
+
+create table menumaster (
+    menukey varchar(100) primary key,
+    menuname varchar(200) not null
+);
+
+create table fms_vendortypemaster (
+    vendortypeid uuid primary key,
+    vendortype varchar(200) not null,
+    isactive boolean not null default true
+);

@@ -1,0 +1,75 @@
+#!/usr/bin/env bash
+# FMS: ./run.sh start | stop | test
+#   start: starts PostgreSQL, creates the database fms when missing, builds, and serves http://127.0.0.1:8080/LogIn.aspx
+#   test:  builds, starts a PostgreSQL and a site of its own (ports 5433, 8081) on a fresh database, runs the tests, stops them
+set -euo pipefail
+ROOT=$(cd "$(dirname "$0")" && pwd)
+SRC=$ROOT/src
+export MONO_IOMAP=all
+
+build() {
+    dotnet build "$SRC/FMS.csproj" -nologo -v q
+}
+
+# start_site RUNDIR HTTPPORT FCGIPORT: the FastCGI Mono server behind nginx
+start_site() {
+    local run=$1 port=$2 fcgi=$3
+    mkdir -p "$run"
+    nohup fastcgi-mono-server4 /applications=/:"$SRC" /socket=tcp:127.0.0.1:"$fcgi" >"$run/fastcgi.log" 2>&1 &
+    echo $! >"$run/fastcgi.pid"
+    sed -e "s|@RUN@|$run|g" -e "s|@SRC@|$SRC|g" -e "s|@PORT@|$port|g" -e "s|@FCGI@|$fcgi|g" \
+        "$ROOT/host/nginx.conf" >"$run/nginx.conf"
+    nginx -c "$run/nginx.conf"
+    for _ in $(seq 1 60); do
+        curl -s -o /dev/null "http://127.0.0.1:$port/LogIn.aspx" && return 0
+        sleep 1
+    done
+    echo "site did not answer on port $port" >&2
+    return 1
+}
+
+stop_site() {
+    local run=$1
+    [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
+    [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
+    rm -f "$run/nginx.pid" "$run/fastcgi.pid"
+}
+
+# create_db PSQLARGS...: the database from db/*.sql
+create_db() {
+    psql -q -v ON_ERROR_STOP=1 "$@" -f "$ROOT/db/schema.sql" -f "$ROOT/db/seed.sql"
+}
+
+case "${1:-}" in
+start)
+    pg_ctlcluster 15 main start 2>/dev/null || true
+    if ! runuser -u postgres -- psql -tAc "select 1 from pg_database where datname='fms'" | grep -q 1; then
+        runuser -u postgres -- psql -q -c "create role fms login password 'fms'" 2>/dev/null || true
+        runuser -u postgres -- createdb -O fms fms
+        PGPASSWORD=fms create_db -h 127.0.0.1 -U fms fms
+    fi
+    build
+    stop_site "$ROOT/run/site"
+    start_site "$ROOT/run/site" 8080 9000
+    echo "FMS is at http://127.0.0.1:8080/LogIn.aspx"
+    ;;
+stop)
+    stop_site "$ROOT/run/site"
+    ;;
+test)
+    build
+    T=$(mktemp -d)
+    chown postgres "$T"
+    trap 'stop_site "$T/site"; runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -m immediate stop >/dev/null 2>&1 || true; rm -rf "$T"' EXIT
+    runuser -u postgres -- /usr/lib/postgresql/15/bin/initdb -D "$T/pg" -A trust -U fms >/dev/null
+    runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -o "-p 5433 -k $T -c listen_addresses=127.0.0.1" -l "$T/pg.log" -w start >/dev/null
+    createdb -h 127.0.0.1 -p 5433 -U fms fms
+    create_db -h 127.0.0.1 -p 5433 -U fms fms
+    FMS_CONNECTION="Host=127.0.0.1;Port=5433;Database=fms;Username=fms" start_site "$T/site" 8081 9001
+    FMS_URL=http://127.0.0.1:8081 dotnet test "$ROOT/tests/FMS.Tests" -nologo
+    ;;
+*)
+    echo "usage: $0 start|stop|test" >&2
+    exit 2
+    ;;
+esac
