@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # FMS: ./run.sh start | stop | test
 #   start: starts PostgreSQL, creates the database fms when missing, builds, and serves http://127.0.0.1:8080/LogIn.aspx
-#   test:  builds, starts a PostgreSQL and a site of its own (ports 5433, 8081) on a fresh database, runs the tests, stops them
+#   test:  builds, starts a PostgreSQL and a site of its own (ports 5433, 8081, 9001, each plus FMS_TEST_OFFSET when set)
+#          on a fresh database, runs the tests, stops them
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 SRC=$ROOT/src
@@ -58,15 +59,16 @@ stop)
     ;;
 test)
     build
+    O=${FMS_TEST_OFFSET:-0}
     T=$(mktemp -d)
     chown postgres "$T"
     trap 'stop_site "$T/site"; runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -m immediate stop >/dev/null 2>&1 || true; rm -rf "$T"' EXIT
     runuser -u postgres -- /usr/lib/postgresql/15/bin/initdb -D "$T/pg" -A trust -U fms >/dev/null
-    runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -o "-p 5433 -k $T -c listen_addresses=127.0.0.1" -l "$T/pg.log" -w start >/dev/null
-    createdb -h 127.0.0.1 -p 5433 -U fms fms
-    create_db -h 127.0.0.1 -p 5433 -U fms fms
-    FMS_CONNECTION="Host=127.0.0.1;Port=5433;Database=fms;Username=fms" start_site "$T/site" 8081 9001
-    FMS_URL=http://127.0.0.1:8081 dotnet test "$ROOT/tests/FMS.Tests" -nologo
+    runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -o "-p $((5433 + O)) -k $T -c listen_addresses=127.0.0.1" -l "$T/pg.log" -w start >/dev/null
+    createdb -h 127.0.0.1 -p $((5433 + O)) -U fms fms
+    create_db -h 127.0.0.1 -p $((5433 + O)) -U fms fms
+    FMS_CONNECTION="Host=127.0.0.1;Port=$((5433 + O));Database=fms;Username=fms" start_site "$T/site" $((8081 + O)) $((9001 + O))
+    FMS_URL=http://127.0.0.1:$((8081 + O)) dotnet test "$ROOT/tests/FMS.Tests" -nologo
     ;;
 *)
     echo "usage: $0 start|stop|test" >&2

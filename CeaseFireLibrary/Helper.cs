@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 
 namespace CeaseFireLibrary
 {
@@ -27,6 +28,12 @@ namespace CeaseFireLibrary
             if (codeName == null) return string.Empty;
             int start = codeName.LastIndexOf('[');
             return (start < 0 ? codeName : codeName.Substring(0, start)).Trim();
+        }
+
+        /// <summary>Removes a column from the table when it has it.</summary>
+        public static void DeleteColumn(DataTable table, string columnName)
+        {
+            if (table.Columns.Contains(columnName)) table.Columns.Remove(columnName);
         }
     }
 }

@@ -33,3 +33,8 @@ create table fms_vendortypemaster (
     vendortype varchar(200) not null,
     isactive boolean not null default true
 );
+
+create table countermaster (
+    countername varchar(50) primary key,
+    lastvalue integer not null
+);
