@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# FMS: ./run.sh start | stop | test
+# FMS: ./run.sh start | stop | test [dotnet test options]
 #   start: starts PostgreSQL, creates the database fms when missing, builds, and serves http://127.0.0.1:8080/LogIn.aspx
 #   test:  builds, starts a PostgreSQL and a site of its own (ports 5433, 8081, 9001, each plus FMS_TEST_OFFSET when set)
 #          on a fresh database, runs the tests, stops them
@@ -68,7 +68,7 @@ test)
     createdb -h 127.0.0.1 -p $((5433 + O)) -U fms fms
     create_db -h 127.0.0.1 -p $((5433 + O)) -U fms fms
     FMS_CONNECTION="Host=127.0.0.1;Port=$((5433 + O));Database=fms;Username=fms" start_site "$T/site" $((8081 + O)) $((9001 + O))
-    FMS_URL=http://127.0.0.1:$((8081 + O)) dotnet test "$ROOT/tests/FMS.Tests" -nologo
+    FMS_URL=http://127.0.0.1:$((8081 + O)) dotnet test "$ROOT/tests/FMS.Tests" -nologo "${@:2}"
     ;;
 *)
     echo "usage: $0 start|stop|test" >&2
