@@ -3,6 +3,8 @@
 #   start: starts PostgreSQL, creates the database fms when missing, builds, and serves http://127.0.0.1:8080/LogIn.aspx
 #   test:  builds, starts a PostgreSQL and a site of its own (ports 5433, 8081, 9001, each plus FMS_TEST_OFFSET when set)
 #          on a fresh database, runs the tests, stops them
+#   both also start the head office API and SMTP stand-ins (start: ports 8070, 2525, mail kept in run/mail;
+#   test: ports 8072, 2526 plus FMS_TEST_OFFSET)
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 SRC=$ROOT/src
@@ -36,6 +38,29 @@ stop_site() {
     rm -f "$run/nginx.pid" "$run/fastcgi.pid"
 }
 
+# start_stubs RUNDIR APIPORT SMTPPORT: the head office API stand-in and an SMTP server keeping mail in RUNDIR/mail
+start_stubs() {
+    local run=$1 api=$2 smtp=$3
+    mkdir -p "$run"
+    nohup /usr/bin/python3 "$ROOT/stubs/hoapi/hoapi.py" "$api" "$smtp" >"$run/hoapi.log" 2>&1 &
+    echo $! >"$run/hoapi.pid"
+    nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:"$smtp" -c aiosmtpd.handlers.Mailbox "$run/mail" >"$run/smtp.log" 2>&1 &
+    echo $! >"$run/smtp.pid"
+    for _ in $(seq 1 30); do
+        (: </dev/tcp/127.0.0.1/"$api") 2>/dev/null && (: </dev/tcp/127.0.0.1/"$smtp") 2>/dev/null && return 0
+        sleep 0.5
+    done
+    echo "stand-ins did not answer on ports $api, $smtp" >&2
+    return 1
+}
+
+stop_stubs() {
+    local run=$1
+    [ -f "$run/hoapi.pid" ] && kill "$(cat "$run/hoapi.pid")" 2>/dev/null || true
+    [ -f "$run/smtp.pid" ] && kill "$(cat "$run/smtp.pid")" 2>/dev/null || true
+    rm -f "$run/hoapi.pid" "$run/smtp.pid"
+}
+
 # create_db PSQLARGS...: the database from db/*.sql
 create_db() {
     psql -q -v ON_ERROR_STOP=1 "$@" -f "$ROOT/db/schema.sql" -f "$ROOT/db/seed.sql"
@@ -51,24 +76,29 @@ start)
     fi
     build
     stop_site "$ROOT/run/site"
+    stop_stubs "$ROOT/run"
+    start_stubs "$ROOT/run" 8070 2525
     start_site "$ROOT/run/site" 8080 9000
     echo "FMS is at http://127.0.0.1:8080/LogIn.aspx"
     ;;
 stop)
     stop_site "$ROOT/run/site"
+    stop_stubs "$ROOT/run"
     ;;
 test)
     build
     O=${FMS_TEST_OFFSET:-0}
     T=$(mktemp -d)
     chown postgres "$T"
-    trap 'stop_site "$T/site"; runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -m immediate stop >/dev/null 2>&1 || true; rm -rf "$T"' EXIT
+    trap 'stop_site "$T/site"; stop_stubs "$T"; runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -m immediate stop >/dev/null 2>&1 || true; rm -rf "$T"' EXIT
     runuser -u postgres -- /usr/lib/postgresql/15/bin/initdb -D "$T/pg" -A trust -U fms >/dev/null
     runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -o "-p $((5433 + O)) -k $T -c listen_addresses=127.0.0.1" -l "$T/pg.log" -w start >/dev/null
     createdb -h 127.0.0.1 -p $((5433 + O)) -U fms fms
     create_db -h 127.0.0.1 -p $((5433 + O)) -U fms fms
-    FMS_CONNECTION="Host=127.0.0.1;Port=$((5433 + O));Database=fms;Username=fms" start_site "$T/site" $((8081 + O)) $((9001 + O))
-    FMS_URL=http://127.0.0.1:$((8081 + O)) dotnet test "$ROOT/tests/FMS.Tests" -nologo "${@:2}"
+    start_stubs "$T" $((8072 + O)) $((2526 + O))
+    FMS_CONNECTION="Host=127.0.0.1;Port=$((5433 + O));Database=fms;Username=fms" FMS_HOAPI=http://127.0.0.1:$((8072 + O)) \
+        start_site "$T/site" $((8081 + O)) $((9001 + O))
+    FMS_URL=http://127.0.0.1:$((8081 + O)) FMS_MAIL=$T/mail PGPORT=$((5433 + O)) dotnet test "$ROOT/tests/FMS.Tests" -nologo "${@:2}"
     ;;
 *)
     echo "usage: $0 start|stop|test" >&2

@@ -38,3 +38,11 @@ create table countermaster (
     countername varchar(50) primary key,
     lastvalue integer not null
 );
+
+create table fms_fmsrequest (
+    fmsrequestid uuid primary key,
+    module varchar(200) not null,
+    subject varchar(500) not null,
+    remarks text not null,
+    isupdated boolean not null default false
+);

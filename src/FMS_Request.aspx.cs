@@ -88,7 +88,7 @@ public partial class FMS_Request : System.Web.UI.Page
 
             #region Get Email Credential from HO API
             CFFMSEmailCredentialAPI_Data credential = null;
-            string YourBaseURL = "http://api.example/app/api/rest/CCP/Master/FMSEmailCredentialAPI?tocken=YOUR_API_TOKEN";
+            string YourBaseURL = (Environment.GetEnvironmentVariable("FMS_HOAPI") ?? ConfigurationManager.AppSettings["HOApiBaseURL"]) + "/app/api/rest/CCP/Master/FMSEmailCredentialAPI?tocken=YOUR_API_TOKEN";
             var httpWebRequest1 = HttpWebRequest.Create(YourBaseURL);
             httpWebRequest1.Method = "GET";
             httpWebRequest1.ContentType = "application/json";
@@ -105,7 +105,7 @@ public partial class FMS_Request : System.Web.UI.Page
 
             #region Get Signature from HO API
             CFGetEmployeeSignatureAPI_Data signature = null;
-            string YourBaseURL2 = "http://api.example/app/api/rest/EmployeeList/GetEmployeeSignature?tocken=YOUR_API_TOKEN&EmpCode=E00001";
+            string YourBaseURL2 = (Environment.GetEnvironmentVariable("FMS_HOAPI") ?? ConfigurationManager.AppSettings["HOApiBaseURL"]) + "/app/api/rest/EmployeeList/GetEmployeeSignature?tocken=YOUR_API_TOKEN&EmpCode=E00001";
             var httpWebRequest2 = HttpWebRequest.Create(YourBaseURL2);
             httpWebRequest1.Method = "GET";
             httpWebRequest1.ContentType = "application/json";
