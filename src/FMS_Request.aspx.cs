@@ -143,8 +143,8 @@ public partial class FMS_Request : System.Web.UI.Page
                 masterData = masterData.Replace("#Address1#", signature.Data[0].Address1.ToString().Trim());
                 masterData = masterData.Replace("#Address2#", signature.Data[0].Address2.ToString().Trim());
                 masterData = masterData.Replace("#Address3#", signature.Data[0].Address3.ToString().Trim());
-                masterData = masterData.Replace("#Address3#", signature.Data[0].City.ToString().Trim());
-                masterData = masterData.Replace("#Address3#", signature.Data[0].State.ToString().Trim());
+                masterData = masterData.Replace("#City#", signature.Data[0].City.ToString().Trim());
+                masterData = masterData.Replace("#State#", signature.Data[0].State.ToString().Trim());
                 masterData = masterData.Replace("#Zip#", signature.Data[0].Zip.ToString().Trim());
                 masterData = masterData.Replace("#PhoneNum#", signature.Data[0].PhoneNum.ToString().Trim());
                 masterData = masterData.Replace("#BranchEmail#", signature.Data[0].BranchEmail.ToString().Trim());

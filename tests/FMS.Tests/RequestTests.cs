@@ -24,6 +24,7 @@ public class RequestTests
         Assert.Contains("Subject: Item missing " + tag, mail);
         Assert.Contains("Please add item PAPER " + tag, mail);
         Assert.Contains("FACILITY DESK", mail);
+        Assert.Contains("NEW DELHI, DELHI", mail);
         Assert.Contains("fms.helpdesk@localhost", mail);
 
         var psql = Process.Start(new ProcessStartInfo("psql", ["-h", "127.0.0.1", "-U", "fms", "-d", "fms", "-tAc",
