@@ -29,5 +29,36 @@ namespace CeaseFireLibrary
             return TransactionManager.ExecuteDataSet(@"select vendortypeid as ""VendorTypeID"", vendortype as ""Vendor Type"",
                 case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
         }
+
+        public static DataSet GetBillTypeMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select billtypeid as ""BillTypeID"", billtype as ""Bill Type"",
+                case when isactive then 'YES' else 'NO' end as ""Active"" from fms_billtypemaster order by billtype");
+        }
+
+        public static DataSet GetItemGroupMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select itemgroupid as ""ItemGroupID"", itemgroup as ""Item Group"",
+                case when isactive then 'YES' else 'NO' end as ""Active"" from fms_itemgroupmaster order by itemgroup");
+        }
+
+        public static DataSet GetAreaMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select areaid as ""AreaID"", areacode as ""Area Code"", areaname as ""Area Name"",
+                case when isactive then 'YES' else 'NO' end as ""Active"" from fms_areamaster order by areaname");
+        }
+
+        public static DataSet GetCategoryMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select categoryid as ""CategoryID"", categorytype as ""Category Type"", category as ""Category"",
+                case when isactive then 'YES' else 'NO' end as ""Active"" from fms_categorymaster order by category");
+        }
+
+        public static DataSet GetSkillMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select s.skillmasterid as ""SkillMasterID"", s.skilltype as ""Skill Type"", c.category as ""Category"",
+                s.skilldescription as ""Skill Description"", s.impact as ""Impact"", case when s.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_skillmaster s join fms_categorymaster c on c.categoryid = s.categoryid order by s.skilltype, c.category");
+        }
     }
 }

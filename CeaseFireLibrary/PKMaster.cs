@@ -20,5 +20,10 @@ namespace CeaseFireLibrary
         {
             return GetID("select employeeid from employeemaster where upper(employeecode) = upper(@p0)", employeeCode);
         }
+
+        public static Guid GetCategoryID(string category)
+        {
+            return GetID("select categoryid from fms_categorymaster where upper(category) = upper(@p0)", category);
+        }
     }
 }

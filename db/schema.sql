@@ -38,3 +38,38 @@ create table countermaster (
     countername varchar(50) primary key,
     lastvalue integer not null
 );
+
+create table fms_billtypemaster (
+    billtypeid uuid primary key,
+    billtype varchar(200) not null,
+    isactive boolean not null default true
+);
+
+create table fms_itemgroupmaster (
+    itemgroupid uuid primary key,
+    itemgroup varchar(200) not null,
+    isactive boolean not null default true
+);
+
+create table fms_areamaster (
+    areaid uuid primary key,
+    areacode varchar(50) not null,
+    areaname varchar(200) not null,
+    isactive boolean not null default true
+);
+
+create table fms_categorymaster (
+    categoryid uuid primary key,
+    categorytype varchar(50) not null,
+    category varchar(200) not null,
+    isactive boolean not null default true
+);
+
+create table fms_skillmaster (
+    skillmasterid uuid primary key,
+    skilltype varchar(50) not null,
+    categoryid uuid not null references fms_categorymaster,
+    skilldescription varchar(500) not null,
+    impact varchar(50) not null,
+    isactive boolean not null default true
+);

@@ -518,7 +518,7 @@ public class FMS_CategoryMaster : System.Web.UI.Page
                 #region Business Logic
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] dtrow = vsMasterDataSet.Tables[0].Select("[Category Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dtrow = vsMasterDataSet.Tables[0].Select("[Category] like '" + txtSearch.Text.Replace("'", "''") + "%'");
                     if (dtrow != null && dtrow.Length > 0)
                     {
                         dtResult = dtrow.CopyToDataTable<DataRow>();
