@@ -45,6 +45,8 @@ create table fms_fmsrequest (
     subject varchar(500) not null,
     remarks text not null,
     isupdated boolean not null default false
+);
+
 create table fms_billtypemaster (
     billtypeid uuid primary key,
     billtype varchar(200) not null,
