@@ -35,5 +35,26 @@ namespace CeaseFireLibrary
         {
             if (table.Columns.Contains(columnName)) table.Columns.Remove(columnName);
         }
+
+        /// <summary>A phone number: 10 to 13 digits, an optional leading +, spaces and hyphens allowed.
+        /// An empty number passes unless it is required.</summary>
+        public static bool ValidatePhoneNo(string phoneNo, bool isRequired)
+        {
+            string phone = (phoneNo ?? string.Empty).Replace(" ", "").Replace("-", "");
+            if (phone.Length == 0) return !isRequired;
+            return System.Text.RegularExpressions.Regex.IsMatch(phone, @"^\+?[0-9]{10,13}$");
+        }
+
+        /// <summary>"SUCCESS" when the GST number has the GSTIN form and starts with the state's GST code,
+        /// otherwise the message to show.</summary>
+        public static string ValidateGSTIN(string gstin, string stateCode)
+        {
+            string gst = (gstin ?? string.Empty).Trim().ToUpper();
+            if (!System.Text.RegularExpressions.Regex.IsMatch(gst, "^[0-9]{2}[A-Z]{5}[0-9]{4}[A-Z][1-9A-Z]Z[0-9A-Z]$"))
+                return "Please Enter Correct GST No !";
+            if (string.IsNullOrEmpty(stateCode) || gst.Substring(0, 2) != stateCode)
+                return "GST No does not match the State !";
+            return "SUCCESS";
+        }
     }
 }

@@ -29,5 +29,36 @@ namespace CeaseFireLibrary
             return TransactionManager.ExecuteDataSet(@"select vendortypeid as ""VendorTypeID"", vendortype as ""Vendor Type"",
                 case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
         }
+
+        public static DataSet GetItemMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select i.itemid as ""ItemID"", i.itemcode as ""Item Code"", i.itemname as ""Item Name"",
+                g.itemgroup as ""Item Group"", i.itemtype as ""Item Type"", i.itemmaxpurchaserate as ""Max Rate"", i.minimumqty as ""Minimum Qty"",
+                case when i.isallowpurchaselocally then 'YES' else 'NO' end as ""Purchase Locally"",
+                case when i.isgstapplicable then 'YES' else 'NO' end as ""GST Applicable"", i.gstpercentage as ""GST Percentage"",
+                i.hsncode as ""HSN Code"", i.itemimagepath as ""ItemImagePath"", case when i.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_itemmaster i left join fms_itemgroupmaster g on g.itemgroupid = i.itemgroupid order by i.itemcode");
+        }
+
+        public static DataSet GetVendorMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select v.vendorid as ""VendorID"", v.vendorcode as ""Vendor Code"", v.vendorname as ""Vendor Name"",
+                t.vendortype as ""Vendor Type"", v.address as ""Address"", c.cityname || ' [' || c.citycode || ']' as ""City"", s.statename as ""State"",
+                v.phone as ""Phone"", v.gstno as ""GST No"", case when v.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_vendormaster v left join fms_vendortypemaster t on t.vendortypeid = v.vendortypeid
+                left join citymaster c on c.cityid = v.cityid left join statemaster s on s.stateid = c.stateid order by v.vendorname");
+        }
+
+        public static DataSet GetAuditChecklistMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.audittype as ""Audit Type"",
+                c.category as ""Category"", a.auditdescription as ""Audit Description"", r.activityrecurrence as ""Activity Recurrence"",
+                case when a.isimagerequired then 'YES' else 'NO' end as ""Image Required"",
+                case when a.isvideorequired then 'YES' else 'NO' end as ""Video Required"",
+                case when a.isremarksrequired then 'YES' else 'NO' end as ""Remarks Required"",
+                case when a.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_auditchecklistmaster a left join fms_categorymaster c on c.categoryid = a.categoryid
+                left join fms_activityrecurrencemaster r on r.activityrecurrenceid = a.activityrecurrenceid order by a.audittype, a.auditdescription");
+        }
     }
 }

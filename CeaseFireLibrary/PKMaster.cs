@@ -20,5 +20,42 @@ namespace CeaseFireLibrary
         {
             return GetID("select employeeid from employeemaster where upper(employeecode) = upper(@p0)", employeeCode);
         }
+
+        public static Guid GetVendorID(string vendorCode)
+        {
+            return GetID("select vendorid from fms_vendormaster where upper(vendorcode) = upper(trim(@p0)) limit 1", vendorCode);
+        }
+
+        public static Guid GetItemGroupIDByName(string itemGroup)
+        {
+            return GetID("select itemgroupid from fms_itemgroupmaster where upper(trim(itemgroup)) = upper(trim(@p0)) limit 1", itemGroup);
+        }
+
+        public static Guid GetVendorTypeIDByName(string vendorType)
+        {
+            return GetID("select vendortypeid from fms_vendortypemaster where upper(trim(vendortype)) = upper(trim(@p0)) limit 1", vendorType);
+        }
+
+        public static Guid GetStateIDByName(string stateName)
+        {
+            return GetID("select stateid from statemaster where upper(statename) = upper(trim(@p0))", stateName);
+        }
+
+        /// <summary>The state's two-digit GST code; empty when there is no such state.</summary>
+        public static string GetStateCodeByStateID(Guid stateID)
+        {
+            object code = TransactionManager.ExecuteScalar("select statecode from statemaster where stateid = @p0", stateID);
+            return code == null ? string.Empty : code.ToString();
+        }
+
+        public static Guid GetCityID(string cityCode)
+        {
+            return GetID("select cityid from citymaster where upper(citycode) = upper(trim(@p0))", cityCode);
+        }
+
+        public static Guid GetActivityRecurrenceID(string activityRecurrence)
+        {
+            return GetID("select activityrecurrenceid from fms_activityrecurrencemaster where upper(activityrecurrence) = upper(trim(@p0))", activityRecurrence);
+        }
     }
 }

@@ -38,3 +38,62 @@ create table countermaster (
     countername varchar(50) primary key,
     lastvalue integer not null
 );
+
+-- States carry their two-digit GST code; cities belong to a state.
+create table statemaster (
+    stateid uuid primary key,
+    statecode varchar(2) not null unique,
+    statename varchar(100) not null unique
+);
+
+create table citymaster (
+    cityid uuid primary key,
+    stateid uuid not null references statemaster,
+    citycode varchar(20) not null unique,
+    cityname varchar(100) not null
+);
+
+create table fms_activityrecurrencemaster (
+    activityrecurrenceid uuid primary key,
+    activityrecurrence varchar(50) not null unique
+);
+
+create table fms_itemmaster (
+    itemid uuid primary key,
+    itemcode varchar(50) not null,
+    itemname varchar(200) not null,
+    itemgroupid uuid not null,
+    itemtype varchar(50),
+    itemmaxpurchaserate numeric(18,2) not null default 0,
+    minimumqty integer not null default 0,
+    isallowpurchaselocally boolean not null default false,
+    isgstapplicable boolean not null default false,
+    gstpercentage numeric(18,2) not null default 0,
+    hsncode varchar(200),
+    itemimagepath varchar(500),
+    isactive boolean not null default true
+);
+
+create table fms_vendormaster (
+    vendorid uuid primary key,
+    vendortypeid uuid not null references fms_vendortypemaster,
+    vendorcode varchar(50) not null,
+    vendorname varchar(200) not null,
+    address varchar(500),
+    cityid uuid not null references citymaster,
+    phone varchar(50),
+    gstno varchar(50),
+    isactive boolean not null default true
+);
+
+create table fms_auditchecklistmaster (
+    auditchecklistmasterid uuid primary key,
+    audittype varchar(50) not null,
+    categoryid uuid not null,
+    auditdescription varchar(500) not null,
+    activityrecurrenceid uuid not null references fms_activityrecurrencemaster,
+    isimagerequired boolean not null default false,
+    isvideorequired boolean not null default false,
+    isremarksrequired boolean not null default false,
+    isactive boolean not null default true
+);

@@ -14,3 +14,25 @@ insert into employeemaster (employeeid, officeid, employeecode, employeename, pa
     ('30000000-0000-0000-0000-000000000003', '20000000-0000-0000-0000-000000000002', 'E1002', 'ANITA SHARMA', null);
 
 insert into menumaster (menukey, menuname) values ('FMS MANAGEMENT', 'FMS Management');
+
+-- States with their GST codes, cities, activity recurrences.
+insert into statemaster (stateid, statecode, statename) values
+    (gen_random_uuid(), '06', 'HARYANA'),
+    (gen_random_uuid(), '07', 'DELHI'),
+    (gen_random_uuid(), '09', 'UTTAR PRADESH'),
+    (gen_random_uuid(), '19', 'WEST BENGAL'),
+    (gen_random_uuid(), '24', 'GUJARAT'),
+    (gen_random_uuid(), '27', 'MAHARASHTRA'),
+    (gen_random_uuid(), '29', 'KARNATAKA'),
+    (gen_random_uuid(), '33', 'TAMIL NADU');
+
+insert into citymaster (cityid, stateid, citycode, cityname)
+select gen_random_uuid(), s.stateid, c.code, c.name from (values
+    ('GGN', 'GURUGRAM', 'HARYANA'), ('NDL', 'NEW DELHI', 'DELHI'), ('NOI', 'NOIDA', 'UTTAR PRADESH'),
+    ('KOL', 'KOLKATA', 'WEST BENGAL'), ('AMD', 'AHMEDABAD', 'GUJARAT'), ('MUM', 'MUMBAI', 'MAHARASHTRA'),
+    ('PUN', 'PUNE', 'MAHARASHTRA'), ('BLR', 'BENGALURU', 'KARNATAKA'), ('CHN', 'CHENNAI', 'TAMIL NADU')
+) as c(code, name, state) join statemaster s on s.statename = c.state;
+
+insert into fms_activityrecurrencemaster (activityrecurrenceid, activityrecurrence) values
+    (gen_random_uuid(), 'DAILY'), (gen_random_uuid(), 'WEEKLY'), (gen_random_uuid(), 'MONTHLY'),
+    (gen_random_uuid(), 'QUARTERLY'), (gen_random_uuid(), 'HALF YEARLY'), (gen_random_uuid(), 'YEARLY');
