@@ -709,8 +709,6 @@ public partial class FMS_ItemMaster : System.Web.UI.Page
         txtItemCode.Enabled = flag;
         txtItemName.Enabled = flag;
         txtItemGroup.Enabled = flag;
-        // This resets the item type to the first entry whatever the flag is.
-        ddlItemType.SelectedIndex = 0;
         txtItemMaxPurchaseRate.Enabled = flag;
         txtMinimumQty.Enabled = flag;
         chkIsAllowPurchaseLocally.Enabled = flag;

@@ -508,6 +508,7 @@ public partial class FMS_VendorMaster : System.Web.UI.Page
             txtCity.Text = dr[0]["City"].ToString();
             txtState.Text = dr[0]["State"].ToString();
             txtPhone.Text = dr[0]["Phone"].ToString();
+            txtGSTNo.Text = dr[0]["GST No"].ToString();
             // The list shows the active flag as text, and any value other than "YES", ignoring
             // case, clears the box.
             if (dr[0]["Active"].ToString().ToUpper() == "YES")
