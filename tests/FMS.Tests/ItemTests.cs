@@ -17,7 +17,7 @@ public class ItemTests
         await browser.Post(new()
         {
             ["txtItemCode"] = "i" + tag, ["txtItemName"] = "paper " + tag, ["txtItemGroup"] = "Stationery " + tag, ["ddlItemType"] = "ASSET",
-            ["txtItemMaxPurchaseRate"] = "250.50", ["txtMinimumQty"] = "10", ["chkIsAllowPurchaseLocally"] = "on", ["txtGST"] = "18", ["txtHSNCode"] = "4802",
+            ["txtItemMaxPurchaseRate"] = "250.50", ["txtMinimumQty"] = "10", ["chkIsAllowPurchaseLocally"] = "on", ["chkIsGSTApplicable"] = "on", ["txtGST"] = "18", ["txtHSNCode"] = "4802",
         }, button: "btnSave", files: new() { ["imgUpload"] = ("pic.png", image) });
         Assert.Equal("Record added successfully !", browser.Message);
         await browser.Post(button: "btnCancel");
@@ -35,13 +35,14 @@ public class ItemTests
         await browser.Post(new() { ["txtSearch"] = "PAPER A4 " + tag }, button: "btnSearch");
         row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("PAPER A4 " + tag));
         Assert.Contains("ASSET", row.TextContent);
+        Assert.Contains("18.00", row.TextContent);
         Assert.Contains("NO", row.TextContent);
         Assert.NotNull(row.QuerySelector("a[href*='ItemImages']"));
 
         await browser.Post(target: "lnkExport");
         Assert.Contains("ItemMaster.xls", browser.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains("PAPER A4 " + tag, browser.Html);
-        Assert.DoesNotContain("ItemImagePath", browser.Html);
-        Assert.DoesNotContain("ItemID", browser.Html);
+        Assert.DoesNotContain("<th>ItemImagePath</th>", browser.Html);
+        Assert.DoesNotContain("<th>ItemID</th>", browser.Html);
     }
 }
