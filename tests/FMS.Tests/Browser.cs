@@ -46,7 +46,7 @@ public class Browser
             {
                 string type = input.Type.ToLower();
                 if (type is "submit" or "button" or "file" or "image" || ((type is "checkbox" or "radio") && !input.IsChecked)) continue;
-                values.Add(new(name, input.Value));
+                values.Add(new(name, type is "checkbox" or "radio" ? input.GetAttribute("value") ?? "on" : input.Value));
             }
             else if (e is IHtmlSelectElement select)
             {
