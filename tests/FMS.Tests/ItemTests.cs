@@ -17,7 +17,7 @@ public class ItemTests
         await browser.Post(new()
         {
             ["txtItemCode"] = "i" + tag, ["txtItemName"] = "paper " + tag, ["txtItemGroup"] = "Stationery " + tag, ["ddlItemType"] = "ASSET",
-            ["txtItemMaxPurchaseRate"] = "250.50", ["txtMinimumQty"] = "10", ["chkIsAllowPurchaseLocally"] = "on", ["chkIsGSTApplicable"] = "on", ["txtGST"] = "18", ["txtHSNCode"] = "4802",
+            ["txtItemMaxPurchaseRate"] = "250.50", ["txtMinimumQty"] = "10", ["chkIsAllowPurchaseLocally"] = "on", ["txtGST"] = "18", ["txtHSNCode"] = "4802",
         }, button: "btnSave", files: new() { ["imgUpload"] = ("pic.png", image) });
         Assert.Equal("Record added successfully !", browser.Message);
         await browser.Post(button: "btnCancel");
