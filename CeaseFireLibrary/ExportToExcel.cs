@@ -29,6 +29,8 @@ namespace CeaseFireLibrary
             response.ContentType = "application/vnd.ms-excel";
             response.AddHeader("Content-Disposition", "attachment; filename=" + fileName + ".xls");
             response.Write(html.ToString());
+            response.Flush();
+            response.SuppressContent = true;
             response.End();
         }
     }
