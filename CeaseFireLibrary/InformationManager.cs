@@ -29,5 +29,70 @@ namespace CeaseFireLibrary
             return TransactionManager.ExecuteDataSet(@"select vendortypeid as ""VendorTypeID"", vendortype as ""Vendor Type"",
                 case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
         }
+
+        /// <summary>Audit plans: all for the head office, else those of the office or the employee.</summary>
+        public static DataSet GetAuditPlanner(Guid employeeID, Guid officeID, bool isHeadOffice)
+        {
+            return TransactionManager.ExecuteDataSet(@"select p.auditplannerid as ""AuditPlannerID"", e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", to_char(p.visitstartdate, 'DD/MM/YYYY') as ""Visit Start Date"",
+                to_char(p.visitenddate, 'DD/MM/YYYY') as ""Visit End Date"", p.remarks as ""Remarks"",
+                case when p.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_auditplanner p join employeemaster e on e.employeeid = p.employeeid join officemaster o on o.officeid = p.officeid
+                where @p2 or p.officeid = @p1 or p.employeeid = @p0 order by p.visitstartdate desc, e.employeename", employeeID, officeID, isHeadOffice);
+        }
+
+        /// <summary>The active plans of this auditor not audited yet.</summary>
+        public static DataSet GetAuditPlanner(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select p.auditplannerid as ""AuditPlannerID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                to_char(p.visitstartdate, 'DD/MM/YYYY') as ""Visit Start Date"", to_char(p.visitenddate, 'DD/MM/YYYY') as ""Visit End Date"", p.remarks as ""Remarks""
+                from fms_auditplanner p join officemaster o on o.officeid = p.officeid
+                where p.employeeid = @p0 and p.isactive and not p.isauditdone order by p.visitstartdate, o.officename", employeeID);
+        }
+
+        public static DataSet GetAuditorMappingWithBranches()
+        {
+            return TransactionManager.ExecuteDataSet(@"select m.mappingid as ""MappingID"", o.officename || ' [' || o.officecode || ']' as ""Office Name"",
+                e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"", case when m.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_auditormappingwithbranches m join officemaster o on o.officeid = m.officeid join employeemaster e on e.employeeid = m.employeeid
+                order by o.officename, e.employeename");
+        }
+
+        /// <summary>The offices an auditor is actively mapped to.</summary>
+        public static DataSet GetOfficeFromAuditorMappingWithBranches(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select o.officeid as ""OfficeID"", o.officename || ' [' || o.officecode || ']' as ""OfficeName""
+                from officemaster o where o.officeid in (select officeid from fms_auditormappingwithbranches where employeeid = @p0 and isactive)
+                order by o.officename", employeeID);
+        }
+
+        /// <summary>The active checklist points of the FMS audit.</summary>
+        public static DataSet GetFMSAuditChecklist()
+        {
+            return GetChecklist("FMS AUDIT");
+        }
+
+        /// <summary>The active checklist points of the supervisor audit, the required flags as "*".</summary>
+        public static DataSet GetSupervisorAuditChecklist()
+        {
+            return GetChecklist("SUPERVISOR AUDIT");
+        }
+
+        private static DataSet GetChecklist(string auditType)
+        {
+            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.auditactivitydescription as ""Audit Description"",
+                case when a.isremarksrequired then '*' else '' end as ""IsRemarksRequired"", case when a.isimagerequired then '*' else '' end as ""IsImageRequired"",
+                case when a.isvideorequired then '*' else '' end as ""IsVideoRequired""
+                from fms_auditchecklistmaster a where a.isactive and upper(a.audittype) = @p0 order by a.auditactivitydescription", auditType);
+        }
+
+        /// <summary>The open supervisor-audit requests of this supervisor.</summary>
+        public static DataSet GetSupervisiorAuditRequest(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.supervisorauditrequestid as ""SupervisorAuditRequestID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                to_char(r.requestdate, 'DD/MM/YYYY') as ""Request Date""
+                from fms_supervisorauditrequest r join officemaster o on o.officeid = r.officeid
+                where r.employeeid = @p0 and not r.isclosed order by r.requestdate", employeeID);
+        }
     }
 }

@@ -165,5 +165,27 @@ namespace CeaseFireLibrary
                 }
             }
         }
+
+        /// <summary>Inserts every row of the table inside the transaction.</summary>
+        public static bool SaveThroughSQLBulkCopy(DataTable table, string tableName, DbTransaction tran)
+        {
+            foreach (DataRow row in table.Rows)
+                if (!Save(row, tableName, tran)) return false;
+            return true;
+        }
+
+        /// <summary>Marks the audit plan as audited by this employee.</summary>
+        public static bool FMS_Update_AuditPlanner(Guid auditPlannerID, Guid employeeID)
+        {
+            return ExecuteNonQuery(null, "update fms_auditplanner set isauditdone = true, auditdoneby = @p1, auditdoneon = now() where auditplannerid = @p0",
+                auditPlannerID, employeeID) > 0;
+        }
+
+        /// <summary>Closes the supervisor-audit request, done by this employee.</summary>
+        public static bool FMS_Update_SupervisorAuditRequest(Guid requestID, Guid employeeID)
+        {
+            return ExecuteNonQuery(null, "update fms_supervisorauditrequest set isclosed = true, closedby = @p1, closedon = now() where supervisorauditrequestid = @p0",
+                requestID, employeeID) > 0;
+        }
     }
 }

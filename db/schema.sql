@@ -38,3 +38,70 @@ create table countermaster (
     countername varchar(50) primary key,
     lastvalue integer not null
 );
+
+create table fms_auditplanner (
+    auditplannerid uuid primary key,
+    employeeid uuid not null references employeemaster,
+    officeid uuid not null references officemaster,
+    visitstartdate timestamp not null,
+    visitenddate timestamp not null,
+    remarks varchar(500),
+    isactive boolean not null default true,
+    isauditdone boolean not null default false,
+    auditdoneby uuid,
+    auditdoneon timestamp
+);
+
+create table fms_auditormappingwithbranches (
+    mappingid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    isactive boolean not null default true
+);
+
+create table fms_auditsummary (
+    fmsauditsummaryid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    auditdate timestamp not null
+);
+
+create table fms_auditdeteil (
+    fmsauditdeteilid uuid primary key,
+    fmsauditsummaryid uuid not null references fms_auditsummary,
+    auditchecklistmasterid uuid not null,
+    yes_no varchar(10),
+    rating integer,
+    remarks text,
+    createdby uuid,
+    createdon timestamp
+);
+
+create table fms_supervisorauditrequest (
+    supervisorauditrequestid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    requestdate timestamp not null default now(),
+    isclosed boolean not null default false,
+    closedby uuid,
+    closedon timestamp
+);
+
+create table fms_supervisorauditsummary (
+    fmssupervisorauditsummaryid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    auditdate timestamp not null
+);
+
+create table fms_supervisorauditdetail (
+    fmssupervisorauditdetailid uuid primary key,
+    fmssupervisorauditsummaryid uuid not null references fms_supervisorauditsummary,
+    auditchecklistmasterid uuid not null,
+    yes_no varchar(10),
+    remarks text,
+    imagepath varchar(300),
+    videopath varchar(300),
+    createdby uuid,
+    createdon timestamp
+);

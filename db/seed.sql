@@ -14,3 +14,7 @@ insert into employeemaster (employeeid, officeid, employeecode, employeename, pa
     ('30000000-0000-0000-0000-000000000003', '20000000-0000-0000-0000-000000000002', 'E1002', 'ANITA SHARMA', null);
 
 insert into menumaster (menukey, menuname) values ('FMS MANAGEMENT', 'FMS Management');
+
+-- A pending supervisor-audit request for ADMIN at the Delhi branch (no page of this program makes them).
+insert into fms_supervisorauditrequest (supervisorauditrequestid, officeid, employeeid) values
+    ('50000000-0000-0000-0000-000000000001', '20000000-0000-0000-0000-000000000002', '30000000-0000-0000-0000-000000000001');

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using CeaseFireLibrary;
 using System.Data.SqlClient;
-using CeaseFireLibrary.ComponentLibrary;
  
 
 public partial class FMS_AuditPlanner : System.Web.UI.Page
