@@ -80,10 +80,10 @@ namespace CeaseFireLibrary
 
         private static DataSet GetChecklist(string auditType)
         {
-            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.auditactivitydescription as ""Audit Description"",
+            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.auditdescription as ""Audit Description"",
                 case when a.isremarksrequired then '*' else '' end as ""IsRemarksRequired"", case when a.isimagerequired then '*' else '' end as ""IsImageRequired"",
                 case when a.isvideorequired then '*' else '' end as ""IsVideoRequired""
-                from fms_auditchecklistmaster a where a.isactive and upper(a.audittype) = @p0 order by a.auditactivitydescription", auditType);
+                from fms_auditchecklistmaster a where a.isactive and upper(a.audittype) = @p0 order by a.auditdescription", auditType);
         }
 
         /// <summary>The open supervisor-audit requests of this supervisor.</summary>
@@ -93,6 +93,8 @@ namespace CeaseFireLibrary
                 to_char(r.requestdate, 'DD/MM/YYYY') as ""Request Date""
                 from fms_supervisorauditrequest r join officemaster o on o.officeid = r.officeid
                 where r.employeeid = @p0 and not r.isclosed order by r.requestdate", employeeID);
+        }
+
         public static DataSet GetItemMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select i.itemid as ""ItemID"", i.itemcode as ""Item Code"", i.itemname as ""Item Name"",

@@ -104,6 +104,8 @@ create table fms_supervisorauditdetail (
     videopath varchar(300),
     createdby uuid,
     createdon timestamp
+);
+
 -- States carry their two-digit GST code; cities belong to a state.
 create table statemaster (
     stateid uuid primary key,

@@ -18,6 +18,7 @@ insert into menumaster (menukey, menuname) values ('FMS MANAGEMENT', 'FMS Manage
 -- A pending supervisor-audit request for ADMIN at the Delhi branch (no page of this program makes them).
 insert into fms_supervisorauditrequest (supervisorauditrequestid, officeid, employeeid) values
     ('50000000-0000-0000-0000-000000000001', '20000000-0000-0000-0000-000000000002', '30000000-0000-0000-0000-000000000001');
+
 -- States with their GST codes, cities, activity recurrences.
 insert into statemaster (stateid, statecode, statename) values
     (gen_random_uuid(), '06', 'HARYANA'),
