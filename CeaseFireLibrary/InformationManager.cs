@@ -29,5 +29,50 @@ namespace CeaseFireLibrary
             return TransactionManager.ExecuteDataSet(@"select vendortypeid as ""VendorTypeID"", vendortype as ""Vendor Type"",
                 case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
         }
+
+        /// <summary>Every virtual audit request, newest first.</summary>
+        public static DataSet GetVirtualAuditRequest()
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.virtualauditrequestid as ""VirtualAuditRequestID"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", r.areaname as ""Area Name"",
+                to_char(r.auditcompletiondate, 'DD/MM/YYYY') as ""Audit Completion Date"", r.auditcompletiontime as ""Audit Completion Time"",
+                case when r.isimagerequired then 'YES' else 'NO' end as ""Image Required"",
+                case when r.isvideorequired then 'YES' else 'NO' end as ""Video Required"", r.remarks as ""Remarks"",
+                to_char(r.requesteddatetime, 'DD/MM/YYYY HH24:MI') as ""Requested Date Time"",
+                case when r.imagepath is null and r.videopath is null and r.auditorremarks is null then 'PENDING' else 'ANSWERED' end as ""Status""
+                from fms_virtualauditrequest r join officemaster o on o.officeid = r.officeid order by r.requesteddatetime desc");
+        }
+
+        /// <summary>The requests not yet answered for the branch of this employee.</summary>
+        public static DataSet GetVirtualAudit(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.virtualauditrequestid as ""VirtualAuditRequestID"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", o.officename as ""Office Name"", r.areaname as ""Area Name"",
+                to_char(r.auditcompletiondate, 'DD/MM/YYYY') as ""Audit Completion Date"", r.auditcompletiontime as ""Audit Completion Time"",
+                case when r.isimagerequired then 'YES' else 'NO' end as ""Image Required"",
+                case when r.isvideorequired then 'YES' else 'NO' end as ""Video Required"", r.remarks as ""Remarks"",
+                to_char(r.requesteddatetime, 'DD/MM/YYYY HH24:MI') as ""Requested Date Time""
+                from fms_virtualauditrequest r join officemaster o on o.officeid = r.officeid
+                join employeemaster e on e.officeid = r.officeid and e.employeeid = @p0
+                where r.imagepath is null and r.videopath is null and r.auditorremarks is null
+                order by r.auditcompletiondate, r.requesteddatetime", employeeID);
+        }
+
+        public static DataSet GetComplaintHandlers()
+        {
+            return TransactionManager.ExecuteDataSet(@"select h.complainthandlerid as ""ComplaintHandlerID"", d.departmentname as ""Department Name"",
+                e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"", h.emailid as ""Email ID"", h.mobile as ""Mobile"",
+                case when h.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_complainthandlers h join departmentmaster d on d.departmentid = h.departmentid
+                join employeemaster e on e.employeeid = h.employeeid order by d.departmentname, e.employeename");
+        }
+
+        /// <summary>The categories to rate for a skill type: those of its active skills.</summary>
+        public static DataSet FMS_Get_JobSkillRating(string skillType)
+        {
+            return TransactionManager.ExecuteDataSet(@"select distinct c.categoryid as ""CategoryID"", c.category as ""Category""
+                from fms_skillmaster s join fms_categorymaster c on c.categoryid = s.categoryid
+                where s.isactive and upper(s.skilltype) = upper(@p0) order by c.category", skillType);
+        }
     }
 }

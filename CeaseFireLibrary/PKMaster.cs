@@ -20,5 +20,11 @@ namespace CeaseFireLibrary
         {
             return GetID("select employeeid from employeemaster where upper(employeecode) = upper(@p0)", employeeCode);
         }
+
+        /// <summary>The department with this name (the name as typed, in any case).</summary>
+        public static Guid GetDepartmentID(string departmentName)
+        {
+            return GetID("select departmentid from departmentmaster where upper(departmentname) = upper(trim(@p0))", departmentName ?? "");
+        }
     }
 }

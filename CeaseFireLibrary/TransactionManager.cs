@@ -165,5 +165,15 @@ namespace CeaseFireLibrary
                 }
             }
         }
+
+        /// <summary>Records a virtual audit request for a branch area, by the requesting employee, now.</summary>
+        public static bool FMS_Save_VirtualAudit(Guid officeID, string areaName, DateTime auditCompletionDate, string auditCompletionTime,
+            bool isImageRequired, bool isVideoRequired, string remarks, Guid requestedBy)
+        {
+            return ExecuteNonQuery(null, @"insert into fms_virtualauditrequest (virtualauditrequestid, officeid, areaname, auditcompletiondate,
+                auditcompletiontime, isimagerequired, isvideorequired, remarks, requestedby, requesteddatetime)
+                values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, now())", Guid.NewGuid(), officeID, areaName, auditCompletionDate,
+                auditCompletionTime, isImageRequired, isVideoRequired, remarks, requestedBy) > 0;
+        }
     }
 }

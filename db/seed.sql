@@ -14,3 +14,10 @@ insert into employeemaster (employeeid, officeid, employeecode, employeename, pa
     ('30000000-0000-0000-0000-000000000003', '20000000-0000-0000-0000-000000000002', 'E1002', 'ANITA SHARMA', null);
 
 insert into menumaster (menukey, menuname) values ('FMS MANAGEMENT', 'FMS Management');
+
+insert into departmentmaster (departmentid, departmentname) values
+    ('60000000-0000-0000-0000-000000000001', 'ADMINISTRATION'),
+    ('60000000-0000-0000-0000-000000000002', 'FACILITY MANAGEMENT'),
+    ('60000000-0000-0000-0000-000000000003', 'HUMAN RESOURCES'),
+    ('60000000-0000-0000-0000-000000000004', 'INFORMATION TECHNOLOGY'),
+    ('60000000-0000-0000-0000-000000000005', 'ACCOUNTS');

@@ -1,0 +1,38 @@
+<%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_ComplaintHandelers" Title="Complaint Handlers" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdatePanel ID="uppnlForAll" runat="server">
+<ContentTemplate>
+    <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Complaint Handlers</h2>
+    <uc:Message ID="MessageBox" runat="server" />
+    <div id="cardInput" runat="server">
+        <p>Department <asp:TextBox ID="txtDepartment" runat="server" MaxLength="200" /></p>
+        <p>Employee <asp:TextBox ID="txtEmployeeName" runat="server" MaxLength="200" />
+            <ajaxToolkit:AutoCompleteExtender ID="ace_Employee" runat="server" TargetControlID="txtEmployeeName" /></p>
+        <p>Email ID <asp:TextBox ID="txtEmailID" runat="server" MaxLength="200" /></p>
+        <p>Mobile <asp:TextBox ID="txtMobile" runat="server" MaxLength="50" /></p>
+        <div id="trActive" runat="server"><asp:CheckBox ID="chkIsActive" runat="server" Text="Active" /></div>
+        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
+        <asp:Button ID="btnSave" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnSave_Click" />
+        <input type="button" id="htmlUpdate" runat="server" value="Update" onclick="document.getElementById('btnUpdate').click();" />
+        <asp:Button ID="btnUpdate" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="Cancel" CausesValidation="false" OnClick="btnCancel_Click" />
+    </div>
+    <div id="cardList" runat="server">
+        <button id="btnAdd" runat="server" type="button" onserverclick="btnAdd_Click" causesvalidation="false">Add</button>
+        <asp:TextBox ID="txtSearch" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="Search" CausesValidation="false" OnClick="btnSearch_Click" />
+        <button id="lnkExport" runat="server" type="button" onserverclick="lnkExport_Click" causesvalidation="false">Export</button>
+        <asp:GridView ID="grdMasterView" runat="server" AllowPaging="true" PageSize="10" AutoGenerateColumns="true"
+            OnPageIndexChanging="grdMasterView_PageIndexChanging" OnRowCreated="grdMasterView_RowCreated" OnRowDeleting="grdMasterView_RowDeleting">
+            <Columns>
+                <asp:TemplateField><ItemTemplate>
+                    <asp:LinkButton ID="lnkUpdate" runat="server" Text="Edit" CausesValidation="false" CommandArgument='<%# Eval("ComplaintHandlerID") %>' OnClick="lnkUpdate_Click" />
+                </ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="SL#"><ItemTemplate><%# Container.DataItemIndex + 1 %></ItemTemplate></asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+    </div>
+</ContentTemplate>
+<Triggers><asp:PostBackTrigger ControlID="lnkExport" /></Triggers>
+</asp:UpdatePanel>
+</asp:Content>
