@@ -21,3 +21,27 @@ insert into departmentmaster (departmentid, departmentname) values
     ('60000000-0000-0000-0000-000000000003', 'HUMAN RESOURCES'),
     ('60000000-0000-0000-0000-000000000004', 'INFORMATION TECHNOLOGY'),
     ('60000000-0000-0000-0000-000000000005', 'ACCOUNTS');
+-- A pending supervisor-audit request for ADMIN at the Delhi branch (no page of this program makes them).
+insert into fms_supervisorauditrequest (supervisorauditrequestid, officeid, employeeid) values
+    ('50000000-0000-0000-0000-000000000001', '20000000-0000-0000-0000-000000000002', '30000000-0000-0000-0000-000000000001');
+-- States with their GST codes, cities, activity recurrences.
+insert into statemaster (stateid, statecode, statename) values
+    (gen_random_uuid(), '06', 'HARYANA'),
+    (gen_random_uuid(), '07', 'DELHI'),
+    (gen_random_uuid(), '09', 'UTTAR PRADESH'),
+    (gen_random_uuid(), '19', 'WEST BENGAL'),
+    (gen_random_uuid(), '24', 'GUJARAT'),
+    (gen_random_uuid(), '27', 'MAHARASHTRA'),
+    (gen_random_uuid(), '29', 'KARNATAKA'),
+    (gen_random_uuid(), '33', 'TAMIL NADU');
+
+insert into citymaster (cityid, stateid, citycode, cityname)
+select gen_random_uuid(), s.stateid, c.code, c.name from (values
+    ('GGN', 'GURUGRAM', 'HARYANA'), ('NDL', 'NEW DELHI', 'DELHI'), ('NOI', 'NOIDA', 'UTTAR PRADESH'),
+    ('KOL', 'KOLKATA', 'WEST BENGAL'), ('AMD', 'AHMEDABAD', 'GUJARAT'), ('MUM', 'MUMBAI', 'MAHARASHTRA'),
+    ('PUN', 'PUNE', 'MAHARASHTRA'), ('BLR', 'BENGALURU', 'KARNATAKA'), ('CHN', 'CHENNAI', 'TAMIL NADU')
+) as c(code, name, state) join statemaster s on s.statename = c.state;
+
+insert into fms_activityrecurrencemaster (activityrecurrenceid, activityrecurrence) values
+    (gen_random_uuid(), 'DAILY'), (gen_random_uuid(), 'WEEKLY'), (gen_random_uuid(), 'MONTHLY'),
+    (gen_random_uuid(), 'QUARTERLY'), (gen_random_uuid(), 'HALF YEARLY'), (gen_random_uuid(), 'YEARLY');
