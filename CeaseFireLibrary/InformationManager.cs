@@ -73,6 +73,8 @@ namespace CeaseFireLibrary
             return TransactionManager.ExecuteDataSet(@"select distinct c.categoryid as ""CategoryID"", c.category as ""Category""
                 from fms_skillmaster s join fms_categorymaster c on c.categoryid = s.categoryid
                 where s.isactive and upper(s.skilltype) = upper(@p0) order by c.category", skillType);
+        }
+
         /// <summary>Audit plans: all for the head office, else those of the office or the employee.</summary>
         public static DataSet GetAuditPlanner(Guid employeeID, Guid officeID, bool isHeadOffice)
         {
@@ -136,6 +138,8 @@ namespace CeaseFireLibrary
                 to_char(r.requestdate, 'DD/MM/YYYY') as ""Request Date""
                 from fms_supervisorauditrequest r join officemaster o on o.officeid = r.officeid
                 where r.employeeid = @p0 and not r.isclosed order by r.requestdate", employeeID);
+        }
+
         public static DataSet GetItemMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select i.itemid as ""ItemID"", i.itemcode as ""Item Code"", i.itemname as ""Item Name"",

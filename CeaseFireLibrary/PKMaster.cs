@@ -25,6 +25,8 @@ namespace CeaseFireLibrary
         public static Guid GetDepartmentID(string departmentName)
         {
             return GetID("select departmentid from departmentmaster where upper(departmentname) = upper(trim(@p0))", departmentName ?? "");
+        }
+
         public static Guid GetVendorID(string vendorCode)
         {
             return GetID("select vendorid from fms_vendormaster where upper(vendorcode) = upper(trim(@p0)) limit 1", vendorCode);

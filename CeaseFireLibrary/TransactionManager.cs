@@ -174,6 +174,8 @@ namespace CeaseFireLibrary
                 auditcompletiontime, isimagerequired, isvideorequired, remarks, requestedby, requesteddatetime)
                 values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, now())", Guid.NewGuid(), officeID, areaName, auditCompletionDate,
                 auditCompletionTime, isImageRequired, isVideoRequired, remarks, requestedBy) > 0;
+        }
+
         /// <summary>Inserts every row of the table inside the transaction.</summary>
         public static bool SaveThroughSQLBulkCopy(DataTable table, string tableName, DbTransaction tran)
         {
