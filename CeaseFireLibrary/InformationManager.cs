@@ -169,6 +169,8 @@ namespace CeaseFireLibrary
                 case when a.isactive then 'YES' else 'NO' end as ""Active""
                 from fms_auditchecklistmaster a left join fms_categorymaster c on c.categoryid = a.categoryid
                 left join fms_activityrecurrencemaster r on r.activityrecurrenceid = a.activityrecurrenceid order by a.audittype, a.auditdescription");
+        }
+
         public static DataSet GetBillTypeMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select billtypeid as ""BillTypeID"", billtype as ""Bill Type"",

@@ -62,6 +62,8 @@ namespace CeaseFireLibrary
         public static Guid GetActivityRecurrenceID(string activityRecurrence)
         {
             return GetID("select activityrecurrenceid from fms_activityrecurrencemaster where upper(activityrecurrence) = upper(trim(@p0))", activityRecurrence);
+        }
+
         public static Guid GetCategoryID(string category)
         {
             return GetID("select categoryid from fms_categorymaster where upper(category) = upper(@p0)", category);
