@@ -156,6 +156,8 @@ create table fms_supervisorauditdetail (
     videopath varchar(300),
     createdby uuid,
     createdon timestamp
+);
+
 -- States carry their two-digit GST code; cities belong to a state.
 create table statemaster (
     stateid uuid primary key,
@@ -212,6 +214,9 @@ create table fms_auditchecklistmaster (
     isimagerequired boolean not null default false,
     isvideorequired boolean not null default false,
     isremarksrequired boolean not null default false,
+    isactive boolean not null default true
+);
+
 create table fms_billtypemaster (
     billtypeid uuid primary key,
     billtype varchar(200) not null,
