@@ -125,10 +125,10 @@ namespace CeaseFireLibrary
 
         private static DataSet GetChecklist(string auditType)
         {
-            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.auditactivitydescription as ""Audit Description"",
+            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.auditdescription as ""Audit Description"",
                 case when a.isremarksrequired then '*' else '' end as ""IsRemarksRequired"", case when a.isimagerequired then '*' else '' end as ""IsImageRequired"",
                 case when a.isvideorequired then '*' else '' end as ""IsVideoRequired""
-                from fms_auditchecklistmaster a where a.isactive and upper(a.audittype) = @p0 order by a.auditactivitydescription", auditType);
+                from fms_auditchecklistmaster a where a.isactive and upper(a.audittype) = @p0 order by a.auditdescription", auditType);
         }
 
         /// <summary>The open supervisor-audit requests of this supervisor.</summary>
