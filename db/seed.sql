@@ -15,6 +15,12 @@ insert into employeemaster (employeeid, officeid, employeecode, employeename, pa
 
 insert into menumaster (menukey, menuname) values ('FMS MANAGEMENT', 'FMS Management');
 
+insert into departmentmaster (departmentid, departmentname) values
+    ('60000000-0000-0000-0000-000000000001', 'ADMINISTRATION'),
+    ('60000000-0000-0000-0000-000000000002', 'FACILITY MANAGEMENT'),
+    ('60000000-0000-0000-0000-000000000003', 'HUMAN RESOURCES'),
+    ('60000000-0000-0000-0000-000000000004', 'INFORMATION TECHNOLOGY'),
+    ('60000000-0000-0000-0000-000000000005', 'ACCOUNTS');
 -- A pending supervisor-audit request for ADMIN at the Delhi branch (no page of this program makes them).
 insert into fms_supervisorauditrequest (supervisorauditrequestid, officeid, employeeid) values
     ('50000000-0000-0000-0000-000000000001', '20000000-0000-0000-0000-000000000002', '30000000-0000-0000-0000-000000000001');
