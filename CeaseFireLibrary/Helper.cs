@@ -56,5 +56,23 @@ namespace CeaseFireLibrary
                 return "GST No does not match the State !";
             return "SUCCESS";
         }
+
+        /// <summary>True when the text is a dd/MM/yyyy date not after today; false for any other text.</summary>
+        public static bool ValidateDateByCurrentDate(string date)
+        {
+            DateTime value;
+            return DateTime.TryParseExact((date ?? "").Trim(), new[] { "dd/MM/yyyy", "d/M/yyyy" }, System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.None, out value) && value.Date <= DateTime.Today;
+        }
+
+        /// <summary>True when both texts are dd/MM/yyyy dates and the first is before the second.</summary>
+        public static bool ValidateFromDateAndTodate(string fromDate, string toDate)
+        {
+            string[] formats = { "dd/MM/yyyy", "d/M/yyyy" };
+            DateTime from, to;
+            return DateTime.TryParseExact((fromDate ?? "").Trim(), formats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out from)
+                && DateTime.TryParseExact((toDate ?? "").Trim(), formats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out to)
+                && from < to;
+        }
     }
 }

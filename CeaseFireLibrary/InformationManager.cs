@@ -60,5 +60,47 @@ namespace CeaseFireLibrary
                 from fms_auditchecklistmaster a left join fms_categorymaster c on c.categoryid = a.categoryid
                 left join fms_activityrecurrencemaster r on r.activityrecurrenceid = a.activityrecurrenceid order by a.audittype, a.auditdescription");
         }
+
+        public static DataSet GetBillEntry()
+        {
+            return TransactionManager.ExecuteDataSet(@"select b.billentryid as ""BillEntryID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                t.billtype as ""Bill Type"", v.vendorname || ' [' || v.vendorcode || ']' as ""Vendor Name"", b.billno as ""Bill No"",
+                to_char(b.billdate, 'DD/MM/YYYY') as ""Bill Date"", to_char(b.billperiodfrom, 'DD/MM/YYYY') as ""Period From"",
+                to_char(b.billperiodto, 'DD/MM/YYYY') as ""Period To"", to_char(b.billduedate, 'DD/MM/YYYY') as ""Due Date"",
+                b.billamount as ""Bill Amount"", b.remarks as ""Remarks"", b.billpath as ""BillPath""
+                from fms_billentry b join officemaster o on o.officeid = b.officeid join fms_billtypemaster t on t.billtypeid = b.billtypeid
+                join fms_vendormaster v on v.vendorid = b.vendorid order by b.billdate desc, b.billno");
+        }
+
+        public static DataSet GetBillRegistration()
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.billregistrationid as ""BillRegistrationID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                t.billtype as ""Bill Type"", v.vendorname || ' [' || v.vendorcode || ']' as ""Vendor Name"", r.consumeracno as ""Consumer A/c No"",
+                r.billreceivingday as ""Bill Generation Day"", r.billduedays as ""Remind Before"", r.estimatedamount as ""Estimated Amount"",
+                r.expencetype as ""Expence Type"", case when r.isgstapplicable then 'YES' else 'NO' end as ""GST Applicable"",
+                case when r.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_billregistration r join officemaster o on o.officeid = r.officeid join fms_billtypemaster t on t.billtypeid = r.billtypeid
+                join fms_vendormaster v on v.vendorid = r.vendorid order by t.billtype, o.officename");
+        }
+
+        public static DataSet GetOfficeRentManagement()
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.rentid as ""RentID"", o.officename || ' [' || o.officecode || ']' as ""Office Name"",
+                r.landlordname as ""Landlord Name"", r.officearea as ""Office Area"", r.contractstartdate as ""Contract Start Date"",
+                r.renewaldate as ""Renewal Date"", r.rentamount as ""Rent Amount"", r.securitydeposit as ""Security Deposit"",
+                r.increaseterm as ""Increase Term"", r.increasepersentage as ""Increase Persentage (%)"", r.remarks as ""Remarks"",
+                case when r.isactive then 'YES' else 'NO' end as ""Active"", coalesce(r.documentpath, '') as ""DocumentPath""
+                from fms_officerentmanagement r join officemaster o on o.officeid = r.officeid order by o.officename, r.contractstartdate");
+        }
+
+        /// <summary>The details of an office shown beside its name; null when there is no such office.</summary>
+        public static DataRow GetOfficeDetailByID(Guid officeID)
+        {
+            DataTable table = TransactionManager.ExecuteDataSet(@"select p.officename as ""Parent Office Name"", o.address as ""Branch Address"",
+                o.branchtype as ""Branch Type"", c.cityname as ""City Name"", s.statename as ""State Name"", o.pincode as ""Pincode""
+                from officemaster o left join officemaster p on p.officeid = o.parentofficeid left join citymaster c on c.cityid = o.cityid
+                left join statemaster s on s.stateid = c.stateid where o.officeid = @p0", officeID).Tables[0];
+            return table.Rows.Count > 0 ? table.Rows[0] : null;
+        }
     }
 }

@@ -57,5 +57,11 @@ namespace CeaseFireLibrary
         {
             return GetID("select activityrecurrenceid from fms_activityrecurrencemaster where upper(activityrecurrence) = upper(trim(@p0))", activityRecurrence);
         }
+
+        /// <summary>The bill type by its name, in any case.</summary>
+        public static Guid GetBillType(string billType)
+        {
+            return GetID("select billtypeid from fms_billtypemaster where upper(billtype) = upper(trim(@p0))", billType ?? "");
+        }
     }
 }

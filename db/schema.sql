@@ -11,6 +11,11 @@ create table officemaster (
     officecode varchar(50) not null unique,
     officename varchar(200) not null,
     isheadoffice boolean not null default false,
+    parentofficeid uuid,
+    address varchar(500),
+    branchtype varchar(50),
+    cityid uuid,
+    pincode varchar(10),
     isactive boolean not null default true
 );
 
@@ -96,4 +101,49 @@ create table fms_auditchecklistmaster (
     isvideorequired boolean not null default false,
     isremarksrequired boolean not null default false,
     isactive boolean not null default true
+);
+
+create table fms_billentry (
+    billentryid uuid primary key,
+    officeid uuid not null references officemaster,
+    billtypeid uuid not null,
+    vendorid uuid not null,
+    billno varchar(100) not null,
+    billdate timestamp,
+    billperiodfrom timestamp,
+    billperiodto timestamp,
+    billduedate timestamp,
+    billamount numeric(18,2),
+    billpath varchar(500),
+    remarks varchar(500)
+);
+
+create table fms_billregistration (
+    billregistrationid uuid primary key,
+    officeid uuid not null references officemaster,
+    billtypeid uuid not null,
+    vendorid uuid not null,
+    consumeracno varchar(100) not null,
+    billreceivingday integer,
+    billduedays integer,
+    estimatedamount numeric(18,2),
+    expencetype varchar(50),
+    isgstapplicable boolean not null default false,
+    isactive boolean not null default true
+);
+
+create table fms_officerentmanagement (
+    rentid uuid primary key,
+    officeid uuid not null references officemaster,
+    landlordname varchar(200) not null,
+    officearea numeric(18,2),
+    contractstartdate timestamp,
+    renewaldate timestamp,
+    rentamount numeric(18,2),
+    securitydeposit numeric(18,2),
+    increaseterm integer,
+    increasepersentage numeric(9,2),
+    remarks varchar(500),
+    isactive boolean not null default true,
+    documentpath varchar(500)
 );

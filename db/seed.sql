@@ -36,3 +36,10 @@ select gen_random_uuid(), s.stateid, c.code, c.name from (values
 insert into fms_activityrecurrencemaster (activityrecurrenceid, activityrecurrence) values
     (gen_random_uuid(), 'DAILY'), (gen_random_uuid(), 'WEEKLY'), (gen_random_uuid(), 'MONTHLY'),
     (gen_random_uuid(), 'QUARTERLY'), (gen_random_uuid(), 'HALF YEARLY'), (gen_random_uuid(), 'YEARLY');
+
+-- Office details shown beside a branch (parent office, address, type, city, pincode).
+update officemaster set address = 'PLOT 14, SECTOR 44', branchtype = 'HEAD OFFICE', pincode = '122003',
+    cityid = (select cityid from citymaster where citycode = 'GGN') where officecode = 'HO';
+update officemaster set address = '21 BARAKHAMBA ROAD, CONNAUGHT PLACE', branchtype = 'BRANCH', pincode = '110001',
+    cityid = (select cityid from citymaster where citycode = 'NDL'),
+    parentofficeid = (select officeid from officemaster where officecode = 'HO') where officecode = 'DEL';

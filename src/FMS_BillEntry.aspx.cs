@@ -443,7 +443,7 @@ public partial class FMS_BillEntry : System.Web.UI.Page
     #region Method 
     private void ViewRecord()
     {
-        DataRow[] seldr = vsMasterDataSet.Tables[0].Select(@"[BillTypeID]= '" + vsMasterID + @"'");
+        DataRow[] seldr = vsMasterDataSet.Tables[0].Select(@"[BillEntryID]= '" + vsMasterID + @"'");
 
         if (seldr != null && seldr.Length > 0)
         {
