@@ -101,6 +101,8 @@ namespace CeaseFireLibrary
                 from officemaster o left join officemaster p on p.officeid = o.parentofficeid left join citymaster c on c.cityid = o.cityid
                 left join statemaster s on s.stateid = c.stateid where o.officeid = @p0", officeID).Tables[0];
             return table.Rows.Count > 0 ? table.Rows[0] : null;
+        }
+
         public static DataSet GetBillTypeMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select billtypeid as ""BillTypeID"", billtype as ""Bill Type"",

@@ -62,6 +62,8 @@ namespace CeaseFireLibrary
         public static Guid GetBillType(string billType)
         {
             return GetID("select billtypeid from fms_billtypemaster where upper(billtype) = upper(trim(@p0))", billType ?? "");
+        }
+
         public static Guid GetCategoryID(string category)
         {
             return GetID("select categoryid from fms_categorymaster where upper(category) = upper(@p0)", category);

@@ -100,6 +100,9 @@ create table fms_auditchecklistmaster (
     isimagerequired boolean not null default false,
     isvideorequired boolean not null default false,
     isremarksrequired boolean not null default false,
+    isactive boolean not null default true
+);
+
 create table fms_billtypemaster (
     billtypeid uuid primary key,
     billtype varchar(200) not null,

@@ -79,7 +79,7 @@ public class BillTests
 
         await browser.Post(new() { ["txtSearch"] = billType }, button: "btnSearch");
         await browser.Post(target: "lnkUpdate", row: "CA-100");
-        await browser.Post(new() { ["txtConsumerAcNo"] = "ca-200", ["chkIsActive"] = null }, button: "btnUpdate");
+        await browser.Post(new() { ["txtConsumerAcNo"] = "ca-200", ["IsGSTApplicable"] = "on", ["chkIsActive"] = null }, button: "btnUpdate");
         Assert.Equal("Record updated successfully !", browser.Message);
         await browser.Post(new() { ["txtSearch"] = billType }, button: "btnSearch");
         var row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("CA-200"));
