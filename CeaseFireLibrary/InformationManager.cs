@@ -60,5 +60,82 @@ namespace CeaseFireLibrary
                 from fms_auditchecklistmaster a left join fms_categorymaster c on c.categoryid = a.categoryid
                 left join fms_activityrecurrencemaster r on r.activityrecurrenceid = a.activityrecurrenceid order by a.audittype, a.auditdescription");
         }
+
+        /// <summary>The lines of the employee's open purchase indent (not yet given a PI number); empty when none.</summary>
+        public static DataSet GetPIIndent_Request(Guid EmployeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select s.pisummaryid as ""PISummaryID"", d.pidetailid as ""PIDetailID"",
+                to_char(s.pidate, 'DD/MM/YYYY') as ""PI Date"", i.itemname as ""Item Name"", d.quantity as ""Qty"",
+                to_char(d.expecteddeliverydate, 'DD/MM/YYYY') as ""ExpectedDeliveryDate"", d.balancequantity as ""Balance Qty"",
+                p.suppliername as ""Supplier Name"", d.brandname as ""Brand Name"", d.rate as ""Rate"", d.remarks as ""Remarks""
+                from fms_pisummary s join fms_pidetail d on d.pisummaryid = s.pisummaryid join fms_itemmaster i on i.itemid = d.itemid
+                join fms_suppliermaster p on p.supplierid = d.supplierid
+                where s.createdby = @p0 and not s.isprocesscompleted order by i.itemname, p.suppliername", EmployeeID);
+        }
+
+        /// <summary>The stock in hand of an item at an office; 0 when there is none.</summary>
+        public static int FMS_Get_StockInHand(Guid OfficeID, Guid ItemID)
+        {
+            object qty = TransactionManager.ExecuteScalar("select stockqty from fms_stock where officeid = @p0 and itemid = @p1", OfficeID, ItemID);
+            return qty == null ? 0 : Convert.ToInt32(qty);
+        }
+
+        /// <summary>The office's indents that have a PI number and wait for the approver's decision.</summary>
+        public static DataSet GetPendingPI(Guid OfficeID, Guid EmployeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select s.pisummaryid as ""PISummaryID"", s.pinumber as ""PI Number"",
+                to_char(s.pidate, 'DD/MM/YYYY') as ""PI Date"", e.employeename as ""Raised By"",
+                string_agg(distinct i.itemname, ', ') as ""Items"", count(d.pidetailid) as ""Lines""
+                from fms_pisummary s join fms_pidetail d on d.pisummaryid = s.pisummaryid join fms_itemmaster i on i.itemid = d.itemid
+                left join employeemaster e on e.employeeid = s.createdby
+                where s.officeid = @p0 and s.isprocesscompleted and not s.isapproved and not s.ispartialapproved
+                group by s.pisummaryid, s.pinumber, s.pidate, e.employeename order by s.pidate, s.pinumber", OfficeID);
+        }
+
+        /// <summary>All lines of an indent, the lines of one item next to each other.</summary>
+        public static DataSet GetPendingPIForApproval(Guid PISummaryID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select s.pinumber as ""PI Number"", to_char(s.pidate, 'DD/MM/YYYY') as ""PI Date"",
+                o.officename || ' [' || o.officecode || ']' as ""Office Name"", d.pisummaryid as ""PISummaryID"", d.pidetailid as ""PIDetailID"",
+                d.itemid as ""ItemID"", i.itemname as ""Item Name"", p.suppliername as ""Supplier Name"", d.brandname as ""Brand Name"",
+                d.quantity as ""Qty"", d.rate as ""Rate"", d.balancequantity as ""Balance Qty"",
+                to_char(d.expecteddeliverydate, 'DD/MM/YYYY') as ""Expected Delivery Date"", d.remarks as ""Remarks""
+                from fms_pisummary s join officemaster o on o.officeid = s.officeid join fms_pidetail d on d.pisummaryid = s.pisummaryid
+                join fms_itemmaster i on i.itemid = d.itemid join fms_suppliermaster p on p.supplierid = d.supplierid
+                where s.pisummaryid = @p0 order by i.itemname, d.itemid, p.suppliername", PISummaryID);
+        }
+
+        /// <summary>One row an indent and supplier that has approved lines not yet purchased, at the office.</summary>
+        public static DataSet FMS_Get_PendingPI_PurchaseEntry(Guid OfficeID, Guid EmployeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select s.pisummaryid as ""PISummaryID"", d.supplierid as ""SupplierID"", s.pinumber as ""PI Number"",
+                to_char(s.pidate, 'DD/MM/YYYY') as ""PI Date"", p.suppliername as ""Supplier Name"", count(*) as ""Items""
+                from fms_pisummary s join fms_pidetail d on d.pisummaryid = s.pisummaryid join fms_suppliermaster p on p.supplierid = d.supplierid
+                where s.officeid = @p0 and d.isapproved and not exists (select 1 from fms_podetail o where o.pidetailid = d.pidetailid)
+                group by s.pisummaryid, d.supplierid, s.pinumber, s.pidate, p.suppliername order by s.pidate, s.pinumber, p.suppliername", OfficeID);
+        }
+
+        /// <summary>The approved, not yet purchased lines of an indent for one supplier.</summary>
+        public static DataSet FMS_Get_PendingPI_PurchaseEntry_Detail(Guid PISummaryID, Guid SupplierID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select s.pinumber as ""PI Number"", to_char(s.pidate, 'DD/MM/YYYY') as ""PI Date"",
+                p.suppliername as ""Supplier Name"", d.pisummaryid as ""PISummaryID"", d.supplierid as ""SupplierID"", d.pidetailid as ""PIDetailID"",
+                d.itemid as ""ItemID"", i.itemname as ""Item Name"", d.brandname as ""Brand Name"", d.quantity as ""Qty"", d.rate as ""Rate""
+                from fms_pisummary s join fms_pidetail d on d.pisummaryid = s.pisummaryid join fms_itemmaster i on i.itemid = d.itemid
+                join fms_suppliermaster p on p.supplierid = d.supplierid
+                where s.pisummaryid = @p0 and d.supplierid = @p1 and d.isapproved
+                and not exists (select 1 from fms_podetail o where o.pidetailid = d.pidetailid) order by i.itemname", PISummaryID, SupplierID);
+        }
+
+        /// <summary>Today's stock issues: of every office for the head office, else of the session office.</summary>
+        public static DataSet FMS_Get_StockIssue_CurrentDate(Guid OfficeID, Guid EmployeeID, bool IsHeadOffice)
+        {
+            return TransactionManager.ExecuteDataSet(@"select to_char(s.issuedate, 'DD/MM/YYYY HH24:MI') as ""Issue Date"", o.officename as ""Office"",
+                e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"", i.itemname || ' [' || i.itemcode || ']' as ""Item Name"",
+                s.issueqty as ""Issue Qty"", s.remarks as ""Remarks"", c.employeename as ""Issued By""
+                from fms_stockissue s join officemaster o on o.officeid = s.officeid join employeemaster e on e.employeeid = s.issuedtoemployeeid
+                join fms_itemmaster i on i.itemid = s.itemid left join employeemaster c on c.employeeid = s.createdby
+                where s.issuedate::date = current_date and (@p1 or s.officeid = @p0) order by s.issuedate desc", OfficeID, IsHeadOffice);
+        }
     }
 }

@@ -57,5 +57,16 @@ namespace CeaseFireLibrary
         {
             return GetID("select activityrecurrenceid from fms_activityrecurrencemaster where upper(activityrecurrence) = upper(trim(@p0))", activityRecurrence);
         }
+
+        public static Guid GetItemID(string itemCode)
+        {
+            return GetID("select itemid from fms_itemmaster where upper(itemcode) = upper(trim(@p0)) limit 1", itemCode);
+        }
+
+        /// <summary>The supplier quoted on purchase indents, by its name in any case.</summary>
+        public static Guid GetSupplierIDByName(string supplierName)
+        {
+            return GetID("select supplierid from fms_suppliermaster where upper(suppliername) = upper(trim(@p0)) limit 1", supplierName);
+        }
     }
 }

@@ -165,5 +165,84 @@ namespace CeaseFireLibrary
                 }
             }
         }
+
+        /// <summary>Runs a statement that must change at least one row; throws otherwise.</summary>
+        private static void ExecuteRequired(DbTransaction tran, string sql, params object[] values)
+        {
+            if (ExecuteNonQuery(tran, sql, values) <= 0) throw new Exception("Record not found, nothing was updated !");
+        }
+
+        /// <summary>Adds a supplier quoted on purchase indents; false for a blank name.</summary>
+        public static bool SaveSupplier(string SupplierName, Guid EmployeeID)
+        {
+            if (string.IsNullOrWhiteSpace(SupplierName)) return false;
+            return ExecuteNonQuery(null, "insert into fms_suppliermaster (supplierid, suppliername, createdby) values (@p0, @p1, @p2)",
+                Guid.NewGuid(), SupplierName.Trim(), EmployeeID) > 0;
+        }
+
+        /// <summary>Gives the open indent its PI number and closes it for entry.</summary>
+        public static bool GeneratePI(Guid PISummaryID, Guid EmployeeID, string PINumber, DbTransaction tran)
+        {
+            return ExecuteNonQuery(tran, @"update fms_pisummary set pinumber = @p2, isprocesscompleted = true, updatedby = @p1, updatedon = now()
+                where pisummaryid = @p0 and not isprocesscompleted", PISummaryID, EmployeeID, PINumber) > 0;
+        }
+
+        public static void FMS_Update_PIDetail(Guid PIDetailID, bool IsApproved, bool IsReject, string Remarks, Guid UpdatedBy, DbTransaction tran)
+        {
+            ExecuteRequired(tran, @"update fms_pidetail set isapproved = @p1, isreject = @p2, approvalremarks = @p3, updatedby = @p4, updatedon = now()
+                where pidetailid = @p0", PIDetailID, IsApproved, IsReject, Remarks, UpdatedBy);
+        }
+
+        public static void FMS_Update_PISummary(Guid PISummaryID, bool IsApproved, bool IsPartialApproved, string Remarks, Guid UpdatedBy, DbTransaction tran)
+        {
+            ExecuteRequired(tran, @"update fms_pisummary set isapproved = @p1, ispartialapproved = @p2, approvalremarks = @p3, updatedby = @p4, updatedon = now()
+                where pisummaryid = @p0", PISummaryID, IsApproved, IsPartialApproved, Remarks, UpdatedBy);
+        }
+
+        public static void FMS_Save_PurchaseOrder_Summary(Guid POSummaryID, Guid PISummaryID, Guid OfficeID, Guid SupplierID, Guid PurchaseSupplierID,
+            string BillNo, DateTime BillDate, DateTime PurchaseDate, string BillPath, Guid CreatedBy, DbTransaction tran)
+        {
+            ExecuteRequired(tran, @"insert into fms_posummary (posummaryid, pisummaryid, officeid, supplierid, purchasesupplierid, billno, billdate,
+                purchasedate, billpath, createdby) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)",
+                POSummaryID, PISummaryID, OfficeID, SupplierID, PurchaseSupplierID, BillNo, BillDate, PurchaseDate, BillPath, CreatedBy);
+        }
+
+        public static void FMS_Save_PurchaseOrder_Detail(Guid POSummaryID, Guid PODetailID, Guid PIDetailID, Guid ItemID, int BuyQty, decimal BuyRate,
+            string Remarks, Guid CreatedBy, DbTransaction tran)
+        {
+            ExecuteRequired(tran, @"insert into fms_podetail (podetailid, posummaryid, pidetailid, itemid, buyqty, buyrate, remarks, createdby)
+                values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)", PODetailID, POSummaryID, PIDetailID, ItemID, BuyQty, BuyRate, Remarks, CreatedBy);
+        }
+
+        /// <summary>Raises the office's stock of the item by the bought quantity.</summary>
+        public static void FMS_UpdateStock_PurchaseOrder(Guid OfficeID, Guid ItemID, int Qty, Guid UpdatedBy, DbTransaction tran)
+        {
+            ExecuteRequired(tran, @"insert into fms_stock (officeid, itemid, stockqty, updatedby, updatedon) values (@p0, @p1, @p2, @p3, now())
+                on conflict (officeid, itemid) do update set stockqty = fms_stock.stockqty + @p2, updatedby = @p3, updatedon = now()",
+                OfficeID, ItemID, Qty, UpdatedBy);
+        }
+
+        /// <summary>Marks the indent purchased once no approved line of it is left without a purchase.</summary>
+        public static void FMS_Update_PISummary_IsPOCompleted(Guid PISummaryID, Guid UpdatedBy, DbTransaction tran)
+        {
+            ExecuteNonQuery(tran, @"update fms_pisummary set ispocompleted = true, updatedby = @p1, updatedon = now() where pisummaryid = @p0
+                and not exists (select 1 from fms_pidetail d where d.pisummaryid = @p0 and d.isapproved
+                and not exists (select 1 from fms_podetail o where o.pidetailid = d.pidetailid))", PISummaryID, UpdatedBy);
+        }
+
+        public static bool FMS_Save_StockIssue(Guid OfficeID, Guid FromOfficeID, Guid ToOfficeID, string IssueType, Guid IssuedToEmployeeID,
+            DateTime IssueDate, Guid ItemID, int IssueQty, string Remarks, Guid CreatedBy, DbTransaction tran)
+        {
+            return ExecuteNonQuery(tran, @"insert into fms_stockissue (stockissueid, officeid, fromofficeid, toofficeid, issuetype, issuedtoemployeeid,
+                issuedate, itemid, issueqty, remarks, createdby) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
+                Guid.NewGuid(), OfficeID, FromOfficeID, ToOfficeID, IssueType, IssuedToEmployeeID, IssueDate, ItemID, IssueQty, Remarks, CreatedBy) > 0;
+        }
+
+        /// <summary>Lowers the office's stock of the item; false when there is not that much in stock.</summary>
+        public static bool FMS_UpdateStock_StockIssue(Guid OfficeID, Guid ItemID, int IssueQty, Guid UpdatedBy, DbTransaction tran)
+        {
+            return ExecuteNonQuery(tran, @"update fms_stock set stockqty = stockqty - @p2, updatedby = @p3, updatedon = now()
+                where officeid = @p0 and itemid = @p1 and stockqty >= @p2", OfficeID, ItemID, IssueQty, UpdatedBy) > 0;
+        }
     }
 }

@@ -97,3 +97,95 @@ create table fms_auditchecklistmaster (
     isremarksrequired boolean not null default false,
     isactive boolean not null default true
 );
+
+-- Purchase workflow: suppliers quoted on indents, indents (PI), purchases (PO), stock in hand and stock issues.
+create table fms_suppliermaster (
+    supplierid uuid primary key,
+    suppliername varchar(200) not null,
+    createdby uuid,
+    createdon timestamp not null default now()
+);
+
+create table fms_pisummary (
+    pisummaryid uuid primary key,
+    officeid uuid not null references officemaster,
+    pidate timestamp not null,
+    pinumber varchar(50),
+    isprocesscompleted boolean not null default false,
+    isapproved boolean not null default false,
+    ispartialapproved boolean not null default false,
+    approvalremarks varchar(500),
+    ispocompleted boolean not null default false,
+    createdby uuid,
+    createdon timestamp not null default now(),
+    updatedby uuid,
+    updatedon timestamp
+);
+
+create table fms_pidetail (
+    pidetailid uuid primary key,
+    pisummaryid uuid not null references fms_pisummary,
+    itemid uuid not null references fms_itemmaster,
+    quantity integer not null,
+    balancequantity integer not null default 0,
+    expecteddeliverydate timestamp not null,
+    supplierid uuid not null references fms_suppliermaster,
+    brandname varchar(200),
+    rate numeric(18,2) not null,
+    remarks varchar(500),
+    isapproved boolean not null default false,
+    isreject boolean not null default false,
+    approvalremarks varchar(500),
+    updatedby uuid,
+    updatedon timestamp
+);
+
+create table fms_posummary (
+    posummaryid uuid primary key,
+    pisummaryid uuid not null references fms_pisummary,
+    officeid uuid not null references officemaster,
+    supplierid uuid not null references fms_suppliermaster,
+    purchasesupplierid uuid not null references fms_vendormaster,
+    billno varchar(100) not null,
+    billdate timestamp not null,
+    purchasedate timestamp not null,
+    billpath varchar(500),
+    createdby uuid,
+    createdon timestamp not null default now()
+);
+
+create table fms_podetail (
+    podetailid uuid primary key,
+    posummaryid uuid not null references fms_posummary,
+    pidetailid uuid not null references fms_pidetail,
+    itemid uuid not null references fms_itemmaster,
+    buyqty integer not null,
+    buyrate numeric(18,2) not null,
+    remarks varchar(500),
+    createdby uuid,
+    createdon timestamp not null default now()
+);
+
+create table fms_stock (
+    officeid uuid not null references officemaster,
+    itemid uuid not null references fms_itemmaster,
+    stockqty integer not null default 0 check (stockqty >= 0),
+    updatedby uuid,
+    updatedon timestamp,
+    primary key (officeid, itemid)
+);
+
+create table fms_stockissue (
+    stockissueid uuid primary key,
+    officeid uuid not null references officemaster,
+    fromofficeid uuid not null references officemaster,
+    toofficeid uuid not null references officemaster,
+    issuetype varchar(50) not null,
+    issuedtoemployeeid uuid not null references employeemaster,
+    issuedate timestamp not null,
+    itemid uuid not null references fms_itemmaster,
+    issueqty integer not null,
+    remarks varchar(500),
+    createdby uuid,
+    createdon timestamp not null default now()
+);

@@ -36,3 +36,6 @@ select gen_random_uuid(), s.stateid, c.code, c.name from (values
 insert into fms_activityrecurrencemaster (activityrecurrenceid, activityrecurrence) values
     (gen_random_uuid(), 'DAILY'), (gen_random_uuid(), 'WEEKLY'), (gen_random_uuid(), 'MONTHLY'),
     (gen_random_uuid(), 'QUARTERLY'), (gen_random_uuid(), 'HALF YEARLY'), (gen_random_uuid(), 'YEARLY');
+
+-- E1001 approves purchase indents (PIApprovalEmpCode) and signs in with password e1001pass.
+update employeemaster set password = md5('e1001pass') where employeecode = 'E1001';

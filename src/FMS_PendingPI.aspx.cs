@@ -176,14 +176,16 @@ public partial class FMS_PendingPI : System.Web.UI.Page
                 int rowIndex = e.Row.RowIndex;
                 if (rowIndex > 0)
                 {
-                    Label lblItemIDPrev = (Label)grdPIDetail.Rows[rowIndex - 1].FindControl("lblItemID");
+                    // The previous row is taken from the grid's table: Mono fills grdPIDetail.Rows only after binding.
+                    GridViewRow prevRow = (GridViewRow)e.Row.Parent.Controls[e.Row.Parent.Controls.IndexOf(e.Row) - 1];
+                    Label lblItemIDPrev = (Label)prevRow.FindControl("lblItemID");
                     Label lblItemID = (Label)e.Row.FindControl("lblItemID");
                     CheckBox chkIsReject = (CheckBox)e.Row.FindControl("chkIsReject");
 
                     if (CeaseFireLibrary.GenericConversion.ConvertToGUID(lblItemID.Text) == CeaseFireLibrary.GenericConversion.ConvertToGUID(lblItemIDPrev.Text))
                     {
                         chkIsReject.Visible = false;
-                        e.Row.BackColor = grdPIDetail.Rows[rowIndex - 1].BackColor;
+                        e.Row.BackColor = prevRow.BackColor;
                     }
                     else
                     {

@@ -289,6 +289,7 @@ public partial class FMS_PurchaseIndent : System.Web.UI.Page
                 drFMS_PISummary = TransactionManager.CreateDataRow("FMS_PISummary");
                 drFMS_PISummary["PISummaryID"] = PISummaryID;
                 drFMS_PISummary["OfficeID"] = OfficeID;
+                drFMS_PISummary["CreatedBy"] = SessionManager.EmployeeID;
                 drFMS_PISummary["PIDate"] = GenericConversion.ConvertToDateTime(txtPIDate.Text);
                 // Summary starts unprocessed; GeneratePI is the step that completes it.
                 drFMS_PISummary["IsProcessCompleted"] = false;
