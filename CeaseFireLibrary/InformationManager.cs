@@ -136,6 +136,8 @@ namespace CeaseFireLibrary
                 from fms_stockissue s join officemaster o on o.officeid = s.officeid join employeemaster e on e.employeeid = s.issuedtoemployeeid
                 join fms_itemmaster i on i.itemid = s.itemid left join employeemaster c on c.employeeid = s.createdby
                 where s.issuedate::date = current_date and (@p1 or s.officeid = @p0) order by s.issuedate desc", OfficeID, IsHeadOffice);
+        }
+
         public static DataSet GetBillTypeMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select billtypeid as ""BillTypeID"", billtype as ""Bill Type"",

@@ -67,6 +67,8 @@ namespace CeaseFireLibrary
         public static Guid GetSupplierIDByName(string supplierName)
         {
             return GetID("select supplierid from fms_suppliermaster where upper(suppliername) = upper(trim(@p0)) limit 1", supplierName);
+        }
+
         public static Guid GetCategoryID(string category)
         {
             return GetID("select categoryid from fms_categorymaster where upper(category) = upper(@p0)", category);
