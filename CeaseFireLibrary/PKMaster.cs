@@ -68,6 +68,15 @@ namespace CeaseFireLibrary
         public static Guid GetBillType(string billType)
         {
             return GetID("select billtypeid from fms_billtypemaster where upper(billtype) = upper(trim(@p0))", billType ?? "");
+        public static Guid GetItemID(string itemCode)
+        {
+            return GetID("select itemid from fms_itemmaster where upper(itemcode) = upper(trim(@p0)) limit 1", itemCode);
+        }
+
+        /// <summary>The supplier quoted on purchase indents, by its name in any case.</summary>
+        public static Guid GetSupplierIDByName(string supplierName)
+        {
+            return GetID("select supplierid from fms_suppliermaster where upper(suppliername) = upper(trim(@p0)) limit 1", supplierName);
         }
 
         public static Guid GetCategoryID(string category)

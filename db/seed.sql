@@ -53,3 +53,5 @@ update officemaster set address = 'PLOT 14, SECTOR 44', branchtype = 'HEAD OFFIC
 update officemaster set address = '21 BARAKHAMBA ROAD, CONNAUGHT PLACE', branchtype = 'BRANCH', pincode = '110001',
     cityid = (select cityid from citymaster where citycode = 'NDL'),
     parentofficeid = (select officeid from officemaster where officecode = 'HO') where officecode = 'DEL';
+-- E1001 approves purchase indents (PIApprovalEmpCode) and signs in with password e1001pass.
+update employeemaster set password = md5('e1001pass') where employeecode = 'E1001';
