@@ -29,5 +29,56 @@ namespace CeaseFireLibrary
             return TransactionManager.ExecuteDataSet(@"select vendortypeid as ""VendorTypeID"", vendortype as ""Vendor Type"",
                 case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
         }
+
+        public static DataSet GetWorkstationMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select w.workstationid as ""WorkstationID"", w.wscode as ""WS Code"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", w.asset as ""Asset"", w.month as ""Month"", w.year as ""Year"",
+                w.areaname as ""Area Name"", w.subareaname as ""Sub Area Name"", w.remarks as ""Remarks"",
+                case when w.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_workstationmaster w join officemaster o on o.officeid = w.officeid order by o.officename, w.wscode");
+        }
+
+        /// <summary>The allocation rows (free ones too) of every branch for the head office, else of the user's office.</summary>
+        public static DataSet GetWorkstationAllocation(Guid officeID, Guid employeeID, bool isHeadOffice)
+        {
+            return TransactionManager.ExecuteDataSet(@"select a.workstationallocationid as ""WorkstationAllocationID"", w.wscode as ""WS Code"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"",
+                to_char(a.allocationdate, 'DD/MM/YYYY') as ""Allocation Date""
+                from fms_workstationallocation a join fms_workstationmaster w on w.workstationid = a.workstationid
+                join officemaster o on o.officeid = w.officeid left join employeemaster e on e.employeeid = a.employeeid
+                where @p1 or w.officeid = @p0 order by o.officename, w.wscode", officeID, isHeadOffice);
+        }
+
+        /// <summary>Workstations, allocated and free, per branch: every branch for a head-office user, else the user's own.</summary>
+        public static DataSet GetWSSummary(Guid officeID, Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                count(distinct w.workstationid) as ""Workstations"",
+                count(distinct case when a.employeeid is not null then w.workstationid end) as ""Allocated"",
+                count(distinct w.workstationid) - count(distinct case when a.employeeid is not null then w.workstationid end) as ""Free""
+                from fms_workstationmaster w join officemaster o on o.officeid = w.officeid
+                left join fms_workstationallocation a on a.workstationid = w.workstationid
+                where o.officeid = @p0 or exists (select 1 from officemaster h where h.officeid = @p0 and h.isheadoffice)
+                group by o.officename, o.officecode order by o.officename", officeID);
+        }
+
+        /// <summary>The assets of every branch for the head office, else of the user's office; dates as dd/MM/yyyy text.</summary>
+        public static DataSet GetAssetsManagement(Guid employeeID, Guid officeID, bool isHeadOffice)
+        {
+            return TransactionManager.ExecuteDataSet(@"select a.assetsid as ""AssetsID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                g.itemgroup as ""Assets Group"", a.assetscode as ""Assets Code"", a.assetsname as ""Assets Name"", a.qty as ""Qty"",
+                a.assetsmake as ""Assets Make"", a.assetsowner as ""Assets Owner"", a.status as ""Status"",
+                a.expectedrepairingcost as ""Expected Repairing Cost"", s.vendorname || ' [' || s.vendorcode || ']' as ""Supplier Name"",
+                a.billno as ""Bill No"", to_char(a.billdate, 'DD/MM/YYYY') as ""Bill Date"", a.value as ""Value"", a.remarks as ""Remarks"",
+                a.underwarranty as ""Under Warranty"", to_char(a.warrantyenddate, 'DD/MM/YYYY') as ""Warranty End Date"",
+                a.undermaintenance as ""Under Maintenance"", to_char(a.maintenanceenddate, 'DD/MM/YYYY') as ""Maintenance End Date"",
+                v.vendorname || ' [' || v.vendorcode || ']' as ""Vendor Name"", a.vendorphone as ""Vendor Phone"",
+                a.documentpath as ""AssetsImagePath"", case when a.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_assetsmanagement a join officemaster o on o.officeid = a.officeid
+                left join fms_itemgroupmaster g on g.itemgroupid = a.itemgroupid
+                left join fms_vendormaster s on s.vendorid = a.supplierid left join fms_vendormaster v on v.vendorid = a.vendorid
+                where @p1 or a.officeid = @p0 order by o.officename, a.assetscode", officeID, isHeadOffice);
+        }
     }
 }

@@ -20,5 +20,17 @@ namespace CeaseFireLibrary
         {
             return GetID("select employeeid from employeemaster where upper(employeecode) = upper(@p0)", employeeCode);
         }
+
+        public static Guid GetWorkstationID(Guid officeID, string wsCode)
+        {
+            object id = TransactionManager.ExecuteScalar("select workstationid from fms_workstationmaster where officeid = @p0 and upper(wscode) = upper(@p1)", officeID, wsCode);
+            return id == null ? Guid.Empty : (Guid)id;
+        }
+
+        /// <summary>The item group by its name, as the asset form shows it.</summary>
+        public static Guid GetItemGroupID(string itemGroup)
+        {
+            return GetID("select itemgroupid from fms_itemgroupmaster where upper(trim(itemgroup)) = upper(trim(@p0)) limit 1", itemGroup);
+        }
     }
 }

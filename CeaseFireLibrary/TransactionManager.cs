@@ -165,5 +165,11 @@ namespace CeaseFireLibrary
                 }
             }
         }
+
+        /// <summary>True when the employee already holds a workstation allocation.</summary>
+        public static bool IsEmployeeExistsIn_WSA(Guid employeeID)
+        {
+            return ExecuteScalar("select 1 from fms_workstationallocation where employeeid = @p0 limit 1", employeeID) != null;
+        }
     }
 }

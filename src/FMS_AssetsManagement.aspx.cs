@@ -57,7 +57,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
     {
         try
         {
-            if (string.IsNullOrEmpty(TellaVexLibrary.SessionManager.CompanyName))
+            if (string.IsNullOrEmpty(CeaseFireLibrary.SessionManager.CompanyName))
             {
                 Response.Redirect("~/LogIn.aspx");
             }
@@ -66,7 +66,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
 
             if (this.Page.IsPostBack == false)
             {
-                string menu = TellaVexLibrary.Helper.GetMenuName("FMS MANAGEMENT");
+                string menu = CeaseFireLibrary.Helper.GetMenuName("FMS MANAGEMENT");
                 if (!string.IsNullOrEmpty(menu))
                 {
                     lblheader.Text = menu;
@@ -96,7 +96,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
     {
         try
         {
-            vsMasterDataSet = TellaVexLibrary.InformationManager.GetAssetsManagement(TellaVexLibrary.SessionManager.EmployeeID, TellaVexLibrary.SessionManager.OfficeID, TellaVexLibrary.SessionManager.IsHeadOffice);
+            vsMasterDataSet = CeaseFireLibrary.InformationManager.GetAssetsManagement(CeaseFireLibrary.SessionManager.EmployeeID, CeaseFireLibrary.SessionManager.OfficeID, CeaseFireLibrary.SessionManager.IsHeadOffice);
         }
         catch (Exception exc)
         {
@@ -159,38 +159,38 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
     private void SetCtrlFocus()
     {
         // KeyField set onKeydown event and call to js function
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtBranchName, txtAssetsGroup);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtAssetsGroup, txtAssetsCode);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtAssetsCode, txtAssetsName);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtAssetsName, txtQty);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtQty, txtAssetsMake);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtBranchName, txtAssetsGroup);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtAssetsGroup, txtAssetsCode);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtAssetsCode, txtAssetsName);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtAssetsName, txtQty);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtQty, txtAssetsMake);
 
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToddlist(txtAssetsMake, ddlAssetsOwner);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesddlToddl(ddlAssetsOwner, ddlStatus);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesddlistToTxtBox(ddlStatus, txtExpectedRepairingCost);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToddlist(txtAssetsMake, ddlAssetsOwner);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesddlToddl(ddlAssetsOwner, ddlStatus);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesddlistToTxtBox(ddlStatus, txtExpectedRepairingCost);
 
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtExpectedRepairingCost, txtSupplierName);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtSupplierName, txtBillNo);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtBillNo, txtBillDate);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtBillDate, txtValue);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtValue, txtRemarks);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtExpectedRepairingCost, txtSupplierName);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtSupplierName, txtBillNo);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtBillNo, txtBillDate);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtBillDate, txtValue);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtValue, txtRemarks);
 
         //Focus not on FileUpload
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToddlist(txtRemarks, ddlUnderWarranty);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesddlistToTxtBox(ddlUnderWarranty, txtWarrantyEndDate);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToddlist(txtWarrantyEndDate, ddlUnderMaintenance);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesddlistToTxtBox(ddlUnderMaintenance, txtMaintenanceEndDate);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToddlist(txtRemarks, ddlUnderWarranty);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesddlistToTxtBox(ddlUnderWarranty, txtWarrantyEndDate);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToddlist(txtWarrantyEndDate, ddlUnderMaintenance);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesddlistToTxtBox(ddlUnderMaintenance, txtMaintenanceEndDate);
 
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtMaintenanceEndDate, txtVendorName);
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtVendorName, txtVendorPhone);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtMaintenanceEndDate, txtVendorName);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToTxtBox(txtVendorName, txtVendorPhone);
 
         if (htmlSave.Visible == true)
         {
-            TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToHtmlBtn(txtVendorPhone, htmlSave);
+            CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToHtmlBtn(txtVendorPhone, htmlSave);
         }
-        else TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToHtmlBtn(txtVendorPhone, htmlUpdate);
+        else CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToHtmlBtn(txtVendorPhone, htmlUpdate);
 
-        TellaVexLibrary.EnterKeyHelper.AddAttributesTxtBoxToButton(txtSearch, btnSearch);
+        CeaseFireLibrary.EnterKeyHelper.AddAttributesTxtBoxToButton(txtSearch, btnSearch);
     }
     #endregion
     #region Control Clear
@@ -246,7 +246,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 return;
             }
 
-            Guid ItemGroupID = TellaVexLibrary.PKMaster.GetItemGroupID(txtAssetsGroup.Text);
+            Guid ItemGroupID = CeaseFireLibrary.PKMaster.GetItemGroupID(txtAssetsGroup.Text);
             if (ItemGroupID == Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Check Assets Group !");
@@ -254,21 +254,21 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 return;
             }
 
-            Guid OfficeID = TellaVexLibrary.PKMaster.GetOfficeID(TellaVexLibrary.Helper.GetCode(txtBranchName.Text));
+            Guid OfficeID = CeaseFireLibrary.PKMaster.GetOfficeID(CeaseFireLibrary.Helper.GetCode(txtBranchName.Text));
             if (OfficeID == System.Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Enter Branch Name !");
                 txtBranchName.Focus();
                 return;
             }
-            Guid SupplierID = TellaVexLibrary.PKMaster.GetVendorID(TellaVexLibrary.Helper.GetCode(txtSupplierName.Text));
+            Guid SupplierID = CeaseFireLibrary.PKMaster.GetVendorID(CeaseFireLibrary.Helper.GetCode(txtSupplierName.Text));
             if (SupplierID == System.Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Enter Supplier Name !");
                 txtSupplierName.Focus();
                 return;
             }
-            Guid VendorID = TellaVexLibrary.PKMaster.GetVendorID(TellaVexLibrary.Helper.GetCode(txtVendorName.Text));
+            Guid VendorID = CeaseFireLibrary.PKMaster.GetVendorID(CeaseFireLibrary.Helper.GetCode(txtVendorName.Text));
             if (VendorID == System.Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Enter Vendor Name !");
@@ -279,7 +279,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             DateTime dateTime = DateTime.Now;
             if (string.IsNullOrEmpty(txtBillDate.Text) == false)
             {
-                dateTime = TellaVexLibrary.GenericConversion.ConvertToDateTime(txtBillDate.Text);
+                dateTime = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtBillDate.Text);
                 if (dateTime.Date == DateTime.MinValue.Date)
                 {
                     MessageBox.Show(Message.MessageType.Critical, "Please Check Bill Date !");
@@ -306,7 +306,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             DateTime ewarrantyendDate = DateTime.Now;
             if (string.IsNullOrEmpty(txtWarrantyEndDate.Text) == false)
             {
-                ewarrantyendDate = TellaVexLibrary.GenericConversion.ConvertToDateTime(txtWarrantyEndDate.Text);
+                ewarrantyendDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtWarrantyEndDate.Text);
                 if (ewarrantyendDate.Date == DateTime.MinValue.Date)
                 {
                     MessageBox.Show(Message.MessageType.Critical, "Please Check Warranty End Date !");
@@ -334,7 +334,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             DateTime emaintenanceendDate = DateTime.Now;
             if (string.IsNullOrEmpty(txtMaintenanceEndDate.Text) == false)
             {
-                emaintenanceendDate = TellaVexLibrary.GenericConversion.ConvertToDateTime(txtMaintenanceEndDate.Text);
+                emaintenanceendDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtMaintenanceEndDate.Text);
                 if (emaintenanceendDate.Date == DateTime.MinValue.Date)
                 {
                     MessageBox.Show(Message.MessageType.Critical, "Please Check Maintenance End Date !");
@@ -351,7 +351,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
 
 
 
-            DataRow dRow = TellaVexLibrary.TransactionManager.CreateDataRow("FMS_AssetsManagement");
+            DataRow dRow = CeaseFireLibrary.TransactionManager.CreateDataRow("FMS_AssetsManagement");
             dRow["AssetsID"] = System.Guid.NewGuid();
             dRow["OfficeID"] = OfficeID;
             dRow["ItemGroupID"] = ItemGroupID;
@@ -391,7 +391,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                     {
                         System.IO.Directory.CreateDirectory(imageSavePath);
                     }
-                    string userDefiendName = TellaVexLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + imageName;
+                    string userDefiendName = CeaseFireLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + imageName;
                     string fullPathSave = imageSavePath + "\\" + userDefiendName;
                     if (!IsInFolder(imageSavePath, fullPathSave))
                     {
@@ -429,7 +429,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             dRow["VendorPhone"] = txtVendorPhone.Text.Trim();
             dRow["IsActive"] = true;
 
-            TellaVexLibrary.TransactionManager.Save(dRow, "FMS_AssetsManagement");
+            CeaseFireLibrary.TransactionManager.Save(dRow, "FMS_AssetsManagement");
 
             MessageBox.Show(Message.MessageType.Information, "Record added successfully !");
 
@@ -480,7 +480,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 return;
             }
 
-            Guid ItemGroupID = TellaVexLibrary.PKMaster.GetItemGroupID(txtAssetsGroup.Text);
+            Guid ItemGroupID = CeaseFireLibrary.PKMaster.GetItemGroupID(txtAssetsGroup.Text);
             if (ItemGroupID == Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Check Assets Group !");
@@ -488,21 +488,21 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 return;
             }
 
-            Guid OfficeID = TellaVexLibrary.PKMaster.GetOfficeID(TellaVexLibrary.Helper.GetCode(txtBranchName.Text));
+            Guid OfficeID = CeaseFireLibrary.PKMaster.GetOfficeID(CeaseFireLibrary.Helper.GetCode(txtBranchName.Text));
             if (OfficeID == System.Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Enter Branch Name !");
                 txtBranchName.Focus();
                 return;
             }
-            Guid SupplierID = TellaVexLibrary.PKMaster.GetVendorID(TellaVexLibrary.Helper.GetCode(txtSupplierName.Text));
+            Guid SupplierID = CeaseFireLibrary.PKMaster.GetVendorID(CeaseFireLibrary.Helper.GetCode(txtSupplierName.Text));
             if (SupplierID == System.Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Enter Supplier Name !");
                 txtSupplierName.Focus();
                 return;
             }
-            Guid VendorID = TellaVexLibrary.PKMaster.GetVendorID(TellaVexLibrary.Helper.GetCode(txtVendorName.Text));
+            Guid VendorID = CeaseFireLibrary.PKMaster.GetVendorID(CeaseFireLibrary.Helper.GetCode(txtVendorName.Text));
             if (VendorID == System.Guid.Empty)
             {
                 MessageBox.Show(Message.MessageType.Critical, "Please Enter Vendor Name !");
@@ -513,7 +513,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             DateTime dateTime = DateTime.Now;
             if (string.IsNullOrEmpty(txtBillDate.Text) == false)
             {
-                dateTime = TellaVexLibrary.GenericConversion.ConvertToDateTime(txtBillDate.Text);
+                dateTime = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtBillDate.Text);
                 if (dateTime.Date == DateTime.MinValue.Date)
                 {
                     MessageBox.Show(Message.MessageType.Critical, "Please Check Bill Date !");
@@ -540,7 +540,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             DateTime ewarrantyendDate = DateTime.Now;
             if (string.IsNullOrEmpty(txtWarrantyEndDate.Text) == false)
             {
-                ewarrantyendDate = TellaVexLibrary.GenericConversion.ConvertToDateTime(txtWarrantyEndDate.Text);
+                ewarrantyendDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtWarrantyEndDate.Text);
                 if (ewarrantyendDate.Date == DateTime.MinValue.Date)
                 {
                     MessageBox.Show(Message.MessageType.Critical, "Please Check Warranty End Date !");
@@ -568,7 +568,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             DateTime emaintenanceendDate = DateTime.Now;
             if (string.IsNullOrEmpty(txtMaintenanceEndDate.Text) == false)
             {
-                emaintenanceendDate = TellaVexLibrary.GenericConversion.ConvertToDateTime(txtMaintenanceEndDate.Text);
+                emaintenanceendDate = CeaseFireLibrary.GenericConversion.ConvertToDateTime(txtMaintenanceEndDate.Text);
                 if (emaintenanceendDate.Date == DateTime.MinValue.Date)
                 {
                     MessageBox.Show(Message.MessageType.Critical, "Please Check Maintenance End Date !");
@@ -583,7 +583,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 }
             }
            
-            DataRow dRow = TellaVexLibrary.InformationManager.GetDataRow("FMS_AssetsManagement", "AssetsID", vsMasterID.ToString());
+            DataRow dRow = CeaseFireLibrary.InformationManager.GetDataRow("FMS_AssetsManagement", "AssetsID", vsMasterID.ToString());
             dRow["OfficeID"] = OfficeID;
             dRow["ItemGroupID"] = ItemGroupID;
             dRow["AssetsCode"] = txtAssetsCode.Text.Trim().ToUpper();
@@ -622,7 +622,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                     {
                         System.IO.Directory.CreateDirectory(imageSavePath);
                     }
-                    string userDefiendName = TellaVexLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + imageName;
+                    string userDefiendName = CeaseFireLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + imageName;
                     string fullPathSave = imageSavePath + "\\" + userDefiendName;
                     if (!IsInFolder(imageSavePath, fullPathSave))
                     {
@@ -660,7 +660,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             dRow["VendorPhone"] = txtVendorPhone.Text.Trim().ToUpper();
             dRow["IsActive"] = chkIsActive.Checked;
 
-            TellaVexLibrary.TransactionManager.Update(dRow, "FMS_AssetsManagement");
+            CeaseFireLibrary.TransactionManager.Update(dRow, "FMS_AssetsManagement");
 
 
                 MessageBox.Show(Message.MessageType.Information, "Record updated successfully !");
@@ -718,7 +718,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
         try
         {
             LinkButton lbtn = sender as LinkButton;
-            vsMasterID = TellaVexLibrary.GenericConversion.ConvertToGUID(lbtn.CommandArgument);
+            vsMasterID = CeaseFireLibrary.GenericConversion.ConvertToGUID(lbtn.CommandArgument);
             ViewRecord();
 
             htmlSave.Visible = false;
@@ -900,9 +900,9 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                     dtExport.Rows[i]["SL#"] = i + 1;
                 }
 
-                TellaVexLibrary.Helper.DeleteColumn(dtExport, "AssetsID");
-                TellaVexLibrary.Helper.DeleteColumn(dtExport, "AssetsImagePath");
-                TellaVexLibrary.ExportToExcel.ConvertDtToExcel(dtExport, "AssetsMaster", "");
+                CeaseFireLibrary.Helper.DeleteColumn(dtExport, "AssetsID");
+                CeaseFireLibrary.Helper.DeleteColumn(dtExport, "AssetsImagePath");
+                CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(dtExport, "AssetsMaster", "");
             }
         }
         catch (Exception)
