@@ -79,6 +79,8 @@ namespace CeaseFireLibrary
                 left join fms_itemgroupmaster g on g.itemgroupid = a.itemgroupid
                 left join fms_vendormaster s on s.vendorid = a.supplierid left join fms_vendormaster v on v.vendorid = a.vendorid
                 where @p1 or a.officeid = @p0 order by o.officename, a.assetscode", officeID, isHeadOffice);
+        }
+
         public static DataSet GetItemMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select i.itemid as ""ItemID"", i.itemcode as ""Item Code"", i.itemname as ""Item Name"",

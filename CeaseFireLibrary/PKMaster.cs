@@ -32,6 +32,7 @@ namespace CeaseFireLibrary
         {
             return GetID("select itemgroupid from fms_itemgroupmaster where upper(trim(itemgroup)) = upper(trim(@p0)) limit 1", itemGroup);
         }
+
         public static Guid GetVendorID(string vendorCode)
         {
             return GetID("select vendorid from fms_vendormaster where upper(vendorcode) = upper(trim(@p0)) limit 1", vendorCode);
