@@ -83,6 +83,9 @@ create table fms_assetsmanagement (
     maintenanceenddate timestamp,
     vendorid uuid,
     vendorphone varchar(50),
+    isactive boolean not null default true
+);
+
 -- States carry their two-digit GST code; cities belong to a state.
 create table statemaster (
     stateid uuid primary key,
