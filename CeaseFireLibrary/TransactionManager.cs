@@ -273,6 +273,10 @@ namespace CeaseFireLibrary
         {
             return ExecuteNonQuery(tran, @"update fms_stock set stockqty = stockqty - @p2, updatedby = @p3, updatedon = now()
                 where officeid = @p0 and itemid = @p1 and stockqty >= @p2", OfficeID, ItemID, IssueQty, UpdatedBy) > 0;
+        /// <summary>True when the employee already holds a workstation allocation.</summary>
+        public static bool IsEmployeeExistsIn_WSA(Guid employeeID)
+        {
+            return ExecuteScalar("select 1 from fms_workstationallocation where employeeid = @p0 limit 1", employeeID) != null;
         }
     }
 }
