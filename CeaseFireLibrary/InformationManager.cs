@@ -30,6 +30,147 @@ namespace CeaseFireLibrary
                 case when isactive then 'YES' else 'NO' end as ""Active"" from fms_vendortypemaster order by vendortype");
         }
 
+        /// <summary>Every virtual audit request, newest first.</summary>
+        public static DataSet GetVirtualAuditRequest()
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.virtualauditrequestid as ""VirtualAuditRequestID"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", r.areaname as ""Area Name"",
+                to_char(r.auditcompletiondate, 'DD/MM/YYYY') as ""Audit Completion Date"", r.auditcompletiontime as ""Audit Completion Time"",
+                case when r.isimagerequired then 'YES' else 'NO' end as ""Image Required"",
+                case when r.isvideorequired then 'YES' else 'NO' end as ""Video Required"", r.remarks as ""Remarks"",
+                to_char(r.requesteddatetime, 'DD/MM/YYYY HH24:MI') as ""Requested Date Time"",
+                case when r.imagepath is null and r.videopath is null and r.auditorremarks is null then 'PENDING' else 'ANSWERED' end as ""Status""
+                from fms_virtualauditrequest r join officemaster o on o.officeid = r.officeid order by r.requesteddatetime desc");
+        }
+
+        /// <summary>The requests not yet answered for the branch of this employee.</summary>
+        public static DataSet GetVirtualAudit(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.virtualauditrequestid as ""VirtualAuditRequestID"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", o.officename as ""Office Name"", r.areaname as ""Area Name"",
+                to_char(r.auditcompletiondate, 'DD/MM/YYYY') as ""Audit Completion Date"", r.auditcompletiontime as ""Audit Completion Time"",
+                case when r.isimagerequired then 'YES' else 'NO' end as ""Image Required"",
+                case when r.isvideorequired then 'YES' else 'NO' end as ""Video Required"", r.remarks as ""Remarks"",
+                to_char(r.requesteddatetime, 'DD/MM/YYYY HH24:MI') as ""Requested Date Time""
+                from fms_virtualauditrequest r join officemaster o on o.officeid = r.officeid
+                join employeemaster e on e.officeid = r.officeid and e.employeeid = @p0
+                where r.imagepath is null and r.videopath is null and r.auditorremarks is null
+                order by r.auditcompletiondate, r.requesteddatetime", employeeID);
+        }
+
+        public static DataSet GetComplaintHandlers()
+        {
+            return TransactionManager.ExecuteDataSet(@"select h.complainthandlerid as ""ComplaintHandlerID"", d.departmentname as ""Department Name"",
+                e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"", h.emailid as ""Email ID"", h.mobile as ""Mobile"",
+                case when h.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_complainthandlers h join departmentmaster d on d.departmentid = h.departmentid
+                join employeemaster e on e.employeeid = h.employeeid order by d.departmentname, e.employeename");
+        }
+
+        /// <summary>The categories to rate for a skill type: those of its active skills.</summary>
+        public static DataSet FMS_Get_JobSkillRating(string skillType)
+        {
+            return TransactionManager.ExecuteDataSet(@"select distinct c.categoryid as ""CategoryID"", c.category as ""Category""
+                from fms_skillmaster s join fms_categorymaster c on c.categoryid = s.categoryid
+                where s.isactive and upper(s.skilltype) = upper(@p0) order by c.category", skillType);
+        }
+
+        /// <summary>Audit plans: all for the head office, else those of the office or the employee.</summary>
+        public static DataSet GetAuditPlanner(Guid employeeID, Guid officeID, bool isHeadOffice)
+        {
+            return TransactionManager.ExecuteDataSet(@"select p.auditplannerid as ""AuditPlannerID"", e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"",
+                o.officename || ' [' || o.officecode || ']' as ""Branch Name"", to_char(p.visitstartdate, 'DD/MM/YYYY') as ""Visit Start Date"",
+                to_char(p.visitenddate, 'DD/MM/YYYY') as ""Visit End Date"", p.remarks as ""Remarks"",
+                case when p.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_auditplanner p join employeemaster e on e.employeeid = p.employeeid join officemaster o on o.officeid = p.officeid
+                where @p2 or p.officeid = @p1 or p.employeeid = @p0 order by p.visitstartdate desc, e.employeename", employeeID, officeID, isHeadOffice);
+        }
+
+        /// <summary>The active plans of this auditor not audited yet.</summary>
+        public static DataSet GetAuditPlanner(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select p.auditplannerid as ""AuditPlannerID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                to_char(p.visitstartdate, 'DD/MM/YYYY') as ""Visit Start Date"", to_char(p.visitenddate, 'DD/MM/YYYY') as ""Visit End Date"", p.remarks as ""Remarks""
+                from fms_auditplanner p join officemaster o on o.officeid = p.officeid
+                where p.employeeid = @p0 and p.isactive and not p.isauditdone order by p.visitstartdate, o.officename", employeeID);
+        }
+
+        public static DataSet GetAuditorMappingWithBranches()
+        {
+            return TransactionManager.ExecuteDataSet(@"select m.mappingid as ""MappingID"", o.officename || ' [' || o.officecode || ']' as ""Office Name"",
+                e.employeename || ' [' || e.employeecode || ']' as ""Employee Name"", case when m.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_auditormappingwithbranches m join officemaster o on o.officeid = m.officeid join employeemaster e on e.employeeid = m.employeeid
+                order by o.officename, e.employeename");
+        }
+
+        /// <summary>The offices an auditor is actively mapped to.</summary>
+        public static DataSet GetOfficeFromAuditorMappingWithBranches(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select o.officeid as ""OfficeID"", o.officename || ' [' || o.officecode || ']' as ""OfficeName""
+                from officemaster o where o.officeid in (select officeid from fms_auditormappingwithbranches where employeeid = @p0 and isactive)
+                order by o.officename", employeeID);
+        }
+
+        /// <summary>The active checklist points of the FMS audit.</summary>
+        public static DataSet GetFMSAuditChecklist()
+        {
+            return GetChecklist("FMS AUDIT");
+        }
+
+        /// <summary>The active checklist points of the supervisor audit, the required flags as "*".</summary>
+        public static DataSet GetSupervisorAuditChecklist()
+        {
+            return GetChecklist("SUPERVISOR AUDIT");
+        }
+
+        private static DataSet GetChecklist(string auditType)
+        {
+            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.auditactivitydescription as ""Audit Description"",
+                case when a.isremarksrequired then '*' else '' end as ""IsRemarksRequired"", case when a.isimagerequired then '*' else '' end as ""IsImageRequired"",
+                case when a.isvideorequired then '*' else '' end as ""IsVideoRequired""
+                from fms_auditchecklistmaster a where a.isactive and upper(a.audittype) = @p0 order by a.auditactivitydescription", auditType);
+        }
+
+        /// <summary>The open supervisor-audit requests of this supervisor.</summary>
+        public static DataSet GetSupervisiorAuditRequest(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select r.supervisorauditrequestid as ""SupervisorAuditRequestID"", o.officename || ' [' || o.officecode || ']' as ""Branch Name"",
+                to_char(r.requestdate, 'DD/MM/YYYY') as ""Request Date""
+                from fms_supervisorauditrequest r join officemaster o on o.officeid = r.officeid
+                where r.employeeid = @p0 and not r.isclosed order by r.requestdate", employeeID);
+        }
+
+        public static DataSet GetItemMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select i.itemid as ""ItemID"", i.itemcode as ""Item Code"", i.itemname as ""Item Name"",
+                g.itemgroup as ""Item Group"", i.itemtype as ""Item Type"", i.itemmaxpurchaserate as ""Max Rate"", i.minimumqty as ""Minimum Qty"",
+                case when i.isallowpurchaselocally then 'YES' else 'NO' end as ""Purchase Locally"",
+                case when i.isgstapplicable then 'YES' else 'NO' end as ""GST Applicable"", i.gstpercentage as ""GST Percentage"",
+                i.hsncode as ""HSN Code"", i.itemimagepath as ""ItemImagePath"", case when i.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_itemmaster i left join fms_itemgroupmaster g on g.itemgroupid = i.itemgroupid order by i.itemcode");
+        }
+
+        public static DataSet GetVendorMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select v.vendorid as ""VendorID"", v.vendorcode as ""Vendor Code"", v.vendorname as ""Vendor Name"",
+                t.vendortype as ""Vendor Type"", v.address as ""Address"", c.cityname || ' [' || c.citycode || ']' as ""City"", s.statename as ""State"",
+                v.phone as ""Phone"", v.gstno as ""GST No"", case when v.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_vendormaster v left join fms_vendortypemaster t on t.vendortypeid = v.vendortypeid
+                left join citymaster c on c.cityid = v.cityid left join statemaster s on s.stateid = c.stateid order by v.vendorname");
+        }
+
+        public static DataSet GetAuditChecklistMaster()
+        {
+            return TransactionManager.ExecuteDataSet(@"select a.auditchecklistmasterid as ""AuditChecklistMasterID"", a.audittype as ""Audit Type"",
+                c.category as ""Category"", a.auditdescription as ""Audit Description"", r.activityrecurrence as ""Activity Recurrence"",
+                case when a.isimagerequired then 'YES' else 'NO' end as ""Image Required"",
+                case when a.isvideorequired then 'YES' else 'NO' end as ""Video Required"",
+                case when a.isremarksrequired then 'YES' else 'NO' end as ""Remarks Required"",
+                case when a.isactive then 'YES' else 'NO' end as ""Active""
+                from fms_auditchecklistmaster a left join fms_categorymaster c on c.categoryid = a.categoryid
+                left join fms_activityrecurrencemaster r on r.activityrecurrenceid = a.activityrecurrenceid order by a.audittype, a.auditdescription");
+        }
+
         public static DataSet GetBillTypeMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select billtypeid as ""BillTypeID"", billtype as ""Bill Type"",

@@ -165,5 +165,37 @@ namespace CeaseFireLibrary
                 }
             }
         }
+
+        /// <summary>Records a virtual audit request for a branch area, by the requesting employee, now.</summary>
+        public static bool FMS_Save_VirtualAudit(Guid officeID, string areaName, DateTime auditCompletionDate, string auditCompletionTime,
+            bool isImageRequired, bool isVideoRequired, string remarks, Guid requestedBy)
+        {
+            return ExecuteNonQuery(null, @"insert into fms_virtualauditrequest (virtualauditrequestid, officeid, areaname, auditcompletiondate,
+                auditcompletiontime, isimagerequired, isvideorequired, remarks, requestedby, requesteddatetime)
+                values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, now())", Guid.NewGuid(), officeID, areaName, auditCompletionDate,
+                auditCompletionTime, isImageRequired, isVideoRequired, remarks, requestedBy) > 0;
+        }
+
+        /// <summary>Inserts every row of the table inside the transaction.</summary>
+        public static bool SaveThroughSQLBulkCopy(DataTable table, string tableName, DbTransaction tran)
+        {
+            foreach (DataRow row in table.Rows)
+                if (!Save(row, tableName, tran)) return false;
+            return true;
+        }
+
+        /// <summary>Marks the audit plan as audited by this employee.</summary>
+        public static bool FMS_Update_AuditPlanner(Guid auditPlannerID, Guid employeeID)
+        {
+            return ExecuteNonQuery(null, "update fms_auditplanner set isauditdone = true, auditdoneby = @p1, auditdoneon = now() where auditplannerid = @p0",
+                auditPlannerID, employeeID) > 0;
+        }
+
+        /// <summary>Closes the supervisor-audit request, done by this employee.</summary>
+        public static bool FMS_Update_SupervisorAuditRequest(Guid requestID, Guid employeeID)
+        {
+            return ExecuteNonQuery(null, "update fms_supervisorauditrequest set isclosed = true, closedby = @p1, closedon = now() where supervisorauditrequestid = @p0",
+                requestID, employeeID) > 0;
+        }
     }
 }

@@ -47,6 +47,179 @@ create table fms_fmsrequest (
     isupdated boolean not null default false
 );
 
+create table departmentmaster (
+    departmentid uuid primary key,
+    departmentname varchar(200) not null unique,
+    isactive boolean not null default true
+);
+
+create table fms_virtualauditrequest (
+    virtualauditrequestid uuid primary key,
+    officeid uuid not null references officemaster,
+    areaname varchar(200) not null,
+    auditcompletiondate timestamp not null,
+    auditcompletiontime varchar(50),
+    isimagerequired boolean not null default false,
+    isvideorequired boolean not null default false,
+    remarks varchar(1000),
+    requestedby uuid references employeemaster,
+    requesteddatetime timestamp not null default now(),
+    imagepath varchar(500),
+    videopath varchar(500),
+    auditorremarks varchar(1000)
+);
+
+create table fms_complainthandlers (
+    complainthandlerid uuid primary key,
+    departmentid uuid not null references departmentmaster,
+    employeeid uuid not null references employeemaster,
+    emailid varchar(200) not null,
+    mobile varchar(50),
+    isactive boolean not null default true
+);
+
+create table fms_jobskillratingsummary (
+    jobskillratingsummaryid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid references employeemaster,
+    auditby uuid references employeemaster,
+    auditdate timestamp not null,
+    skilltype varchar(100) not null,
+    employeetype varchar(50) not null,
+    tpemployeename varchar(200)
+);
+
+create table fms_jobskillratingdetail (
+    jobskillratingdetailid uuid primary key,
+    jobskillratingsummaryid uuid not null references fms_jobskillratingsummary,
+    categoryid uuid not null,
+    rating integer not null default 0,
+    yes_no varchar(10),
+    remarks varchar(1000),
+    createdby uuid,
+    createdon timestamp
+);
+create table fms_auditplanner (
+    auditplannerid uuid primary key,
+    employeeid uuid not null references employeemaster,
+    officeid uuid not null references officemaster,
+    visitstartdate timestamp not null,
+    visitenddate timestamp not null,
+    remarks varchar(500),
+    isactive boolean not null default true,
+    isauditdone boolean not null default false,
+    auditdoneby uuid,
+    auditdoneon timestamp
+);
+
+create table fms_auditormappingwithbranches (
+    mappingid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    isactive boolean not null default true
+);
+
+create table fms_auditsummary (
+    fmsauditsummaryid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    auditdate timestamp not null
+);
+
+create table fms_auditdeteil (
+    fmsauditdeteilid uuid primary key,
+    fmsauditsummaryid uuid not null references fms_auditsummary,
+    auditchecklistmasterid uuid not null,
+    yes_no varchar(10),
+    rating integer,
+    remarks text,
+    createdby uuid,
+    createdon timestamp
+);
+
+create table fms_supervisorauditrequest (
+    supervisorauditrequestid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    requestdate timestamp not null default now(),
+    isclosed boolean not null default false,
+    closedby uuid,
+    closedon timestamp
+);
+
+create table fms_supervisorauditsummary (
+    fmssupervisorauditsummaryid uuid primary key,
+    officeid uuid not null references officemaster,
+    employeeid uuid not null references employeemaster,
+    auditdate timestamp not null
+);
+
+create table fms_supervisorauditdetail (
+    fmssupervisorauditdetailid uuid primary key,
+    fmssupervisorauditsummaryid uuid not null references fms_supervisorauditsummary,
+    auditchecklistmasterid uuid not null,
+    yes_no varchar(10),
+    remarks text,
+    imagepath varchar(300),
+    videopath varchar(300),
+    createdby uuid,
+    createdon timestamp
+-- States carry their two-digit GST code; cities belong to a state.
+create table statemaster (
+    stateid uuid primary key,
+    statecode varchar(2) not null unique,
+    statename varchar(100) not null unique
+);
+
+create table citymaster (
+    cityid uuid primary key,
+    stateid uuid not null references statemaster,
+    citycode varchar(20) not null unique,
+    cityname varchar(100) not null
+);
+
+create table fms_activityrecurrencemaster (
+    activityrecurrenceid uuid primary key,
+    activityrecurrence varchar(50) not null unique
+);
+
+create table fms_itemmaster (
+    itemid uuid primary key,
+    itemcode varchar(50) not null,
+    itemname varchar(200) not null,
+    itemgroupid uuid not null,
+    itemtype varchar(50),
+    itemmaxpurchaserate numeric(18,2) not null default 0,
+    minimumqty integer not null default 0,
+    isallowpurchaselocally boolean not null default false,
+    isgstapplicable boolean not null default false,
+    gstpercentage numeric(18,2) not null default 0,
+    hsncode varchar(200),
+    itemimagepath varchar(500),
+    isactive boolean not null default true
+);
+
+create table fms_vendormaster (
+    vendorid uuid primary key,
+    vendortypeid uuid not null references fms_vendortypemaster,
+    vendorcode varchar(50) not null,
+    vendorname varchar(200) not null,
+    address varchar(500),
+    cityid uuid not null references citymaster,
+    phone varchar(50),
+    gstno varchar(50),
+    isactive boolean not null default true
+);
+
+create table fms_auditchecklistmaster (
+    auditchecklistmasterid uuid primary key,
+    audittype varchar(50) not null,
+    categoryid uuid not null,
+    auditdescription varchar(500) not null,
+    activityrecurrenceid uuid not null references fms_activityrecurrencemaster,
+    isimagerequired boolean not null default false,
+    isvideorequired boolean not null default false,
+    isremarksrequired boolean not null default false,
 create table fms_billtypemaster (
     billtypeid uuid primary key,
     billtype varchar(200) not null,
