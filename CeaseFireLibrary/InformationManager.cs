@@ -201,5 +201,64 @@ namespace CeaseFireLibrary
                 s.skilldescription as ""Skill Description"", s.impact as ""Impact"", case when s.isactive then 'YES' else 'NO' end as ""Active""
                 from fms_skillmaster s join fms_categorymaster c on c.categoryid = s.categoryid order by s.skilltype, c.category");
         }
+
+        /// <summary>The voice-of-customer entries this employee raised, newest first.</summary>
+        public static DataSet GetVoiceOfCustomer(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select v.vocid as ""VOCID"", d.departmentname as ""Department Name"",
+                coalesce(v.caseno, '') as ""Case No"", v.type as ""Type"", v.priority as ""Priority"", to_char(v.date, 'DD/MM/YYYY') as ""Date"",
+                v.remarks as ""Remarks"", coalesce(s.vocstatus, '') as ""Status"", a.employeename || ' [' || a.employeecode || ']' as ""Assign To""
+                from fms_voiceofcustomer v join departmentmaster d on d.departmentid = v.departmentid
+                left join fms_vocstatusmaster s on s.vocstatusid = v.vocstatusid left join employeemaster a on a.employeeid = v.assignto
+                where v.employeeid = @p0 order by v.date desc, v.caseno desc", employeeID);
+        }
+
+        /// <summary>The VOC cases (entries with a case number) this employee opened or that are assigned to them, in any office.</summary>
+        public static DataSet GetVOCSummary(Guid officeID, Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select v.vocid as ""VOCID"", v.caseno as ""Case No"", d.departmentname as ""Department Name"",
+                v.type as ""Type"", v.priority as ""Priority"", to_char(v.date, 'DD/MM/YYYY') as ""Date"", e.employeename as ""Employee Name"",
+                s.vocstatus as ""Status"", v.laststatusremarks as ""Last Status Remarks"", a.employeename || ' [' || a.employeecode || ']' as ""Assign To""
+                from fms_voiceofcustomer v join departmentmaster d on d.departmentid = v.departmentid join employeemaster e on e.employeeid = v.employeeid
+                left join fms_vocstatusmaster s on s.vocstatusid = v.vocstatusid left join employeemaster a on a.employeeid = v.assignto
+                where v.caseno is not null and (v.employeeid = @p0 or v.assignto = @p0) order by v.date desc, v.caseno desc", employeeID);
+        }
+
+        public static DataSet GetVOCStatusUpdation()
+        {
+            return TransactionManager.ExecuteDataSet(@"select vocstatusid as ""VOCStatusID"", vocstatus as ""VOCStatus"" from fms_vocstatusmaster order by sortorder");
+        }
+
+        /// <summary>The employees along this employee's reporting line: the one they report to and those who report to them.</summary>
+        public static DataSet GetEmployeeByReporting(Guid employeeID)
+        {
+            return TransactionManager.ExecuteDataSet(@"select e.employeename || ' [' || e.employeecode || ']' as ""AssignTo"" from employeemaster e
+                where e.isactive and (e.employeeid = (select reportingto from employeemaster where employeeid = @p0) or e.reportingto = @p0)
+                order by e.employeename", employeeID);
+        }
+
+        public static DataSet GetActiveRole()
+        {
+            return TransactionManager.ExecuteDataSet(@"select roleid as ""RoleID"", rolename as ""RoleName"" from rolemaster where isactive order by rolename");
+        }
+
+        public static DataSet GetRoleWiseTagPermission()
+        {
+            return TransactionManager.ExecuteDataSet(@"select p.rolewisetagpermissionid as ""RoleWiseTagPermissionID"", r.rolename as ""Role Name"",
+                case when p.pendingpi then 'YES' else 'NO' end as ""Pending PI"", case when p.pendingpo then 'YES' else 'NO' end as ""Pending PO"",
+                case when p.voc then 'YES' else 'NO' end as ""Feedback/Suggestion"",
+                case when p.itemminimumlevel then 'YES' else 'NO' end as ""Item Minimum Level"", case when p.fmsaudit then 'YES' else 'NO' end as ""FMS Audit"",
+                case when p.supervisoraudit then 'YES' else 'NO' end as ""Supervisor Audit"", case when p.virtualaudit then 'YES' else 'NO' end as ""Virtual Audit"",
+                case when p.supervisorauditchart then 'YES' else 'NO' end as ""Supervisor Audit Chart"",
+                case when p.jobskillauditchart then 'YES' else 'NO' end as ""Job Skill Audit Chart""
+                from fms_rolewisetagpermission p join rolemaster r on r.roleid = p.roleid order by r.rolename");
+        }
+
+        public static DataSet GetFMSLibrary()
+        {
+            return TransactionManager.ExecuteDataSet(@"select fmslibraryid as ""FMSLibraryID"", documentname as ""Document Name"", documenttype as ""Document Type"",
+                documentdetails as ""Document Details"", to_char(uploaddate, 'DD/MM/YYYY') as ""Date"", filepath as ""FilePath""
+                from fms_library order by uploaddate desc, documentname");
+        }
     }
 }

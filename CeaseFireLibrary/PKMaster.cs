@@ -68,5 +68,16 @@ namespace CeaseFireLibrary
         {
             return GetID("select categoryid from fms_categorymaster where upper(category) = upper(@p0)", category);
         }
+
+        /// <summary>The employee who handles the department's complaints (an active mapping).</summary>
+        public static Guid GetComplaintHandlers_EmployeeID(Guid departmentID)
+        {
+            return GetID("select employeeid from fms_complainthandlers where departmentid = @p0 and isactive limit 1", departmentID);
+        }
+
+        public static Guid GetVOCStatusID(string vocStatus)
+        {
+            return GetID("select vocstatusid from fms_vocstatusmaster where upper(vocstatus) = upper(trim(@p0))", vocStatus);
+        }
     }
 }

@@ -197,5 +197,14 @@ namespace CeaseFireLibrary
             return ExecuteNonQuery(null, "update fms_supervisorauditrequest set isclosed = true, closedby = @p1, closedon = now() where supervisorauditrequestid = @p0",
                 requestID, employeeID) > 0;
         }
+
+        /// <summary>Sets the VOC case's status, remarks and assignee, and records the change in its status history.</summary>
+        public static bool Insert_Update_VOC(string caseNo, Guid vocStatusID, string remarks, Guid updatedBy, Guid assignTo)
+        {
+            return ExecuteNonQuery(null, @"with v as (update fms_voiceofcustomer set vocstatusid = @p1, laststatusremarks = @p2, laststatusdate = now(),
+                laststatusupdateby = @p3, assignto = @p4 where caseno = @p0 returning vocid)
+                insert into fms_vocstatushistory (vocstatushistoryid, vocid, vocstatusid, remarks, assignto, updatedby, updatedate)
+                select gen_random_uuid(), vocid, @p1, @p2, @p4, @p3, now() from v", caseNo, vocStatusID, remarks, updatedBy, assignTo) > 0;
+        }
     }
 }

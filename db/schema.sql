@@ -20,6 +20,7 @@ create table employeemaster (
     employeecode varchar(50) not null unique,
     employeename varchar(200) not null,
     password varchar(100),
+    reportingto uuid references employeemaster,
     isactive boolean not null default true
 );
 
@@ -164,6 +165,7 @@ create table fms_supervisorauditdetail (
     videopath varchar(300),
     createdby uuid,
     createdon timestamp
+);
 -- States carry their two-digit GST code; cities belong to a state.
 create table statemaster (
     stateid uuid primary key,
@@ -220,6 +222,9 @@ create table fms_auditchecklistmaster (
     isimagerequired boolean not null default false,
     isvideorequired boolean not null default false,
     isremarksrequired boolean not null default false,
+    isactive boolean not null default true
+);
+
 create table fms_billtypemaster (
     billtypeid uuid primary key,
     billtype varchar(200) not null,
@@ -253,4 +258,66 @@ create table fms_skillmaster (
     skilldescription varchar(500) not null,
     impact varchar(50) not null,
     isactive boolean not null default true
+);
+
+-- Issue 10: roles and their tag permissions, voice of customer with its statuses and status history, the FMS library.
+create table rolemaster (
+    roleid uuid primary key,
+    rolename varchar(200) not null unique,
+    isactive boolean not null default true
+);
+
+create table fms_rolewisetagpermission (
+    rolewisetagpermissionid uuid primary key,
+    roleid uuid not null references rolemaster,
+    pendingpi boolean not null default false,
+    pendingpo boolean not null default false,
+    voc boolean not null default false,
+    itemminimumlevel boolean not null default false,
+    fmsaudit boolean not null default false,
+    supervisoraudit boolean not null default false,
+    virtualaudit boolean not null default false,
+    supervisorauditchart boolean not null default false,
+    jobskillauditchart boolean not null default false
+);
+
+create table fms_vocstatusmaster (
+    vocstatusid uuid primary key,
+    vocstatus varchar(50) not null unique,
+    sortorder integer not null
+);
+
+create table fms_voiceofcustomer (
+    vocid uuid primary key,
+    departmentid uuid not null references departmentmaster,
+    employeeid uuid not null references employeemaster,
+    type varchar(50) not null,
+    priority varchar(50) not null,
+    date timestamp not null,
+    remarks text not null,
+    assignto uuid references employeemaster,
+    caseno varchar(100) unique,
+    vocstatusid uuid references fms_vocstatusmaster,
+    laststatusremarks text,
+    laststatusdate timestamp,
+    laststatusupdateby uuid references employeemaster
+);
+
+create table fms_vocstatushistory (
+    vocstatushistoryid uuid primary key,
+    vocid uuid not null references fms_voiceofcustomer,
+    vocstatusid uuid not null references fms_vocstatusmaster,
+    remarks text not null,
+    assignto uuid references employeemaster,
+    updatedby uuid not null references employeemaster,
+    updatedate timestamp not null
+);
+
+create table fms_library (
+    fmslibraryid uuid primary key,
+    uploaddate timestamp not null,
+    documentname varchar(200) not null,
+    documenttype varchar(50) not null,
+    documentdetails varchar(500) not null,
+    filepath varchar(500) not null
 );

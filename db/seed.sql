@@ -45,3 +45,14 @@ select gen_random_uuid(), s.stateid, c.code, c.name from (values
 insert into fms_activityrecurrencemaster (activityrecurrenceid, activityrecurrence) values
     (gen_random_uuid(), 'DAILY'), (gen_random_uuid(), 'WEEKLY'), (gen_random_uuid(), 'MONTHLY'),
     (gen_random_uuid(), 'QUARTERLY'), (gen_random_uuid(), 'HALF YEARLY'), (gen_random_uuid(), 'YEARLY');
+
+-- Issue 10: roles, VOC statuses in their order, the reporting line (E1001 -> E1002 -> ADMIN); E1001 handles complaints
+-- and signs in with password e1001pass.
+insert into rolemaster (roleid, rolename) values
+    (gen_random_uuid(), 'ADMINISTRATOR'), (gen_random_uuid(), 'AUDITOR'), (gen_random_uuid(), 'BRANCH MANAGER'),
+    (gen_random_uuid(), 'FACILITY MANAGER'), (gen_random_uuid(), 'SUPERVISOR');
+insert into fms_vocstatusmaster (vocstatusid, vocstatus, sortorder) values
+    (gen_random_uuid(), 'OPEN', 1), (gen_random_uuid(), 'IN PROGRESS', 2), (gen_random_uuid(), 'RESOLVED', 3), (gen_random_uuid(), 'CLOSED', 4);
+update employeemaster set reportingto = '30000000-0000-0000-0000-000000000003' where employeecode = 'E1001';
+update employeemaster set reportingto = '30000000-0000-0000-0000-000000000001' where employeecode = 'E1002';
+update employeemaster set password = md5('e1001pass') where employeecode = 'E1001';

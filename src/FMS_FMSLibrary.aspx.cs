@@ -594,7 +594,7 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
             if (rows != null && rows.Length > 0)
             {
                 txtDocumentName.Text = rows[0]["Document Name"].ToString();
-                ddlDocumentType.SelectedItem.Text = rows[0]["Document Type"].ToString();
+                ddlDocumentType.SelectedValue = rows[0]["Document Type"].ToString();
                 txtDocumentDetails.Text = rows[0]["Document Details"].ToString();
                 txtDate.Text = rows[0]["Date"].ToString();
 
