@@ -166,6 +166,7 @@ create table fms_supervisorauditdetail (
     createdby uuid,
     createdon timestamp
 );
+
 -- States carry their two-digit GST code; cities belong to a state.
 create table statemaster (
     stateid uuid primary key,
