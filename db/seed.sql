@@ -54,4 +54,13 @@ update officemaster set address = '21 BARAKHAMBA ROAD, CONNAUGHT PLACE', brancht
     cityid = (select cityid from citymaster where citycode = 'NDL'),
     parentofficeid = (select officeid from officemaster where officecode = 'HO') where officecode = 'DEL';
 -- E1001 approves purchase indents (PIApprovalEmpCode) and signs in with password e1001pass.
+-- Issue 10: roles, VOC statuses in their order, the reporting line (E1001 -> E1002 -> ADMIN); E1001 handles complaints
+-- and signs in with password e1001pass.
+insert into rolemaster (roleid, rolename) values
+    (gen_random_uuid(), 'ADMINISTRATOR'), (gen_random_uuid(), 'AUDITOR'), (gen_random_uuid(), 'BRANCH MANAGER'),
+    (gen_random_uuid(), 'FACILITY MANAGER'), (gen_random_uuid(), 'SUPERVISOR');
+insert into fms_vocstatusmaster (vocstatusid, vocstatus, sortorder) values
+    (gen_random_uuid(), 'OPEN', 1), (gen_random_uuid(), 'IN PROGRESS', 2), (gen_random_uuid(), 'RESOLVED', 3), (gen_random_uuid(), 'CLOSED', 4);
+update employeemaster set reportingto = '30000000-0000-0000-0000-000000000003' where employeecode = 'E1001';
+update employeemaster set reportingto = '30000000-0000-0000-0000-000000000001' where employeecode = 'E1002';
 update employeemaster set password = md5('e1001pass') where employeecode = 'E1001';
