@@ -138,6 +138,8 @@ namespace CeaseFireLibrary
                 to_char(r.requestdate, 'DD/MM/YYYY') as ""Request Date""
                 from fms_supervisorauditrequest r join officemaster o on o.officeid = r.officeid
                 where r.employeeid = @p0 and not r.isclosed order by r.requestdate", employeeID);
+        }
+
         public static DataSet GetWorkstationMaster()
         {
             return TransactionManager.ExecuteDataSet(@"select w.workstationid as ""WorkstationID"", w.wscode as ""WS Code"",
@@ -260,6 +262,8 @@ namespace CeaseFireLibrary
                 from officemaster o left join officemaster p on p.officeid = o.parentofficeid left join citymaster c on c.cityid = o.cityid
                 left join statemaster s on s.stateid = c.stateid where o.officeid = @p0", officeID).Tables[0];
             return table.Rows.Count > 0 ? table.Rows[0] : null;
+        }
+
         /// <summary>The lines of the employee's open purchase indent (not yet given a PI number); empty when none.</summary>
         public static DataSet GetPIIndent_Request(Guid EmployeeID)
         {

@@ -25,6 +25,8 @@ namespace CeaseFireLibrary
         public static Guid GetDepartmentID(string departmentName)
         {
             return GetID("select departmentid from departmentmaster where upper(departmentname) = upper(trim(@p0))", departmentName ?? "");
+        }
+
         public static Guid GetWorkstationID(Guid officeID, string wsCode)
         {
             object id = TransactionManager.ExecuteScalar("select workstationid from fms_workstationmaster where officeid = @p0 and upper(wscode) = upper(@p1)", officeID, wsCode);
@@ -78,6 +80,8 @@ namespace CeaseFireLibrary
         public static Guid GetBillType(string billType)
         {
             return GetID("select billtypeid from fms_billtypemaster where upper(billtype) = upper(trim(@p0))", billType ?? "");
+        }
+
         public static Guid GetItemID(string itemCode)
         {
             return GetID("select itemid from fms_itemmaster where upper(itemcode) = upper(trim(@p0)) limit 1", itemCode);

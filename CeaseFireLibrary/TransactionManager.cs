@@ -196,6 +196,8 @@ namespace CeaseFireLibrary
         {
             return ExecuteNonQuery(null, "update fms_supervisorauditrequest set isclosed = true, closedby = @p1, closedon = now() where supervisorauditrequestid = @p0",
                 requestID, employeeID) > 0;
+        }
+
         /// <summary>Runs a statement that must change at least one row; throws otherwise.</summary>
         private static void ExecuteRequired(DbTransaction tran, string sql, params object[] values)
         {
@@ -273,6 +275,8 @@ namespace CeaseFireLibrary
         {
             return ExecuteNonQuery(tran, @"update fms_stock set stockqty = stockqty - @p2, updatedby = @p3, updatedon = now()
                 where officeid = @p0 and itemid = @p1 and stockqty >= @p2", OfficeID, ItemID, IssueQty, UpdatedBy) > 0;
+        }
+
         /// <summary>True when the employee already holds a workstation allocation.</summary>
         public static bool IsEmployeeExistsIn_WSA(Guid employeeID)
         {

@@ -105,6 +105,7 @@ create table fms_jobskillratingdetail (
     createdby uuid,
     createdon timestamp
 );
+
 create table fms_auditplanner (
     auditplannerid uuid primary key,
     employeeid uuid not null references employeemaster,
@@ -170,6 +171,8 @@ create table fms_supervisorauditdetail (
     videopath varchar(300),
     createdby uuid,
     createdon timestamp
+);
+
 create table fms_workstationmaster (
     workstationid uuid primary key,
     officeid uuid not null references officemaster,
@@ -354,6 +357,8 @@ create table fms_officerentmanagement (
     remarks varchar(500),
     isactive boolean not null default true,
     documentpath varchar(500)
+);
+
 -- Purchase workflow: suppliers quoted on indents, indents (PI), purchases (PO), stock in hand and stock issues.
 create table fms_suppliermaster (
     supplierid uuid primary key,
@@ -444,7 +449,9 @@ create table fms_stockissue (
     remarks varchar(500),
     createdby uuid,
     createdon timestamp not null default now()
--- Issue 10: roles and their tag permissions, voice of customer with its statuses and status history, the FMS library.
+);
+
+-- Roles and their tag permissions, voice of customer with its statuses and status history, the FMS library.
 create table rolemaster (
     roleid uuid primary key,
     rolename varchar(200) not null unique,

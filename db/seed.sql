@@ -21,6 +21,7 @@ insert into departmentmaster (departmentid, departmentname) values
     ('60000000-0000-0000-0000-000000000003', 'HUMAN RESOURCES'),
     ('60000000-0000-0000-0000-000000000004', 'INFORMATION TECHNOLOGY'),
     ('60000000-0000-0000-0000-000000000005', 'ACCOUNTS');
+
 -- A pending supervisor-audit request for ADMIN at the Delhi branch (no page of this program makes them).
 insert into fms_supervisorauditrequest (supervisorauditrequestid, officeid, employeeid) values
     ('50000000-0000-0000-0000-000000000001', '20000000-0000-0000-0000-000000000002', '30000000-0000-0000-0000-000000000001');
@@ -53,9 +54,9 @@ update officemaster set address = 'PLOT 14, SECTOR 44', branchtype = 'HEAD OFFIC
 update officemaster set address = '21 BARAKHAMBA ROAD, CONNAUGHT PLACE', branchtype = 'BRANCH', pincode = '110001',
     cityid = (select cityid from citymaster where citycode = 'NDL'),
     parentofficeid = (select officeid from officemaster where officecode = 'HO') where officecode = 'DEL';
+
+-- Roles, VOC statuses in their order, the reporting line (E1001 -> E1002 -> ADMIN).
 -- E1001 approves purchase indents (PIApprovalEmpCode) and signs in with password e1001pass.
--- Issue 10: roles, VOC statuses in their order, the reporting line (E1001 -> E1002 -> ADMIN); E1001 handles complaints
--- and signs in with password e1001pass.
 insert into rolemaster (roleid, rolename) values
     (gen_random_uuid(), 'ADMINISTRATOR'), (gen_random_uuid(), 'AUDITOR'), (gen_random_uuid(), 'BRANCH MANAGER'),
     (gen_random_uuid(), 'FACILITY MANAGER'), (gen_random_uuid(), 'SUPERVISOR');
