@@ -61,18 +61,20 @@ namespace CeaseFireLibrary
         public static bool ValidateDateByCurrentDate(string date)
         {
             DateTime value;
-            return DateTime.TryParseExact((date ?? "").Trim(), new[] { "dd/MM/yyyy", "d/M/yyyy" }, System.Globalization.CultureInfo.InvariantCulture,
-                System.Globalization.DateTimeStyles.None, out value) && value.Date <= DateTime.Today;
+            return TryReadDate(date, out value) && value.Date <= DateTime.Today;
         }
 
         /// <summary>True when both texts are dd/MM/yyyy dates and the first is before the second.</summary>
         public static bool ValidateFromDateAndTodate(string fromDate, string toDate)
         {
-            string[] formats = { "dd/MM/yyyy", "d/M/yyyy" };
             DateTime from, to;
-            return DateTime.TryParseExact((fromDate ?? "").Trim(), formats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out from)
-                && DateTime.TryParseExact((toDate ?? "").Trim(), formats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out to)
-                && from < to;
+            return TryReadDate(fromDate, out from) && TryReadDate(toDate, out to) && from < to;
+        }
+
+        private static bool TryReadDate(string text, out DateTime value)
+        {
+            return DateTime.TryParseExact((text ?? "").Trim(), new[] { "dd/MM/yyyy", "d/M/yyyy" }, System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.None, out value);
         }
     }
 }

@@ -5,9 +5,9 @@ namespace CeaseFireLibrary
     /// <summary>Finds the key of a record from its code or name; Guid.Empty when there is none.</summary>
     public static class PKMaster
     {
-        private static Guid GetID(string sql, object value)
+        private static Guid GetID(string sql, params object[] values)
         {
-            object id = TransactionManager.ExecuteScalar(sql, value);
+            object id = TransactionManager.ExecuteScalar(sql, values);
             return id == null ? Guid.Empty : (Guid)id;
         }
 
@@ -29,14 +29,13 @@ namespace CeaseFireLibrary
 
         public static Guid GetWorkstationID(Guid officeID, string wsCode)
         {
-            object id = TransactionManager.ExecuteScalar("select workstationid from fms_workstationmaster where officeid = @p0 and upper(wscode) = upper(@p1)", officeID, wsCode);
-            return id == null ? Guid.Empty : (Guid)id;
+            return GetID("select workstationid from fms_workstationmaster where officeid = @p0 and upper(wscode) = upper(@p1)", officeID, wsCode);
         }
 
         /// <summary>The item group by its name, as the asset form shows it.</summary>
         public static Guid GetItemGroupID(string itemGroup)
         {
-            return GetID("select itemgroupid from fms_itemgroupmaster where upper(trim(itemgroup)) = upper(trim(@p0)) limit 1", itemGroup);
+            return GetItemGroupIDByName(itemGroup);
         }
 
         public static Guid GetVendorID(string vendorCode)

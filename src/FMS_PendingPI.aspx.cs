@@ -176,7 +176,7 @@ public partial class FMS_PendingPI : System.Web.UI.Page
                 int rowIndex = e.Row.RowIndex;
                 if (rowIndex > 0)
                 {
-                    // The previous row is taken from the grid's table: Mono fills grdPIDetail.Rows only after binding.
+                    // The previous row is the one before it in the grid's table: Mono fills grdPIDetail.Rows only after binding.
                     GridViewRow prevRow = (GridViewRow)e.Row.Parent.Controls[e.Row.Parent.Controls.IndexOf(e.Row) - 1];
                     Label lblItemIDPrev = (Label)prevRow.FindControl("lblItemID");
                     Label lblItemID = (Label)e.Row.FindControl("lblItemID");
