@@ -31,11 +31,13 @@ start_site() {
     return 1
 }
 
-stop_site() {
-    local run=$1
-    [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
-    [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
-    rm -f "$run/nginx.pid" "$run/fastcgi.pid"
+# stop_pids RUNDIR NAME...: stops the processes whose pids RUNDIR/NAME.pid holds
+stop_pids() {
+    local run=$1 name
+    for name in "${@:2}"; do
+        [ -f "$run/$name.pid" ] && kill "$(cat "$run/$name.pid")" 2>/dev/null || true
+        rm -f "$run/$name.pid"
+    done
 }
 
 # start_stubs RUNDIR APIPORT SMTPPORT: the head office API stand-in and an SMTP server keeping mail in RUNDIR/mail
@@ -54,13 +56,6 @@ start_stubs() {
     return 1
 }
 
-stop_stubs() {
-    local run=$1
-    [ -f "$run/hoapi.pid" ] && kill "$(cat "$run/hoapi.pid")" 2>/dev/null || true
-    [ -f "$run/smtp.pid" ] && kill "$(cat "$run/smtp.pid")" 2>/dev/null || true
-    rm -f "$run/hoapi.pid" "$run/smtp.pid"
-}
-
 # create_db PSQLARGS...: the database from db/*.sql
 create_db() {
     psql -q -v ON_ERROR_STOP=1 "$@" -f "$ROOT/db/schema.sql" -f "$ROOT/db/seed.sql"
@@ -75,22 +70,22 @@ start)
         PGPASSWORD=fms create_db -h 127.0.0.1 -U fms fms
     fi
     build
-    stop_site "$ROOT/run/site"
-    stop_stubs "$ROOT/run"
+    stop_pids "$ROOT/run/site" nginx fastcgi
+    stop_pids "$ROOT/run" hoapi smtp
     start_stubs "$ROOT/run" 8070 2525
     start_site "$ROOT/run/site" 8080 9000
     echo "FMS is at http://127.0.0.1:8080/LogIn.aspx"
     ;;
 stop)
-    stop_site "$ROOT/run/site"
-    stop_stubs "$ROOT/run"
+    stop_pids "$ROOT/run/site" nginx fastcgi
+    stop_pids "$ROOT/run" hoapi smtp
     ;;
 test)
     build
     O=${FMS_TEST_OFFSET:-0}
     T=$(mktemp -d)
     chown postgres "$T"
-    trap 'stop_site "$T/site"; stop_stubs "$T"; runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -m immediate stop >/dev/null 2>&1 || true; rm -rf "$T"' EXIT
+    trap 'stop_pids "$T/site" nginx fastcgi; stop_pids "$T" hoapi smtp; runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -m immediate stop >/dev/null 2>&1 || true; rm -rf "$T"' EXIT
     runuser -u postgres -- /usr/lib/postgresql/15/bin/initdb -D "$T/pg" -A trust -U fms >/dev/null
     runuser -u postgres -- /usr/lib/postgresql/15/bin/pg_ctl -D "$T/pg" -o "-p $((5433 + O)) -k $T -c listen_addresses=127.0.0.1" -l "$T/pg.log" -w start >/dev/null
     createdb -h 127.0.0.1 -p $((5433 + O)) -U fms fms
