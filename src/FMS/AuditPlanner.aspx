@@ -6,26 +6,26 @@
     <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <p>Employee Name <asp:TextBox ID="txtEmployeeName" runat="server" MaxLength="300" />
-        <asp:RequiredFieldValidator ID="rfv_txtEmployeeName" runat="server" ControlToValidate="txtEmployeeName" Display="None" ErrorMessage="Please Enter Employee Name !" />
+        <asp:RequiredFieldValidator ID="rfv_txtEmployeeName" runat="server" ControlToValidate="txtEmployeeName" Display="Dynamic" ErrorMessage="Please Enter Employee Name !" />
         <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtEmployeeName" runat="server" TargetControlID="rfv_txtEmployeeName" />
         <ajaxToolkit:AutoCompleteExtender ID="ace_Employee" runat="server" TargetControlID="txtEmployeeName" /></p>
     <p>Branch Name <asp:TextBox ID="txtBranchName" runat="server" MaxLength="300" />
-        <asp:RequiredFieldValidator ID="rfv_txtBranchName" runat="server" ControlToValidate="txtBranchName" Display="None" ErrorMessage="Please Enter Branch Name !" />
+        <asp:RequiredFieldValidator ID="rfv_txtBranchName" runat="server" ControlToValidate="txtBranchName" Display="Dynamic" ErrorMessage="Please Enter Branch Name !" />
         <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtBranchName" runat="server" TargetControlID="rfv_txtBranchName" />
         <ajaxToolkit:AutoCompleteExtender ID="ace_Office" runat="server" TargetControlID="txtBranchName" /></p>
     <p>Visit Start Date <asp:TextBox ID="txtVisitStartDate" runat="server" MaxLength="10" placeholder="dd/MM/yyyy" />
         <ajaxToolkit:CalendarExtender ID="ce_txtVisitStartDate" runat="server" TargetControlID="txtVisitStartDate" Format="dd/MM/yyyy" />
         <ajaxToolkit:MaskedEditExtender ID="Msk_txtVisitStartDate" runat="server" TargetControlID="txtVisitStartDate" Mask="99/99/9999" MaskType="Date" />
-        <asp:RegularExpressionValidator ID="rev_txtVisitStartDate" runat="server" ControlToValidate="txtVisitStartDate" Display="None" ValidationExpression="\d{1,2}/\d{1,2}/\d{4}" ErrorMessage="Please Check Visit Start Date !" />
+        <asp:RegularExpressionValidator ID="rev_txtVisitStartDate" runat="server" ControlToValidate="txtVisitStartDate" Display="Dynamic" ValidationExpression="\d{1,2}/\d{1,2}/\d{4}" ErrorMessage="Please Check Visit Start Date !" />
         <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtVisitStartDate" runat="server" TargetControlID="rev_txtVisitStartDate" />
-        <asp:RequiredFieldValidator ID="rfv_txtVisitStartDate" runat="server" ControlToValidate="txtVisitStartDate" Display="None" ErrorMessage="Please Check Visit Start Date !" />
+        <asp:RequiredFieldValidator ID="rfv_txtVisitStartDate" runat="server" ControlToValidate="txtVisitStartDate" Display="Dynamic" ErrorMessage="Please Check Visit Start Date !" />
         <ajaxToolkit:ValidatorCalloutExtender ID="vce1_txtVisitStartDate" runat="server" TargetControlID="rfv_txtVisitStartDate" /></p>
     <p>Visit End Date <asp:TextBox ID="txtVisitEndDate" runat="server" MaxLength="10" placeholder="dd/MM/yyyy" />
         <ajaxToolkit:CalendarExtender ID="ce_txtVisitEndDate" runat="server" TargetControlID="txtVisitEndDate" Format="dd/MM/yyyy" />
         <ajaxToolkit:MaskedEditExtender ID="mee_txtVisitEndDate" runat="server" TargetControlID="txtVisitEndDate" Mask="99/99/9999" MaskType="Date" />
-        <asp:RegularExpressionValidator ID="rev_txtVisitEndDate" runat="server" ControlToValidate="txtVisitEndDate" Display="None" ValidationExpression="\d{1,2}/\d{1,2}/\d{4}" ErrorMessage="Please Check Visit End Date !" />
+        <asp:RegularExpressionValidator ID="rev_txtVisitEndDate" runat="server" ControlToValidate="txtVisitEndDate" Display="Dynamic" ValidationExpression="\d{1,2}/\d{1,2}/\d{4}" ErrorMessage="Please Check Visit End Date !" />
         <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtVisitEndDate" runat="server" TargetControlID="rev_txtVisitEndDate" />
-        <asp:RequiredFieldValidator ID="rfv_txtVisitEndDate" runat="server" ControlToValidate="txtVisitEndDate" Display="None" ErrorMessage="Please Check Visit End Date !" />
+        <asp:RequiredFieldValidator ID="rfv_txtVisitEndDate" runat="server" ControlToValidate="txtVisitEndDate" Display="Dynamic" ErrorMessage="Please Check Visit End Date !" />
         <ajaxToolkit:ValidatorCalloutExtender ID="vce1_txtVisitEndDate" runat="server" TargetControlID="rfv_txtVisitEndDate" /></p>
     <p>Remarks <asp:TextBox ID="txtRemarks" runat="server" TextMode="MultiLine" Rows="3" /></p>
     <div id="trActive" runat="server" visible="false"><asp:CheckBox ID="chkIsActive" runat="server" Text="Active" /></div>

@@ -8,7 +8,7 @@
     <div id="cardInput" runat="server">
         <p>Branch Name <asp:TextBox ID="txtBranchName" runat="server" MaxLength="200" AutoPostBack="true" CausesValidation="false" OnTextChanged="txtBranchName_TextChanged" />
             <ajaxToolkit:AutoCompleteExtender ID="ace_Office" runat="server" TargetControlID="txtBranchName" />
-            <asp:RequiredFieldValidator ID="rfv_txtBranchName" runat="server" ControlToValidate="txtBranchName" Display="None" ErrorMessage="Please Enter Branch Name !" />
+            <asp:RequiredFieldValidator ID="rfv_txtBranchName" runat="server" ControlToValidate="txtBranchName" Display="Dynamic" ErrorMessage="Please Enter Branch Name !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtBranchName" runat="server" TargetControlID="rfv_txtBranchName" /></p>
         <p>Parent Office <asp:Label ID="lblParentOffice" runat="server" />,
             Address <asp:Label ID="lblBranchAddress" runat="server" />,
@@ -16,42 +16,42 @@
             City <asp:Label ID="lblCity" runat="server" />,
             State ~ Pincode <asp:Label ID="lblState" runat="server" /></p>
         <p>Landlord Name <asp:TextBox ID="txtLandlordName" runat="server" MaxLength="200" />
-            <asp:RequiredFieldValidator ID="rfv_txtLandlordName" runat="server" ControlToValidate="txtLandlordName" Display="None" ErrorMessage="Please Enter Landlord Name !" />
+            <asp:RequiredFieldValidator ID="rfv_txtLandlordName" runat="server" ControlToValidate="txtLandlordName" Display="Dynamic" ErrorMessage="Please Enter Landlord Name !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtLandlordName" runat="server" TargetControlID="rfv_txtLandlordName" />
             <ajaxToolkit:AutoCompleteExtender ID="ace_txtLandlordName" runat="server" TargetControlID="txtLandlordName" /></p>
         <p>Office Area (sq ft) <asp:TextBox ID="txtOfficeArea" runat="server" MaxLength="18" />
             <ajaxToolkit:FilteredTextBoxExtender ID="fte_txtOfficeArea" runat="server" TargetControlID="txtOfficeArea" FilterType="Custom, Numbers" ValidChars="." />
-            <asp:RequiredFieldValidator ID="rfv_txtOfficeArea" runat="server" ControlToValidate="txtOfficeArea" Display="None" ErrorMessage="Please Enter Office Area !" />
+            <asp:RequiredFieldValidator ID="rfv_txtOfficeArea" runat="server" ControlToValidate="txtOfficeArea" Display="Dynamic" ErrorMessage="Please Enter Office Area !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtOfficeArea" runat="server" TargetControlID="rfv_txtOfficeArea" /></p>
         <p>Contract Start Date <asp:TextBox ID="txtContractStartDate" runat="server" MaxLength="10" />
             <ajaxToolkit:CalendarExtender ID="ce_txtContractStartDate" runat="server" TargetControlID="txtContractStartDate" Format="dd/MM/yyyy" />
             <ajaxToolkit:MaskedEditExtender ID="mee_txtContractStartDate" runat="server" TargetControlID="txtContractStartDate" Mask="99/99/9999" MaskType="Date" />
-            <asp:RegularExpressionValidator ID="rev_txtContractStartDate" runat="server" ControlToValidate="txtContractStartDate" Display="None" ValidationExpression="\d{2}/\d{2}/\d{4}" ErrorMessage="Please Check Contract Start Date !" />
+            <asp:RegularExpressionValidator ID="rev_txtContractStartDate" runat="server" ControlToValidate="txtContractStartDate" Display="Dynamic" ValidationExpression="\d{2}/\d{2}/\d{4}" ErrorMessage="Please Check Contract Start Date !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtContractStartDate" runat="server" TargetControlID="rev_txtContractStartDate" />
-            <asp:RequiredFieldValidator ID="rfv_txtContractStartDate" runat="server" ControlToValidate="txtContractStartDate" Display="None" ErrorMessage="Please Enter Contract Start Date !" />
+            <asp:RequiredFieldValidator ID="rfv_txtContractStartDate" runat="server" ControlToValidate="txtContractStartDate" Display="Dynamic" ErrorMessage="Please Enter Contract Start Date !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce2_txtContractStartDate" runat="server" TargetControlID="rfv_txtContractStartDate" /></p>
         <p>Renewal Date <asp:TextBox ID="txtRenewalDate" runat="server" MaxLength="10" />
             <ajaxToolkit:CalendarExtender ID="ce_txtRenewalDate" runat="server" TargetControlID="txtRenewalDate" Format="dd/MM/yyyy" />
             <ajaxToolkit:MaskedEditExtender ID="mee_txtRenewalDate" runat="server" TargetControlID="txtRenewalDate" Mask="99/99/9999" MaskType="Date" />
-            <asp:RegularExpressionValidator ID="rev_txtRenewalDate" runat="server" ControlToValidate="txtRenewalDate" Display="None" ValidationExpression="\d{2}/\d{2}/\d{4}" ErrorMessage="Please Check Renewal Date !" />
+            <asp:RegularExpressionValidator ID="rev_txtRenewalDate" runat="server" ControlToValidate="txtRenewalDate" Display="Dynamic" ValidationExpression="\d{2}/\d{2}/\d{4}" ErrorMessage="Please Check Renewal Date !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtRenewalDate" runat="server" TargetControlID="rev_txtRenewalDate" />
-            <asp:RequiredFieldValidator ID="rfv_txtRenewalDate" runat="server" ControlToValidate="txtRenewalDate" Display="None" ErrorMessage="Please Enter Renewal Date !" />
+            <asp:RequiredFieldValidator ID="rfv_txtRenewalDate" runat="server" ControlToValidate="txtRenewalDate" Display="Dynamic" ErrorMessage="Please Enter Renewal Date !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce2_txtRenewalDate" runat="server" TargetControlID="rfv_txtRenewalDate" /></p>
         <p>Rent Amount <asp:TextBox ID="txtRentAmount" runat="server" MaxLength="18" />
             <ajaxToolkit:FilteredTextBoxExtender ID="fte_txtRentAmount" runat="server" TargetControlID="txtRentAmount" FilterType="Custom, Numbers" ValidChars="." />
-            <asp:RequiredFieldValidator ID="rfv_txtRentAmount" runat="server" ControlToValidate="txtRentAmount" Display="None" ErrorMessage="Please Enter Rent Amount !" />
+            <asp:RequiredFieldValidator ID="rfv_txtRentAmount" runat="server" ControlToValidate="txtRentAmount" Display="Dynamic" ErrorMessage="Please Enter Rent Amount !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtRentAmount" runat="server" TargetControlID="rfv_txtRentAmount" /></p>
         <p>Security Deposit <asp:TextBox ID="txtSecurityDeposit" runat="server" MaxLength="18" />
             <ajaxToolkit:FilteredTextBoxExtender ID="fte_txtSecurityDeposit" runat="server" TargetControlID="txtSecurityDeposit" FilterType="Custom, Numbers" ValidChars="." />
-            <asp:RequiredFieldValidator ID="rfv_txtSecurityDeposit" runat="server" ControlToValidate="txtSecurityDeposit" Display="None" ErrorMessage="Please Enter Security Deposit !" />
+            <asp:RequiredFieldValidator ID="rfv_txtSecurityDeposit" runat="server" ControlToValidate="txtSecurityDeposit" Display="Dynamic" ErrorMessage="Please Enter Security Deposit !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtSecurityDeposit" runat="server" TargetControlID="rfv_txtSecurityDeposit" /></p>
         <p>Increase Term (months) <asp:TextBox ID="txtIncreaseTerm" runat="server" MaxLength="4" />
             <ajaxToolkit:FilteredTextBoxExtender ID="fte_txtIncreaseTerm" runat="server" TargetControlID="txtIncreaseTerm" FilterType="Numbers" />
-            <asp:RequiredFieldValidator ID="rfv_txtIncreaseTerm" runat="server" ControlToValidate="txtIncreaseTerm" Display="None" ErrorMessage="Please Enter Increase Term !" />
+            <asp:RequiredFieldValidator ID="rfv_txtIncreaseTerm" runat="server" ControlToValidate="txtIncreaseTerm" Display="Dynamic" ErrorMessage="Please Enter Increase Term !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtIncreaseTerm" runat="server" TargetControlID="rfv_txtIncreaseTerm" /></p>
         <p>Increase Persentage (%) <asp:TextBox ID="txtIncreasePersentage" runat="server" MaxLength="6" />
             <ajaxToolkit:FilteredTextBoxExtender ID="fte_txtIncreasePersentage" runat="server" TargetControlID="txtIncreasePersentage" FilterType="Custom, Numbers" ValidChars="." />
-            <asp:RequiredFieldValidator ID="rfv_txtIncreasePersentage" runat="server" ControlToValidate="txtIncreasePersentage" Display="None" ErrorMessage="Please Check Increase Persentage (%) !" />
+            <asp:RequiredFieldValidator ID="rfv_txtIncreasePersentage" runat="server" ControlToValidate="txtIncreasePersentage" Display="Dynamic" ErrorMessage="Please Check Increase Persentage (%) !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtIncreasePersentage" runat="server" TargetControlID="rfv_txtIncreasePersentage" /></p>
         <p>Remarks <asp:TextBox ID="txtRemarks" runat="server" TextMode="MultiLine" MaxLength="500" /></p>
         <p>Document (JPG/JPEG/PNG) <asp:FileUpload ID="imgUpload" runat="server" /></p>

@@ -12,7 +12,7 @@
         <p>Status <asp:DropDownList ID="ddlStatus" runat="server" /></p>
         <p>Assign To <asp:DropDownList ID="ddlAssignTo" runat="server" /></p>
         <p>Remarks <asp:TextBox ID="txtRemarks" runat="server" TextMode="MultiLine" />
-            <asp:RequiredFieldValidator ID="rfv_txtRemarks" runat="server" ControlToValidate="txtRemarks" Display="None" ErrorMessage="Please Enter Remarks !" />
+            <asp:RequiredFieldValidator ID="rfv_txtRemarks" runat="server" ControlToValidate="txtRemarks" Display="Dynamic" ErrorMessage="Please Enter Remarks !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtRemarks" runat="server" TargetControlID="rfv_txtRemarks" /></p>
         <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
         <asp:Button ID="btnSave" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnSave_Click" />

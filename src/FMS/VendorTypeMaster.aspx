@@ -7,7 +7,7 @@
     <uc:Message ID="MessageBox" runat="server" />
     <div id="cardInput" runat="server">
         <p>Vendor Type <asp:TextBox ID="txtVendorType" runat="server" MaxLength="200" />
-            <asp:RequiredFieldValidator ID="rfv_txtVendorType" runat="server" ControlToValidate="txtVendorType" Display="None" ErrorMessage="Please Enter Vendor Type !" />
+            <asp:RequiredFieldValidator ID="rfv_txtVendorType" runat="server" ControlToValidate="txtVendorType" Display="Dynamic" ErrorMessage="Please Enter Vendor Type !" />
             <ajaxToolkit:ValidatorCalloutExtender ID="vce_txtVendorType" runat="server" TargetControlID="rfv_txtVendorType" /></p>
         <div id="trActive" runat="server"><asp:CheckBox ID="chkIsActive" runat="server" Text="Active" /></div>
         <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
