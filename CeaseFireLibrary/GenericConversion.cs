@@ -11,12 +11,13 @@ namespace CeaseFireLibrary
             return value != null && Guid.TryParse(value.ToString(), out result) ? result : Guid.Empty;
         }
 
-        /// <summary>Reads a date typed as dd/MM/yyyy.</summary>
+        /// <summary>Reads a date typed as dd/MM/yyyy; DateTime.MinValue for text it cannot read.</summary>
         public static DateTime ConvertToDateTime(object value)
         {
             if (value is DateTime) return (DateTime)value;
-            return DateTime.ParseExact(Convert.ToString(value).Trim(), new[] { "dd/MM/yyyy", "d/M/yyyy" },
-                CultureInfo.InvariantCulture, DateTimeStyles.None);
+            DateTime result;
+            return DateTime.TryParseExact(Convert.ToString(value).Trim(), new[] { "dd/MM/yyyy", "d/M/yyyy" },
+                CultureInfo.InvariantCulture, DateTimeStyles.None, out result) ? result : DateTime.MinValue;
         }
 
         public static decimal ConvertToDecimal(object value)

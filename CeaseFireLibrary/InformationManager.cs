@@ -247,8 +247,8 @@ namespace CeaseFireLibrary
         public static DataSet GetOfficeRentManagement()
         {
             return TransactionManager.ExecuteDataSet(@"select r.rentid as ""RentID"", o.officename || ' [' || o.officecode || ']' as ""Office Name"",
-                r.landlordname as ""Landlord Name"", r.officearea as ""Office Area"", r.contractstartdate as ""Contract Start Date"",
-                r.renewaldate as ""Renewal Date"", r.rentamount as ""Rent Amount"", r.securitydeposit as ""Security Deposit"",
+                r.landlordname as ""Landlord Name"", r.officearea as ""Office Area"", to_char(r.contractstartdate, 'DD/MM/YYYY') as ""Contract Start Date"",
+                to_char(r.renewaldate, 'DD/MM/YYYY') as ""Renewal Date"", r.rentamount as ""Rent Amount"", r.securitydeposit as ""Security Deposit"",
                 r.increaseterm as ""Increase Term"", r.increasepersentage as ""Increase Persentage (%)"", r.remarks as ""Remarks"",
                 case when r.isactive then 'YES' else 'NO' end as ""Active"", coalesce(r.documentpath, '') as ""DocumentPath""
                 from fms_officerentmanagement r join officemaster o on o.officeid = r.officeid order by o.officename, r.contractstartdate");

@@ -883,7 +883,8 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 {
                     string search = txtSearch.Text.Replace("'", "''");
                     DataRow[] foundrow = vsMasterDataSet.Tables[0].Select("[Assets Code] like '" + search + "%' or " +
-                                                                       "[Assets Name] like '" + search + "%'");
+                                                                       "[Branch Name] like '" + search + "%' or " +
+                                                                       "[Warranty End Date] like '" + search + "%'");
                     if (foundrow != null && foundrow.Length > 0)
                     {
                         dtExport = foundrow.CopyToDataTable();

@@ -447,7 +447,7 @@ public partial class FMS_AuditorMappingWithBranches : System.Web.UI.Page
                 DataTable dt = null;
                 if (!(String.IsNullOrEmpty(txtSearch.Text)))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Office Name] like '" + EscapeLikeValue(txtSearch.Text) + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Office Name] like '%" + EscapeLikeValue(txtSearch.Text) + "%' or [Employee Name] like '%" + EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                         dt = dr.CopyToDataTable();
                 }

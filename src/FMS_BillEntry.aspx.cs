@@ -447,7 +447,16 @@ public partial class FMS_BillEntry : System.Web.UI.Page
 
         if (seldr != null && seldr.Length > 0)
         {
+            txtBranchName.Text = seldr[0]["Branch Name"].ToString();
             txtBillType.Text = seldr[0]["Bill Type"].ToString();
+            txtVendorName.Text = seldr[0]["Vendor Name"].ToString();
+            txtBillNo.Text = seldr[0]["Bill No"].ToString();
+            txtBillDate.Text = seldr[0]["Bill Date"].ToString();
+            txtBillPeriodFrom.Text = seldr[0]["Period From"].ToString();
+            txtBillPeriodTo.Text = seldr[0]["Period To"].ToString();
+            txtBillDueDate.Text = seldr[0]["Due Date"].ToString();
+            txtBillAmount.Text = seldr[0]["Bill Amount"].ToString();
+            txtRemarks.Text = seldr[0]["Remarks"].ToString();
             txtBillType.Focus();
             SetCtrlFocus();
         }

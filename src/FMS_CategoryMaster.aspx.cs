@@ -478,6 +478,7 @@ public class FMS_CategoryMaster : System.Web.UI.Page
         if (dtrow != null && dtrow.Length > 0)
         {
             txtCategory.Text = dtrow[0]["Category"].ToString();
+            ddlCategoryType.SelectedValue = dtrow[0]["Category Type"].ToString();
             // The cached list gives active state as text in an "Active" column; only "YES" in any
             // case ticks the box.
             if (dtrow[0]["Active"].ToString().ToUpper() == "YES")

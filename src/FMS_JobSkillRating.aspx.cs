@@ -296,9 +296,10 @@ public class FMS_JobSkillRating : System.Web.UI.Page
             dr["AuditDate"] = DateTime.Now.Date;
             dr["SkillType"] = cstrSkillType;
             dr["EmployeeType"] = ddlEmployeeType.SelectedValue;
-            // Written for both employee types, so a stale 3PL name can be stored with an
-            // own-employee audit.
-            dr["TPEmployeeName"] = txt3PLEmployeeName.Text;                    
+            if (ddlEmployeeType.SelectedValue == "3PL EMPLOYEE")
+            {
+                dr["TPEmployeeName"] = txt3PLEmployeeName.Text;
+            }
             
             DataTable dtJobSkillRatingDetail = TransactionManager.CreateDataTable("FMS_JobSkillRatingDetail");
             Label lblCategory, lblCategoryID;

@@ -365,7 +365,6 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
             dr["RenewalDate"] = vRenewalDate;
             dr["RentAmount"] = txtRentAmount.Text.Trim().ToUpper();
             dr["SecurityDeposit"] = txtSecurityDeposit.Text.Trim().ToUpper();
-            // On save, the term is stored as the converted integer.
             dr["IncreaseTerm"] = GenericConversion.ConvertToInt32(txtIncreaseTerm.Text);
             dr["IncreasePersentage"] = txtIncreasePersentage.Text.Trim();
             dr["Remarks"] = txtRemarks.Text.Trim().ToUpper();
@@ -559,8 +558,7 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
             dr["RenewalDate"] = vRenewalDate;
             dr["RentAmount"] = txtRentAmount.Text.Trim().ToUpper();
             dr["SecurityDeposit"] = txtSecurityDeposit.Text.Trim().ToUpper();
-            // On update, the term is stored as trimmed text.
-            dr["IncreaseTerm"] = txtIncreaseTerm.Text.Trim();
+            dr["IncreaseTerm"] = GenericConversion.ConvertToInt32(txtIncreaseTerm.Text);
             dr["IncreasePersentage"] = txtIncreasePersentage.Text.Trim();
             dr["Remarks"] = txtRemarks.Text.Trim().ToUpper();
             dr["IsActive"] = chkIsActive.Checked;
@@ -765,10 +763,10 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
 
                 txtLandlordName.Text = selectedRow[0]["Landlord Name"].ToString();
                 txtOfficeArea.Text = selectedRow[0]["Office Area"].ToString();
-                // The date is formatted with the invariant culture so the slashes stay literal
-                // whatever the server culture is.
-                txtContractStartDate.Text = DateTime.Parse(selectedRow[0]["Contract Start Date"].ToString()).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-                txtRenewalDate.Text = DateTime.Parse(selectedRow[0]["Renewal Date"].ToString()).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                // The list shows dd/MM/yyyy; formatting with the invariant culture keeps the slashes
+                // literal whatever the server culture is.
+                txtContractStartDate.Text = GenericConversion.ConvertToDateTime(selectedRow[0]["Contract Start Date"].ToString()).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                txtRenewalDate.Text = GenericConversion.ConvertToDateTime(selectedRow[0]["Renewal Date"].ToString()).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 txtRentAmount.Text = selectedRow[0]["Rent Amount"].ToString();
                 txtSecurityDeposit.Text = selectedRow[0]["Security Deposit"].ToString();
                 txtIncreaseTerm.Text = selectedRow[0]["Increase Term"].ToString();

@@ -374,9 +374,8 @@ public partial class FMS_SupervisorAudit : System.Web.UI.Page
                 grdTransaction.DataBind();
                 divSave.Visible = false;
                 vsMasterID = Guid.Empty;
-                // Card(false) keeps the input card on screen; the pending list is not reloaded
-                // here.
-                Card(false); 
+                GetData();
+                Card(true);
             }
             catch (Exception ex)
             {

@@ -238,8 +238,8 @@ public class FMS_VOCUpdate : System.Web.UI.Page
                 GetData();
                 FillGridView();
             }
-            catch (Exception)
-            { MessageBox.Show(Message.MessageType.Error, ex.Message); }            
+            catch (Exception) { }
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnCancel_Click(object sender, System.EventArgs e)
@@ -327,6 +327,7 @@ public class FMS_VOCUpdate : System.Web.UI.Page
             }
             else
             {
+                ddlAssignTo.Items.Clear();
                 ddlAssignTo.Items.Add(dr[0]["Assign To"].ToString());
             }
             ddlStatus.Focus();

@@ -31,7 +31,7 @@ public partial class FMS_VendorMaster : System.Web.UI.Page
                 {
                     lblheader.Text = MenuName;
                 }
-                Card(true); FillGridView();
+                Card(true); GetData(); FillGridView();
 
 
                 htmlSave.Visible = true;
@@ -111,9 +111,7 @@ public partial class FMS_VendorMaster : System.Web.UI.Page
     {
         try
         {
-            // The grid binds only from the copy held in view state, so the list stays empty until
-            // GetData has filled it; the first page load calls FillGridView without GetData, and
-            // only Search, Save and Update reload from the database.
+            // The grid binds only from the copy held in view state, which GetData fills.
             if (vsMasterDataSet != null && vsMasterDataSet.Tables.Count > 0 && vsMasterDataSet.Tables[0].Rows.Count > 0)
             {
                 if (!string.IsNullOrEmpty(txtSearch.Text))

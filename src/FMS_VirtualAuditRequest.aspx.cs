@@ -159,8 +159,12 @@ public partial class FMS_VirtualAuditRequest : System.Web.UI.Page
         htmlSave.Visible = true;
         txtBranchName.Text = string.Empty;
         txtAreaName.Text = string.Empty;
-        // Clearing the id takes the form back to add mode. Date, time, remarks and the checkboxes
-        // are not reset here.
+        txtAuditCompletionDate.Text = string.Empty;
+        txtAuditCompletionTime.Text = string.Empty;
+        IsImageRequired.Checked = false;
+        IsVideoRequired.Checked = false;
+        txtRemarks.Text = string.Empty;
+        // Clearing the id takes the form back to add mode.
         vsMasterID = Guid.Empty;
         txtBranchName.Focus();
     }
@@ -234,7 +238,55 @@ public partial class FMS_VirtualAuditRequest : System.Web.UI.Page
     }
     protected void btnUpdate_Click(object sender, EventArgs e)
     {
-        
+        try
+        {
+            if (string.IsNullOrEmpty(txtAreaName.Text))
+            {
+                MessageBox.Show(Message.MessageType.Error, "Please Enter Area Name !");
+                txtAreaName.Focus();
+                return;
+            }
+            if (string.IsNullOrEmpty(txtAuditCompletionDate.Text))
+            {
+                MessageBox.Show(Message.MessageType.Error, "Please Enter Audit Completion Date !");
+                txtAuditCompletionDate.Focus();
+                return;
+            }
+            DateTime auditCompletionDate = GenericConversion.ConvertToDateTime(txtAuditCompletionDate.Text);
+            if (auditCompletionDate.Date == DateTime.MinValue.Date || auditCompletionDate.Date == DateTime.MaxValue.Date)
+            {
+                MessageBox.Show(Message.MessageType.Error, "Please Check Audit Completion Date !");
+                txtAuditCompletionDate.Focus();
+                return;
+            }
+            if (string.IsNullOrEmpty(txtAuditCompletionTime.Text))
+            {
+                MessageBox.Show(Message.MessageType.Error, "Please Enter Audit Completion Time !");
+                txtAuditCompletionTime.Focus();
+                return;
+            }
+            DataRow dr = InformationManager.GetDataRow("FMS_VirtualAuditRequest", "VirtualAuditRequestID", vsMasterID.ToString());
+            dr["OfficeID"] = PKMaster.GetOfficeID(Helper.GetCode(txtBranchName.Text));
+            dr["AreaName"] = txtAreaName.Text;
+            dr["AuditCompletionDate"] = auditCompletionDate;
+            dr["AuditCompletionTime"] = txtAuditCompletionTime.Text;
+            dr["IsImageRequired"] = IsImageRequired.Checked;
+            dr["IsVideoRequired"] = IsVideoRequired.Checked;
+            dr["Remarks"] = txtRemarks.Text;
+            TransactionManager.Update(dr, "FMS_VirtualAuditRequest");
+
+            MessageBox.Show(Message.MessageType.Success, "Record updated successfully !");
+            ClearControl();
+            SetCtrlFocus();
+            cardInput.Visible = false;
+            cardList.Visible = true;
+            GetData();
+            FillGridView();
+        }
+        catch (Exception exp)
+        {
+            MessageBox.Show(Message.MessageType.Error, exp.Message);
+        }
     }
     protected void btnCancel_Click(object sender, EventArgs e)
     {
@@ -344,11 +396,17 @@ public partial class FMS_VirtualAuditRequest : System.Web.UI.Page
     #region ViewRecord
     private void ViewRecord()
     {
-        // The row is looked up only in the cached list, by VirtualAuditRequestID. None of its
-        // values are copied into the inputs.
+        // The row is looked up only in the cached list, by VirtualAuditRequestID.
         DataRow[] drs = vsMasterDataSet.Tables[0].Select("[VirtualAuditRequestID]= '" + vsMasterID + "'");
         if (drs != null && drs.Length > 0)
         {
+            txtBranchName.Text = drs[0]["Branch Name"].ToString();
+            txtAreaName.Text = drs[0]["Area Name"].ToString();
+            txtAuditCompletionDate.Text = drs[0]["Audit Completion Date"].ToString();
+            txtAuditCompletionTime.Text = drs[0]["Audit Completion Time"].ToString();
+            IsImageRequired.Checked = drs[0]["Image Required"].ToString() == "YES";
+            IsVideoRequired.Checked = drs[0]["Video Required"].ToString() == "YES";
+            txtRemarks.Text = drs[0]["Remarks"].ToString();
             txtBranchName.Focus();
             SetCtrlFocus();
         }

@@ -268,17 +268,13 @@ public partial class FMS_VoiceOfCustomer : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            // Failures outside the transaction just reload the list. The message is shown only if
-            // that reload also throws.
             try
             {
                 GetData();
                 FillGridView();
             }
-            catch (Exception)
-            {
-                MessageBox.Show(Message.MessageType.Error, ex.Message);
-            }
+            catch (Exception) { }
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnCancel_Click(object sender, EventArgs e)

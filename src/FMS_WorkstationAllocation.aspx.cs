@@ -305,6 +305,7 @@ public partial class FMS_WorkstationAllocation : System.Web.UI.Page
 
             ClearControl();
             SetCtrlFocus();
+            DisableEnable(true);
             GetData();
             FillGridView();
             cardInput.Visible = false;

@@ -450,11 +450,9 @@ public partial class FMS_WorkstationMaster : System.Web.UI.Page
             dr["Asset"] = ddlAsset.SelectedValue.ToUpper();
             dr["Month"] = ddlMonth.SelectedValue.ToUpper();
             dr["Year"] = ddlYear.SelectedValue.ToUpper();
-            // These values are saved as typed, not upper-cased as on insert, while the code built
-            // below always uses the upper-cased text.
-            dr["AreaName"] = txtAreaName.Text.Trim();
-            dr["SubAreaName"] = txtSubAreaName.Text.Trim();
-            dr["Remarks"] = txtRemarks.Text.Trim();
+            dr["AreaName"] = txtAreaName.Text.Trim().ToUpper();
+            dr["SubAreaName"] = txtSubAreaName.Text.Trim().ToUpper();
+            dr["Remarks"] = txtRemarks.Text.Trim().ToUpper();
             dr["IsActive"] = chkIsActive.Checked;
 
             DbTransaction trans = TransactionManager.CreateTransaction();
@@ -691,10 +689,8 @@ public partial class FMS_WorkstationMaster : System.Web.UI.Page
 
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    // Export applies its own filter, matching only codes that start with the
-                    // search text, so it can differ from the grid, which matches anywhere in the
-                    // code or branch name.
-                    DataRow[] drSearchArr = vsMasterDataSet.Tables[0].Select("[WS Code] like '" + EscapeLikeValue(txtSearch.Text) + "%'");
+                    string searchText = EscapeLikeValue(txtSearch.Text);
+                    DataRow[] drSearchArr = vsMasterDataSet.Tables[0].Select("[WS Code] like'%" + searchText + "%' or [Branch Name] like'%" + searchText + "%'");
                     if (drSearchArr != null && drSearchArr.Length > 0)
                     {
                         exporttable = drSearchArr.CopyToDataTable();

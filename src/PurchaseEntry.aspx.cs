@@ -443,10 +443,9 @@ public partial class FMS_PurchaseEntry : System.Web.UI.Page
                         Directory.CreateDirectory(ActualPath);
                     }
 
-                    // The supplier name becomes part of a single file name. For example, supplier
-                    // "A/B" with upload "bill.jpg" gives "A_B_bill.jpg". A later upload with the
-                    // same supplier and file name overwrites the earlier file.
-                    String file = ToFileNamePart(txtPurchaseSupplierName.Text.ToString())+"_"+fileName;
+                    // The supplier name and bill number become part of a single file name. For
+                    // example, supplier "A/B", bill "7" and upload "bill.jpg" give "A_B_7_bill.jpg".
+                    String file = ToFileNamePart(txtPurchaseSupplierName.Text.ToString())+"_"+ToFileNamePart(BillNo)+"_"+fileName;
                     string savepath = ActualPath + "\\" + file;
                     
                     // The bill image is written to disk before the transaction starts. A rollback

@@ -1,9 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_AuditPlanner" Title="Audit Planner" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uppnlForAll" runat="server">
 <ContentTemplate>
     <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Audit Planner</h2>
-    <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <p>Employee Name <asp:TextBox ID="txtEmployeeName" runat="server" MaxLength="300" />
         <asp:RequiredFieldValidator ID="rfv_txtEmployeeName" runat="server" ControlToValidate="txtEmployeeName" Display="Dynamic" ErrorMessage="Please Enter Employee Name !" />

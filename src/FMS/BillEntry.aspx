@@ -1,9 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_BillEntry" Title="Bill Entry" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uppnlForAll" runat="server">
 <ContentTemplate>
     <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Bill Entry</h2>
-    <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <div id="cardInput" runat="server">
         <p>Branch Name <asp:TextBox ID="txtBranchName" runat="server" MaxLength="200" />
@@ -51,8 +51,8 @@
             <ajaxToolkit:FilteredTextBoxExtender ID="fte_txtBillAmount" runat="server" TargetControlID="txtBillAmount" FilterType="Custom, Numbers" ValidChars="." /></p>
         <p>Bill (JPG/JPEG/PNG) <asp:FileUpload ID="fuBill" runat="server" /></p>
         <p>Remarks <asp:TextBox ID="txtRemarks" runat="server" TextMode="MultiLine" MaxLength="500" /></p>
-        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
-        <asp:Button ID="btnSave" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnSave_Click" />
+        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('ctl00_MainContent_btnSave').click();" />
+        <asp:Button ID="btnSave" runat="server" CssClass="hidden" OnClick="btnSave_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="Cancel" CausesValidation="false" OnClick="btnCancel_Click" />
     </div>
     <div id="cardList" runat="server">

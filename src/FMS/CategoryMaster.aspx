@@ -1,9 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_CategoryMaster" Title="Categories" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uppnlForAll" runat="server">
 <ContentTemplate>
     <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Categories</h2>
-    <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <div id="cardInput" runat="server">
         <p>Category Type <asp:DropDownList ID="ddlCategoryType" runat="server">

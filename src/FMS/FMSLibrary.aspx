@@ -16,10 +16,10 @@
         <p>Date <asp:TextBox ID="txtDate" runat="server" />
             <ajaxToolkit:CalendarExtender ID="ce_txtDate" runat="server" TargetControlID="txtDate" Format="dd/MM/yyyy" /></p>
         <p>File <asp:FileUpload ID="imgUpload" runat="server" /></p>
-        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
-        <asp:Button ID="btnSave" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnSave_Click" />
-        <input type="button" id="htmlUpdate" runat="server" value="Update" onclick="document.getElementById('btnUpdate').click();" />
-        <asp:Button ID="btnUpdate" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnUpdate_Click" />
+        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('ctl00_MainContent_btnSave').click();" />
+        <asp:Button ID="btnSave" runat="server" CssClass="hidden" OnClick="btnSave_Click" />
+        <input type="button" id="htmlUpdate" runat="server" value="Update" onclick="document.getElementById('ctl00_MainContent_btnUpdate').click();" />
+        <asp:Button ID="btnUpdate" runat="server" CssClass="hidden" OnClick="btnUpdate_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="Cancel" CausesValidation="false" OnClick="btnCancel_Click" />
     </div>
     <div id="cardList" runat="server">

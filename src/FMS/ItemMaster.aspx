@@ -1,9 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_ItemMaster" Title="Items" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uppnlForAll" runat="server">
 <ContentTemplate>
     <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Items</h2>
-    <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <div id="cardInput" runat="server">
         <p>Item Code <asp:TextBox ID="txtItemCode" runat="server" /></p>
@@ -26,10 +26,10 @@
         </div>
         <p>Image <asp:FileUpload ID="imgUpload" runat="server" accept=".jpg,.jpeg,.png" /></p>
         <div id="trActive" runat="server"><asp:CheckBox ID="chkIsActive" runat="server" Text="Active" /></div>
-        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
-        <asp:Button ID="btnSave" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnSave_Click" />
-        <input type="button" id="htmlUpdate" runat="server" value="Update" onclick="document.getElementById('btnUpdate').click();" />
-        <asp:Button ID="btnUpdate" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnUpdate_Click" />
+        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('ctl00_MainContent_btnSave').click();" />
+        <asp:Button ID="btnSave" runat="server" CssClass="hidden" OnClick="btnSave_Click" />
+        <input type="button" id="htmlUpdate" runat="server" value="Update" onclick="document.getElementById('ctl00_MainContent_btnUpdate').click();" />
+        <asp:Button ID="btnUpdate" runat="server" CssClass="hidden" OnClick="btnUpdate_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="Cancel" CausesValidation="false" OnClick="btnCancel_Click" />
     </div>
     <div id="cardList" runat="server">

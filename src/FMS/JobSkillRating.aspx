@@ -1,9 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_JobSkillRating" Title="Job Skill Rating" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uppnlForAll" runat="server">
 <ContentTemplate>
     <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Job Skill Rating</h2>
-    <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <p>Branch <asp:DropDownList ID="ddlBranchName" runat="server" /></p>
     <p>Employee Type <asp:DropDownList ID="ddlEmployeeType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlEmployeeType_TextChanged">

@@ -1,9 +1,9 @@
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="FMS_PurchaseEntry" Title="Purchase Entry" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uppnlForAll" runat="server">
 <ContentTemplate>
     <h2><asp:Label ID="lblheader" runat="server" Text="FMS" /> - Purchase Entry</h2>
-    <asp:UpdateProgress ID="UpdateProgress3" runat="server" AssociatedUpdatePanelID="uppnlForAll"><ProgressTemplate>Please wait...</ProgressTemplate></asp:UpdateProgress>
     <uc:Message ID="MessageBox" runat="server" />
     <div id="cardList" runat="server">
         <asp:GridView ID="grdPI" runat="server" AutoGenerateColumns="true">
@@ -48,8 +48,8 @@
             Bill No <asp:TextBox ID="txtBillNo" runat="server" MaxLength="100" />
             Bill Date <asp:TextBox ID="txtBillDate" runat="server" />
             Bill Scan <asp:FileUpload ID="fuBill" runat="server" /></p>
-        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('btnSave').click();" />
-        <asp:Button ID="btnSave" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnSave_Click" />
+        <input type="button" id="htmlSave" runat="server" value="Save" onclick="document.getElementById('ctl00_MainContent_btnSave').click();" />
+        <asp:Button ID="btnSave" runat="server" CssClass="hidden" OnClick="btnSave_Click" />
         <asp:Button ID="btnRate" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnRate_Click" />
         <asp:Button ID="btnQty" runat="server" ClientIDMode="Static" CssClass="hidden" OnClick="btnQty_Click" />
         <asp:Button ID="btnReset" runat="server" Text="Reset" OnClick="btnReset_Click" />

@@ -29,7 +29,7 @@ public class AssetsTests
         await browser.Post(target: "lnkUpdate", row: "A" + tag);
         await browser.Post(new() { ["txtAssetsName"] = "desk" }, button: "btnUpdate");
         Assert.Equal("Record updated successfully !", browser.Message);
-        await browser.Post(new() { ["txtSearch"] = "A" + tag }, target: "lnkExport");
+        await browser.Post(new() { ["txtSearch"] = "DELHI BRANCH" }, target: "lnkExport");
         Assert.Contains("AssetsMaster.xls", browser.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains("DESK", browser.Html);
         Assert.Contains("31/12/2030", browser.Html);

@@ -91,6 +91,9 @@ public class AuditTests
         await browser.Post(new() { ["txtOfficeName"] = "DEL", ["txtEmployeeName"] = "ANITA SHARMA [E1002]", ["chkIsActive"] = "on" }, button: "btnUpdate");
         Assert.Equal("Record updated successfully !", browser.Message);
         Assert.Contains(browser.Document.QuerySelectorAll("tr"), r => r.TextContent.Contains("DELHI BRANCH [DEL]") && r.TextContent.Contains("ANITA SHARMA [E1002]"));
+        await browser.Post(new() { ["txtSearch"] = "ANITA" }, target: "lnkExport");
+        Assert.Contains("AuditorMappingWithBranches.xls", browser.Response.Content.Headers.ContentDisposition?.ToString());
+        Assert.Contains("ANITA SHARMA [E1002]", browser.Html);
     }
 
     [Fact]
@@ -136,6 +139,8 @@ public class AuditTests
         }
         await browser.Post(Answers(browser, false), button: "btnSave", files: files);
         Assert.Equal("Record updated successfully !", browser.Message);
+        Assert.Null(browser.Document.QuerySelector("[id$=cardInput]"));
+        Assert.NotNull(browser.Document.QuerySelector("[id$=cardList]"));
 
         await browser.Get("/FMS/SupervisorAudit.aspx");
         Assert.DoesNotContain("DELHI BRANCH [DEL]", browser.Html);

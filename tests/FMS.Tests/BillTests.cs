@@ -47,6 +47,7 @@ public class BillTests
 
         await browser.Post(target: "lnkUpdate", row: billNo);
         Assert.Equal(billType, browser.Document.QuerySelector($"[name='{browser.Name("txtBillType")}']").GetAttribute("value"));
+        Assert.Equal(billNo, browser.Document.QuerySelector("[name$=txtBillNo]").GetAttribute("value"));
         await browser.Post(button: "btnCancel");
 
         await browser.Post(new() { ["txtSearch"] = billType }, target: "lnkExport");

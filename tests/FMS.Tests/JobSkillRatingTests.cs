@@ -1,3 +1,5 @@
+using System.Diagnostics;
+
 namespace FMS.Tests;
 
 public class JobSkillRatingTests
@@ -13,6 +15,8 @@ public class JobSkillRatingTests
         await Add(browser, "AuditorMappingWithBranches", new() { ["txtOfficeName"] = "DELHI BRANCH [DEL]", ["txtEmployeeName"] = "ADMINISTRATOR [ADMIN]" });
 
         await browser.Get("/FMS/JobSkillRating.aspx");
+        await browser.Post(new() { ["ddlEmployeeType"] = "3PL EMPLOYEE" }, target: "ddlEmployeeType");
+        await browser.Post(new() { ["txt3PLEmployeeName"] = "CONTRACT STAFF", ["ddlEmployeeType"] = "SELF EMPLOYEE" }, target: "ddlEmployeeType");
         string branch = browser.Document.QuerySelectorAll("option").First(o => o.TextContent.Contains("[DEL]")).GetAttribute("value");
         await browser.Post(new() { ["ddlBranchName"] = branch, ["txtEmployeeName"] = "RAVI KUMAR [E1001]", ["ddlSkillType"] = "TECHNICAL" }, button: "btnProcess");
         Assert.Contains(category, browser.Html);
@@ -35,9 +39,15 @@ public class JobSkillRatingTests
     [Fact]
     public async Task RatingIsSaved()
     {
-        var (browser, _) = await Process();
+        var (browser, category) = await Process();
         await browser.Post(EveryRow(browser, "rtRating", "4"), button: "btnSave");
         Assert.Equal("Record updated successfully !", browser.Message);
+
+        var psql = System.Diagnostics.Process.Start(new ProcessStartInfo("psql", ["-h", "127.0.0.1", "-U", "fms", "-d", "fms", "-tAc",
+            $@"select s.employeetype || '|' || coalesce(s.tpemployeename, '') || '|' || d.rating from fms_jobskillratingsummary s
+            join fms_jobskillratingdetail d using (jobskillratingsummaryid) join fms_categorymaster c using (categoryid) where c.category = '{category}'"])
+            { RedirectStandardOutput = true });
+        Assert.Equal("SELF EMPLOYEE||4", psql.StandardOutput.ReadToEnd().Trim());
     }
 
     [Fact]

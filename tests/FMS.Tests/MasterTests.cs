@@ -64,6 +64,18 @@ public class MasterTests
         name => new() { ["ddlCategoryType"] = "AUDIT", ["txtCategory"] = name });
 
     [Fact]
+    public async Task CategoryOpensWithItsType()
+    {
+        string name = "AUDIT " + Guid.NewGuid().ToString("N")[..8].ToUpper();
+        var browser = await OpenAdd("CategoryMaster");
+        await Add(browser, new() { ["ddlCategoryType"] = "AUDIT", ["txtCategory"] = name });
+        await browser.Get("/FMS/CategoryMaster.aspx");
+        await browser.Post(new() { ["txtSearch"] = name }, button: "btnSearch");
+        await browser.Post(target: "lnkUpdate", row: name);
+        Assert.Equal("AUDIT", browser.Document.QuerySelector("select[name$=ddlCategoryType] option[selected]")?.GetAttribute("value"));
+    }
+
+    [Fact]
     public async Task Skills()
     {
         string tag = Guid.NewGuid().ToString("N")[..8].ToUpper();

@@ -33,15 +33,18 @@ public class OfficeRentTests
         await browser.Post(button: "btnCancel");
 
         await browser.Post(new() { ["txtSearch"] = "LANDLORD " + tag }, button: "btnSearch");
-        var link = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("LANDLORD " + tag)).QuerySelector("a[href*='RentDocs']");
+        var row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("LANDLORD " + tag));
+        Assert.Contains("01/04/2023", row.TextContent);
+        Assert.Contains("31/03/2026", row.TextContent);
+        var link = row.QuerySelector("a[href*='RentDocs']");
         Assert.EndsWith($"/RentDocs/DELHI BRANCH_lease{tag}.jpg", Uri.UnescapeDataString(link.GetAttribute("href")));
 
         await browser.Post(target: "lnkUpdate", row: "LANDLORD " + tag);
-        Assert.Contains("01/04/2023", browser.Html);
-        await browser.Post(new() { ["txtRentAmount"] = "90000", ["chkIsActive"] = null }, button: "btnUpdate");
+        Assert.Equal("01/04/2023", browser.Document.QuerySelector("[name$=txtContractStartDate]").GetAttribute("value"));
+        await browser.Post(new() { ["txtRentAmount"] = "90000", ["txtIncreaseTerm"] = "", ["chkIsActive"] = null }, button: "btnUpdate");
         Assert.Equal("Record updated successfully !", browser.Message);
         await browser.Post(new() { ["txtSearch"] = "LANDLORD " + tag }, button: "btnSearch");
-        var row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("LANDLORD " + tag));
+        row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("LANDLORD " + tag));
         Assert.Contains("90000", row.TextContent);
         Assert.Contains("NO", row.TextContent);
 

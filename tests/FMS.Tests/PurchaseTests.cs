@@ -99,9 +99,11 @@ public class PurchaseTests
         await browser.Get("/FMS/PurchaseEntry.aspx");
         Assert.DoesNotContain("BETA " + tag, browser.Html);
         await browser.Post(target: "lnkUpdate", row: "ALPHA " + tag);
+        UploadTests.AssertUploadPostsInFull(browser);
         await browser.Post(new() { ["txtPurchaseSupplierName"] = vendor, ["txtBillNo"] = "b-" + tag }, button: "btnSave",
             files: new() { ["fuBill"] = ("bill.png", [1, 2, 3]) });
         Assert.Equal("Record updated successfully !", browser.Message);
+        Assert.Equal([1, 2, 3], await new HttpClient().GetByteArrayAsync($"{Browser.BaseUrl}/Bills/{vendor}_b-{tag}_bill.png"));
         Assert.DoesNotContain("ALPHA " + tag, browser.Html);
 
         await browser.Get("/FMS/ItemConsumption.aspx");

@@ -26,7 +26,8 @@ public class VendorTests
         var (browser, tag) = await OpenWithVendorType();
         await browser.Post(Vendor(tag, "98765 43210", "delhi", "07AAACC1234D1Z5"), button: "btnSave");
         Assert.Equal("Record added successfully !", browser.Message);
-        await browser.Post(button: "btnCancel");
+        await browser.Get("/FMS/VendorMaster.aspx");
+        Assert.NotNull(browser.Document.QuerySelector("a[id*=lnkUpdate]"));
 
         await browser.Post(new() { ["txtSearch"] = "CLEAN CO " + tag }, button: "btnSearch");
         var row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("CLEAN CO " + tag));

@@ -29,6 +29,8 @@ public class VoiceOfCustomerTests
         Assert.Equal("VOC No.: " + caseNo + " is generated successfully !", admin.Message);
         await admin.Post(new() { ["txtDepartment"] = "INFORMATION TECHNOLOGY", ["ddlType"] = "FEEDBACK", ["txtRemarks"] = "thanks " + tag }, button: "btnSave");
         Assert.Equal("VOC registered successfully !", admin.Message);
+        await admin.Post(new() { ["txtDepartment"] = "INFORMATION TECHNOLOGY", ["ddlType"] = "ISSUE", ["txtRemarks"] = "scanner down " + tag }, button: "btnSave");
+        string secondCase = Regex.Match(admin.Message, @"VOC/ADMIN/\d{8}/\d+").Value;
         await admin.Post(button: "btnCancel");
         await admin.Post(new() { ["txtSearch"] = "INFORMATION" }, button: "btnSearch");
         Assert.Contains("RAVI KUMAR [E1001]", Row(admin, caseNo));
@@ -43,6 +45,8 @@ public class VoiceOfCustomerTests
         Assert.DoesNotContain(">CLOSED<", handler.Html);
         await handler.Post(new() { ["txtRemarks"] = "" }, button: "btnSave");
         Assert.Equal("Please Enter Remarks !", handler.Message);
+        await handler.Post(new() { ["ddlStatus"] = Option(handler, "IN PROGRESS"), ["txtRemarks"] = "bad\0" }, button: "btnSave");
+        Assert.Contains("0x00", handler.Message);
         await handler.Post(new() { ["ddlStatus"] = Option(handler, "IN PROGRESS"), ["ddlAssignTo"] = "ANITA SHARMA [E1002]",
             ["txtRemarks"] = "needs a new printer" }, button: "btnSave");
         Assert.Equal("SUCCESS", handler.Message);
@@ -51,11 +55,14 @@ public class VoiceOfCustomerTests
         await admin.Get("/FMS/VOCUpdate.aspx");
         Assert.Contains("IN PROGRESS", Row(admin, caseNo));
         Assert.Contains("ANITA SHARMA [E1002]", Row(admin, caseNo));
+        await admin.Post(target: "lnkUpdate", row: secondCase);
+        await admin.Post(button: "btnCancel");
         await admin.Post(target: "lnkUpdate", row: caseNo);
         await admin.Post(new() { ["ddlStatus"] = Option(admin, "CLOSED"), ["txtRemarks"] = "replaced" }, button: "btnSave");
         Assert.Equal("SUCCESS", admin.Message);
         await admin.Post(new() { ["txtSearch"] = "INFORMATION" }, button: "btnSearch");
         Assert.Contains("CLOSED", Row(admin, caseNo));
+        Assert.Contains("ANITA SHARMA [E1002]", Row(admin, caseNo));
         await admin.Post(target: "lnkExport");
         Assert.Contains("replaced", Row(admin, caseNo));
     }
@@ -64,12 +71,13 @@ public class VoiceOfCustomerTests
     [InlineData("NO SUCH DEPARTMENT", "x", "Please Enter Department Name !")]
     [InlineData("ACCOUNTS", "", "Please Enter Remarks !")]
     [InlineData("ADMINISTRATION", "x", "Handler not mapped to any employee !")]
+    [InlineData("ACCOUNTS\0", "x", "0x00")]
     public async Task InvalidCaseIsRefused(string department, string remarks, string message)
     {
         var browser = await Browser.SignIn();
         await browser.Get("/FMS/VoiceOfCustomer.aspx");
         await browser.Post(target: "btnAdd");
         await browser.Post(new() { ["txtDepartment"] = department, ["txtRemarks"] = remarks }, button: "btnSave");
-        Assert.Equal(message, browser.Message);
+        Assert.EndsWith(message, browser.Message);
     }
 }

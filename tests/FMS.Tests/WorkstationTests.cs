@@ -33,12 +33,13 @@ public class WorkstationTests
         Assert.Contains(code, browser.Html);
 
         await browser.Post(target: "lnkUpdate", row: code);
-        await browser.Post(new() { ["txtSubAreaName"] = "B" }, button: "btnUpdate");
+        await browser.Post(new() { ["txtSubAreaName"] = "b", ["txtRemarks"] = "near door" }, button: "btnUpdate");
         Assert.Matches($"^Update WS code:DEL/LL/F{tag}/B/.* is generted !$", browser.Message);
 
-        await browser.Post(new() { ["txtSearch"] = "" }, target: "lnkExport");
+        await browser.Post(new() { ["txtSearch"] = tag }, target: "lnkExport");
         Assert.Contains("FMS_WorkstationMaster.xls", browser.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains($"DEL/LL/F{tag}/B/", browser.Html);
+        Assert.Contains("NEAR DOOR", browser.Html);
     }
 
     [Fact]
@@ -74,6 +75,9 @@ public class WorkstationTests
         Assert.Contains("ANITA SHARMA [E1002]", Row(first));
         await Allocate(first, "-", "Record updated successfully !");
         Assert.DoesNotContain("[E100", Row(first));
+        await browser.Post(target: "btnAdd");
+        Assert.False(browser.Document.QuerySelector("[name$=txtBranchName]").HasAttribute("disabled"));
+        await browser.Post(button: "btnCancel");
 
         await browser.Post(new() { ["txtSearch"] = tag }, button: "btnSearch");
         Assert.Contains(second, browser.Html);
