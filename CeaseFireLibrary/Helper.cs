@@ -30,6 +30,22 @@ namespace CeaseFireLibrary
             return (start < 0 ? codeName : codeName.Substring(0, start)).Trim();
         }
 
+        /// <summary>Search text for a DataTable "like" filter: wildcards and brackets match themselves, quotes are doubled.</summary>
+        public static string EscapeLikeValue(string value)
+        {
+            System.Text.StringBuilder escaped = new System.Text.StringBuilder();
+            foreach (char c in value)
+            {
+                if (c == '*' || c == '%' || c == '[' || c == ']')
+                    escaped.Append('[').Append(c).Append(']');
+                else if (c == '\'')
+                    escaped.Append("''");
+                else
+                    escaped.Append(c);
+            }
+            return escaped.ToString();
+        }
+
         /// <summary>Removes a column from the table when it has it.</summary>
         public static void DeleteColumn(DataTable table, string columnName)
         {
