@@ -391,7 +391,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                     {
                         System.IO.Directory.CreateDirectory(imageSavePath);
                     }
-                    string userDefiendName = CeaseFireLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + imageName;
+                    string userDefiendName = CeaseFireLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + dRow["AssetsID"] + "_" + imageName;
                     string fullPathSave = imageSavePath + "\\" + userDefiendName;
                     if (!IsInFolder(imageSavePath, fullPathSave))
                     {
@@ -600,6 +600,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             {
                 dRow["BillDate"] = dateTime;
             }
+            else dRow["BillDate"] = DBNull.Value;
             dRow["Value"] = txtValue.Text.Trim().ToUpper();
             dRow["Remarks"] = txtRemarks.Text.Trim().ToUpper();
 
@@ -622,7 +623,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                     {
                         System.IO.Directory.CreateDirectory(imageSavePath);
                     }
-                    string userDefiendName = CeaseFireLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + imageName;
+                    string userDefiendName = CeaseFireLibrary.Helper.GetName(txtBranchName.Text).Trim() + "_" + dRow["AssetsID"] + "_" + imageName;
                     string fullPathSave = imageSavePath + "\\" + userDefiendName;
                     if (!IsInFolder(imageSavePath, fullPathSave))
                     {
@@ -647,6 +648,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             {
                 dRow["WarrantyEndDate"] = ewarrantyendDate;
             }
+            else dRow["WarrantyEndDate"] = DBNull.Value;
 
             dRow["UnderMaintenance"] = ddlUnderMaintenance.SelectedValue.Trim().ToUpper();
 
@@ -654,6 +656,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
             {
                 dRow["MaintenanceEndDate"] = emaintenanceendDate;
             }
+            else dRow["MaintenanceEndDate"] = DBNull.Value;
 
 
             dRow["VendorID"] = VendorID;
@@ -878,7 +881,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dtExport = null;
+                DataTable dtExport = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     string search = txtSearch.Text.Replace("'", "''");
@@ -906,9 +909,9 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(dtExport, "AssetsMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception exc)
         {
-
+            MessageBox.Show(Message.MessageType.Critical, exc.Message);
         }
     }
     #endregion
@@ -954,7 +957,7 @@ public partial class FMS_AssetsManagement : System.Web.UI.Page
 
             if (!string.IsNullOrEmpty(fileLocation))
             {
-                ScriptManager.RegisterClientScriptBlock(this.Page, this.Page.GetType(), Guid.NewGuid().ToString(), "OpenNewPopUpWindow('" + fileLocation + "',520,300,'');", true);
+                ScriptManager.RegisterClientScriptBlock(this.Page, this.Page.GetType(), Guid.NewGuid().ToString(), "OpenNewPopUpWindow('" + HttpUtility.JavaScriptStringEncode(fileLocation) + "',520,300,'');", true);
             }
         }
         catch (Exception exc)

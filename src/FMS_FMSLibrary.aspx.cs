@@ -287,7 +287,7 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
                     }
                 }
 
-                string saveName = System.IO.Path.GetFileName(imgUpload.PostedFile.FileName);
+                string saveName = row["FMSLibraryID"] + "_" + System.IO.Path.GetFileName(imgUpload.PostedFile.FileName);
                 string configPath = System.Configuration.ConfigurationManager.AppSettings["FMSLibrary"].ToString();
 
                 // Determine whether the directory exists.
@@ -434,7 +434,7 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
                     }
                 }
 
-                string saveName = System.IO.Path.GetFileName(imgUpload.PostedFile.FileName);
+                string saveName = row["FMSLibraryID"] + "_" + System.IO.Path.GetFileName(imgUpload.PostedFile.FileName);
                 string configPath = System.Configuration.ConfigurationManager.AppSettings["FMSLibrary"].ToString();
 
                 // Determine whether the directory exists.
@@ -450,12 +450,6 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
                 string name = "~/" + configPath + "/" + saveName;
 
                 row["FilePath"] = name;
-            }
-            else
-            {
-                MessageBox.Show(Message.MessageType.Error, "Please upload file !");
-                txtDocumentName.Focus();
-                return;
             }
             #endregion
             TransactionManager.Update(row, "FMS_Library");
@@ -485,6 +479,7 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
         try
         {
             ClearControl();
+            FillGridView();
             SetCtrlFocus();
             DisableEnable(true);
             cardInput.Visible = false;
@@ -621,7 +616,7 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
 
                 if (!String.IsNullOrEmpty(txtSearch.Text))
                 {
@@ -643,8 +638,9 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "FMSLibrary", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
 

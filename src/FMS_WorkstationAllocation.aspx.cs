@@ -178,6 +178,13 @@ public partial class FMS_WorkstationAllocation : System.Web.UI.Page
                 return;
             }
 
+            if (TransactionManager.IsEmployeeExistsIn_WSA(EmployeeID))
+            {
+                MessageBox.Show(Message.MessageType.error, "Employee Already Exists !");
+                txtEmployeeName.Focus();
+                return;
+            }
+
             if (string.IsNullOrEmpty(txtWSCode.Text))
             {
                 MessageBox.Show(Message.MessageType.error, "Please Check WS Code !");
@@ -298,7 +305,9 @@ public partial class FMS_WorkstationAllocation : System.Web.UI.Page
             }
             else
             {
-                drEdit["EmployeeID"] = System.DBNull.Value;
+                MessageBox.Show(Message.MessageType.error, "Please Check Employee Name !");
+                txtEmployeeName.Focus();
+                return;
             }
             TransactionManager.Update(drEdit, "FMS_WorkstationAllocation");
             MessageBox.Show(Message.MessageType.success, "Record updated successfully !");
@@ -448,7 +457,7 @@ public partial class FMS_WorkstationAllocation : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
 
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
@@ -471,8 +480,9 @@ public partial class FMS_WorkstationAllocation : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "WorkstationLocation", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.error, ex.Message);
         }
     }
     #endregion

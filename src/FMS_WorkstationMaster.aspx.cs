@@ -491,6 +491,10 @@ public partial class FMS_WorkstationMaster : System.Web.UI.Page
             }
             catch (Exception ex)
             {
+                if (trans != null)
+                {
+                    if (trans.Connection != null) trans.Rollback();
+                }
                 this.MessageBox.Show(Message.MessageType.ERROR, ex.Message);
                 txtBranchName.Focus();
             }
@@ -685,7 +689,7 @@ public partial class FMS_WorkstationMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable exporttable = null;
+                DataTable exporttable = vsMasterDataSet.Tables[0].Clone();
 
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
@@ -709,8 +713,9 @@ public partial class FMS_WorkstationMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(exporttable, "FMS_WorkstationMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            this.MessageBox.Show(Message.MessageType.ERROR, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

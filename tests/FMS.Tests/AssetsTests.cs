@@ -23,7 +23,7 @@ public class AssetsTests
         await browser.Post(new() { ["txtSearch"] = "A" + tag }, button: "btnSearch");
         await browser.Post(target: "lbtnOpenfile", row: "A" + tag);
         string url = browser.Html.Split("OpenNewPopUpWindow('")[1].Split('\'')[0];
-        Assert.EndsWith($"/AssetDocument/DELHI BRANCH_p{tag}.png", url);
+        Assert.Matches($"/AssetDocument/DELHI BRANCH_[0-9a-f-]{{36}}_p{tag}\\.png$", url);
         Assert.Equal(image, await new HttpClient().GetByteArrayAsync(url));
 
         await browser.Post(target: "lnkUpdate", row: "A" + tag);
@@ -34,6 +34,34 @@ public class AssetsTests
         Assert.Contains("DESK", browser.Html);
         Assert.Contains("31/12/2030", browser.Html);
         Assert.DoesNotContain("AssetsImagePath", browser.Html);
+    }
+
+    [Fact]
+    public async Task SameImageNameWithAQuoteKeepsEachAssetsImage()
+    {
+        string tag = Guid.NewGuid().ToString("N")[..8].ToUpper();
+        var (group, vendor) = await Masters(tag);
+        var browser = await Browser.SignIn();
+        await browser.Get("/FMS/AssetsManagement.aspx");
+        await browser.Post(target: "btnAdd");
+        foreach (var code in new[] { "A" + tag, "B" + tag })
+        {
+            await browser.Post(new()
+            {
+                ["txtBranchName"] = "DELHI BRANCH [DEL]", ["txtAssetsGroup"] = group, ["txtAssetsCode"] = code, ["txtAssetsName"] = "lamp",
+                ["txtSupplierName"] = vendor, ["txtVendorName"] = vendor,
+            }, button: "btnSave", files: new() { ["imgUpload"] = ($"o'{tag}.png", System.Text.Encoding.UTF8.GetBytes(code)) });
+            Assert.Equal("Record added successfully !", browser.Message);
+        }
+
+        await browser.Post(button: "btnCancel");
+        await browser.Post(new() { ["txtSearch"] = "A" + tag }, button: "btnSearch");
+        await browser.Post(target: "lbtnOpenfile", row: "A" + tag);
+        string literal = browser.Html.Split("OpenNewPopUpWindow('")[1].Split("',520,300,'');")[0];
+        Assert.DoesNotMatch(@"(?<!\\)'", literal);
+        string url = System.Text.RegularExpressions.Regex.Unescape(literal);
+        Assert.EndsWith($"_o'{tag}.png", url);
+        Assert.Equal("A" + tag, await new HttpClient().GetStringAsync(url));
     }
 
     /// <summary>An item group and a vendor made through their pages; returns their texts as the asset form takes them.</summary>

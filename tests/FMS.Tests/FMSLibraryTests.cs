@@ -26,9 +26,23 @@ public class FMSLibraryTests
         Assert.Contains("SECOND", row.TextContent);
         string link = row.QuerySelector("a[href*='FMSLibrary/']").GetAttribute("href");
 
+        await browser.Post(target: "lnkUpdate", row: "MANUAL " + tag);
+        await browser.Post(new() { ["txtDocumentDetails"] = "third" }, button: "btnUpdate");
+        Assert.Equal("Record added successfully !", browser.Message);
+        row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains("MANUAL " + tag));
+        Assert.Contains("THIRD", row.TextContent);
+        Assert.Equal(link, row.QuerySelector("a[href*='FMSLibrary/']").GetAttribute("href"));
+
         await browser.Post(target: "lnkExport");
         Assert.Contains("FMSLibrary.xls", browser.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains("MANUAL " + tag, browser.Html);
+        await browser.Get(link);
+        Assert.Equal("second edition", browser.Html);
+
+        await browser.Get("/FMS/FMSLibrary.aspx");
+        await browser.Post(new() { ["ddlDocumentType"] = "TEXT", ["txtDocumentName"] = "other " + tag, ["txtDocumentDetails"] = "same file name" },
+            button: "btnSave", files: File("manual2" + tag + ".txt", "other edition"));
+        Assert.Equal("Record added successfully !", browser.Message);
         await browser.Get(link);
         Assert.Equal("second edition", browser.Html);
     }

@@ -40,6 +40,12 @@ public class WorkstationTests
         Assert.Contains("FMS_WorkstationMaster.xls", browser.Response.Content.Headers.ContentDisposition.ToString());
         Assert.Contains($"DEL/LL/F{tag}/B/", browser.Html);
         Assert.Contains("NEAR DOOR", browser.Html);
+
+        await browser.Get("/FMS/WorkstationMaster.aspx");
+        await browser.Post(new() { ["txtSearch"] = "X" + tag }, target: "lnkExport");
+        Assert.Contains("FMS_WorkstationMaster.xls", browser.Response.Content.Headers.ContentDisposition?.ToString());
+        Assert.Contains("WS Code", browser.Html);
+        Assert.DoesNotContain($"DEL/LL/F{tag}/", browser.Html);
     }
 
     [Fact]
@@ -52,7 +58,7 @@ public class WorkstationTests
     }
 
     [Fact]
-    public async Task AllocateRefuseSecondEditFreeAndSummarise()
+    public async Task AllocateRefuseSecondAndUnknownEditAndSummarise()
     {
         string tag = Tag();
         var master = await Open("WorkstationMaster");
@@ -73,11 +79,12 @@ public class WorkstationTests
         await browser.Post(button: "btnCancel");
         await Allocate(first, "E1002", "Record updated successfully !");
         Assert.Contains("ANITA SHARMA [E1002]", Row(first));
-        await Allocate(first, "-", "Record updated successfully !");
-        Assert.DoesNotContain("[E100", Row(first));
         await browser.Post(target: "btnAdd");
         Assert.False(browser.Document.QuerySelector("[name$=txtBranchName]").HasAttribute("disabled"));
         await browser.Post(button: "btnCancel");
+        await Allocate(first, "NOBODY [X9]", "Please Check Employee Name !");
+        await browser.Get("/FMS/WorkstationAllocation.aspx");
+        Assert.Contains("ANITA SHARMA [E1002]", Row(first));
 
         await browser.Post(new() { ["txtSearch"] = tag }, button: "btnSearch");
         Assert.Contains(second, browser.Html);
