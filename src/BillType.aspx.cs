@@ -144,7 +144,7 @@ public partial class FMS_BillTypeMaster : System.Web.UI.Page
                             // Single quotes are doubled so the search text stays one literal in
                             // the filter; the trailing % makes this a starts-with match, so "EL"
                             // finds "ELECTRIC" but not "PANEL".
-                            DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Bill Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                            DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Bill Type] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                             if (dr != null && dr.Length > 0)
                             {
                                 grdMasterView.DataSource = dr.CopyToDataTable();
@@ -436,10 +436,10 @@ public partial class FMS_BillTypeMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Bill Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Bill Type] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         dt = dr.CopyToDataTable();
@@ -451,8 +451,7 @@ public partial class FMS_BillTypeMaster : System.Web.UI.Page
                     dt = vsMasterDataSet.Tables[0].Copy();
                 }
 
-                // When the search matches nothing, dt is still null here, so this throws and the
-                // empty catch below ends the export with no message.
+                // When the search matches nothing, dt is the empty copy, so the sheet has the header only.
                 dt.Columns.Add("SL#", typeof(int)).SetOrdinal(0);
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
@@ -462,8 +461,9 @@ public partial class FMS_BillTypeMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "FMS_BillTypeMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -126,7 +126,7 @@ public partial class FMS_AreaMaster : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Area Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Area Name] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         grdMasterView.DataSource = dr.CopyToDataTable();
@@ -210,13 +210,13 @@ public partial class FMS_AreaMaster : System.Web.UI.Page
     {
         try
         {
-            if (string.IsNullOrEmpty(txtAreaCode.Text))
+            if (string.IsNullOrEmpty(txtAreaCode.Text.Trim()))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Enter Area Code !");
                 txtAreaCode.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(txtAreaName.Text))
+            if (string.IsNullOrEmpty(txtAreaName.Text.Trim()))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Enter Area Name !");
                 txtAreaName.Focus();
@@ -260,13 +260,13 @@ public partial class FMS_AreaMaster : System.Web.UI.Page
                 txtAreaCode.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(txtAreaCode.Text))
+            if (string.IsNullOrEmpty(txtAreaCode.Text.Trim()))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Enter Area Code !");
                 txtAreaCode.Focus();
                 return;
             }
-            if (string.IsNullOrEmpty(txtAreaName.Text))
+            if (string.IsNullOrEmpty(txtAreaName.Text.Trim()))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Enter Area Name !");
                 txtAreaName.Focus();
@@ -429,10 +429,10 @@ public partial class FMS_AreaMaster : System.Web.UI.Page
             if (vsMasterDataSet != null)
             {
                 //**View data to dataTable
-                DataTable DT = null;
+                DataTable DT = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Area Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Area Name] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         DT = dr.CopyToDataTable();
@@ -453,6 +453,7 @@ public partial class FMS_AreaMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

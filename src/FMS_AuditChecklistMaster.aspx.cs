@@ -123,7 +123,7 @@ public partial class FMS_AuditChecklistMaster : System.Web.UI.Page
                     // Doubling single quotes keeps a quote in the search text from ending the
                     // Select string literal. The match is a prefix match on "Audit Type", so "IN"
                     // matches every type that starts with IN.
-                    DataRow[] rows = vsMasterDataSet.Tables[0].Select("[Audit Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] rows = vsMasterDataSet.Tables[0].Select("[Audit Type] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (rows != null && rows.Length > 0)
                     {
                         grdMasterView.DataSource = rows.CopyToDataTable();
@@ -568,13 +568,13 @@ public partial class FMS_AuditChecklistMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dataTable = null;
+                DataTable dataTable = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // Uses the same prefix filter as FillGridView, so the export holds what the
-                    // grid shows. If nothing matches, dataTable stays null, the Columns.Add call
-                    // below throws, and the empty catch hides it, so nothing is exported.
-                    DataRow[] rows = vsMasterDataSet.Tables[0].Select("[Audit Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    // grid shows. If nothing matches, dataTable stays the empty copy, so the sheet
+                    // has the header only.
+                    DataRow[] rows = vsMasterDataSet.Tables[0].Select("[Audit Type] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (rows != null && rows.Length > 0)
                     {
                         dataTable = rows.CopyToDataTable();
@@ -595,8 +595,9 @@ public partial class FMS_AuditChecklistMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dataTable, "AuditChecklist", "");
             }
         }
-        catch (Exception)
+        catch (Exception Ex)
         {
+            MessageBox.Show(Message.MessageType.Error, Ex.Message);
         }
     }
 

@@ -158,7 +158,7 @@ public class FMS_CategoryMaster : System.Web.UI.Page
                 {
                     // Single quotes are doubled so the text stays inside the DataTable filter
                     // literal; O'Neil becomes O''Neil.
-                    DataRow[] dtrow = vsMasterDataSet.Tables[0].Select("[Category] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dtrow = vsMasterDataSet.Tables[0].Select("[Category] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dtrow != null && dtrow.Length > 0)
                     {
                         // CopyToDataTable throws on an empty array, which is why the length check
@@ -515,11 +515,11 @@ public class FMS_CategoryMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dtResult = null;
+                DataTable dtResult = vsMasterDataSet.Tables[0].Clone();
                 #region Business Logic
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] dtrow = vsMasterDataSet.Tables[0].Select("[Category] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dtrow = vsMasterDataSet.Tables[0].Select("[Category] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dtrow != null && dtrow.Length > 0)
                     {
                         dtResult = dtrow.CopyToDataTable<DataRow>();
@@ -539,8 +539,10 @@ public class FMS_CategoryMaster : System.Web.UI.Page
                 #endregion
             }
         }
-        catch (Exception)
-        { }
+        catch (Exception ex)
+        {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
+        }
     }
     /// <summary>
     /// btnSearch_Click

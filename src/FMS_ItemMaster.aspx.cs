@@ -112,7 +112,7 @@ public partial class FMS_ItemMaster : System.Web.UI.Page
                     // Single quotes are doubled so the search text stays one literal inside the
                     // DataTable.Select expression. The trailing % makes this a prefix match on
                     // code or name: "AB" finds "ABC1" but not "XAB".
-                    string searchText = txtSearch.Text.Replace("'", "''");
+                    string searchText = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
                     DataRow[] filteredRows = vsMasterDataSet.Tables[0].Select("[Item Code] like '" + searchText + "%' or [Item Name] like '" + searchText + "%'");
                     // CopyToDataTable throws on an empty sequence, so the grid is bound to null
                     // when nothing matches. Export is hidden in that case.
@@ -727,12 +727,12 @@ public partial class FMS_ItemMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dtnew = null;
+                DataTable dtnew = vsMasterDataSet.Tables[0].Clone();
                 // Export applies the same prefix filter as the grid, so the sheet matches what is
                 // on screen.
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    string searchText = txtSearch.Text.Replace("'", "''");
+                    string searchText = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
                     DataRow[] filteredRows = vsMasterDataSet.Tables[0].Select("[Item Code] like '" + searchText + "%' or [Item Name] like '" + searchText + "%'");
                     if (filteredRows != null && filteredRows.Length > 0)
                     {
@@ -760,7 +760,10 @@ public partial class FMS_ItemMaster : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(dtnew, "ItemMaster", "");
             }
         }
-        catch (Exception ex) { }
+        catch (Exception ex)
+        {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
+        }
     }
 
     protected void btnSearch_Click(object sender, EventArgs e)
@@ -823,6 +826,7 @@ public partial class FMS_ItemMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
 }

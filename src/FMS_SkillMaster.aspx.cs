@@ -103,9 +103,9 @@ public partial class FMS_SkillMaster : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    // A prefix search on skill type with quotes doubled. "%" and "*" typed by the
-                    // user still act as wildcards.
-                    DataRow[] foundrows = vsMasterDataSet.Tables[0].Select("[Skill Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    // A prefix search on skill type with quotes doubled. "%", "*" and brackets typed
+                    // by the user match themselves.
+                    DataRow[] foundrows = vsMasterDataSet.Tables[0].Select("[Skill Type] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (foundrows != null && foundrows.Length > 0)
                     {
                         // CopyToDataTable throws when given no rows, so it is reached only after
@@ -443,12 +443,12 @@ public partial class FMS_SkillMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable exportTable = null;
+                DataTable exportTable = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // Export uses the same filter as the grid. When a search finds nothing,
-                    // exportTable stays null and the error is dropped silently by the empty catch.
-                    DataRow[] foundrows = vsMasterDataSet.Tables[0].Select("[Skill Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    // exportTable stays the empty copy and the sheet has the header only.
+                    DataRow[] foundrows = vsMasterDataSet.Tables[0].Select("[Skill Type] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (foundrows != null && foundrows.Length > 0)
                     {
                         exportTable = foundrows.CopyToDataTable<DataRow>();
@@ -467,9 +467,9 @@ public partial class FMS_SkillMaster : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(exportTable, "SkillMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

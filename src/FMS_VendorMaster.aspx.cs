@@ -119,7 +119,7 @@ public partial class FMS_VendorMaster : System.Web.UI.Page
                     // Single quotes are doubled so a name such as O'Neil stays a literal inside
                     // the filter expression; the match is a prefix match on the display column
                     // "Vendor Name", so typing "AC" finds "ACME" but not "PACE".
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Name] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         grdMasterView.DataSource = dr.CopyToDataTable();
@@ -540,12 +540,12 @@ public partial class FMS_VendorMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // This filter repeats the grid filter so the downloaded sheet holds exactly
                     // the rows the user sees after a search.
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Name] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         dt = dr.CopyToDataTable();
@@ -567,9 +567,9 @@ public partial class FMS_VendorMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "FMS_VendorMaster","");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-
+            MessageBox.Show(Message.MessageType.Failure, ex.Message);
         }
     }
 

@@ -135,7 +135,7 @@ public class FMS_VendorTypeMaster : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Type] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         grdMasterView.DataSource = dr.CopyToDataTable();
@@ -386,10 +386,10 @@ public class FMS_VendorTypeMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dtExport = null;
+                DataTable dtExport = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Type] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Vendor Type] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         dtExport = dr.CopyToDataTable();
@@ -408,7 +408,10 @@ public class FMS_VendorTypeMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dtExport, "FMS_VendorTypeMaster", "");
             }
         }
-        catch (Exception ex) { }
+        catch (Exception ex)
+        {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
+        }
     }
 
     #endregion

@@ -144,7 +144,7 @@ public partial class FMS_ItemGroupMaster : System.Web.UI.Page
                             // Single quotes are doubled so the search text stays one literal in
                             // the filter; the trailing % makes this a starts-with match, so "RAW"
                             // finds "RAW MATERIAL" but not "DRAW".
-                            DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Item Group] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                            DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Item Group] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                             if (dr != null && dr.Length > 0)
                             {
                                 grdMasterView.DataSource = dr.CopyToDataTable();
@@ -440,10 +440,10 @@ public partial class FMS_ItemGroupMaster : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Item Group] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Item Group] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (dr != null && dr.Length > 0)
                     {
                         dt = dr.CopyToDataTable();
@@ -455,8 +455,7 @@ public partial class FMS_ItemGroupMaster : System.Web.UI.Page
                     dt = vsMasterDataSet.Tables[0].Copy();
                 }
 
-                // When the search matches nothing, dt is still null here, so this throws and the
-                // empty catch below ends the export with no message.
+                // When the search matches nothing, dt is the empty copy, so the sheet has the header only.
                 dt.Columns.Add("SL#", typeof(int)).SetOrdinal(0);
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
@@ -466,8 +465,9 @@ public partial class FMS_ItemGroupMaster : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "FMS_ItemGroupMaster", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)
