@@ -292,7 +292,7 @@ namespace CeaseFireLibrary
                 from fms_pisummary s join fms_pidetail d on d.pisummaryid = s.pisummaryid join fms_itemmaster i on i.itemid = d.itemid
                 left join employeemaster e on e.employeeid = s.createdby
                 where s.officeid = @p0 and s.isprocesscompleted and not s.isapproved and not s.ispartialapproved
-                group by s.pisummaryid, s.pinumber, s.pidate, e.employeename order by s.pidate, s.pinumber", OfficeID);
+                group by s.pisummaryid, s.pinumber, s.pidate, e.employeename having not bool_or(d.isreject) order by s.pidate, s.pinumber", OfficeID);
         }
 
         /// <summary>All lines of an indent, the lines of one item next to each other.</summary>

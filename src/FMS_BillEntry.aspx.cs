@@ -294,14 +294,14 @@ public partial class FMS_BillEntry : System.Web.UI.Page
                         Directory.CreateDirectory(pathToSaveFrom);
                     }
                     // Characters that are not allowed in file names are replaced with '_' so the
-                    // bill number can be used as a file-name prefix. For example, bill "A/7" with
-                    // upload "x.png" is saved as "A_7_x.png".
+                    // bill number can be used as a file-name prefix, followed by the row's key. For
+                    // example, bill "A/7" with upload "x.png" is saved as "A_7_<BillEntryID>_x.png".
                     string safeBillNo = txtBillNo.Text.Trim();
                     foreach (char invalidChar in Path.GetInvalidFileNameChars())
                     {
                         safeBillNo = safeBillNo.Replace(invalidChar, '_');
                     }
-                    string newName = safeBillNo + "_" + imageName;
+                    string newName = safeBillNo + "_" + saveRow["BillEntryID"] + "_" + imageName;
 
                     string pathToSaveBillPath = @pathToSaveFrom + @"\" + newName;
 
@@ -474,7 +474,7 @@ public partial class FMS_BillEntry : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     DataRow[] dRow = vsMasterDataSet.Tables[0].Select(@"[Bill Type] like '" + txtSearch.Text.Replace("'", "''") + @"%'");
@@ -499,7 +499,10 @@ public partial class FMS_BillEntry : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "FMS_BillEntry", "");
             }
         }
-        catch (Exception) { }
+        catch (Exception ex)
+        {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
+        }
     }
     protected void btnSearch_Click(object sender, EventArgs e)
     {
@@ -524,8 +527,8 @@ public partial class FMS_BillEntry : System.Web.UI.Page
 
             string authority = HttpContext.Current.Request.Url.Authority;
             // The stored path begins with "~", as written by btnSave_Click; dropping that first
-            // character leaves a site-relative path such as "/Bills/INV_1_a.jpg", which is then
-            // joined to the current host.
+            // character leaves a site-relative path such as "/Bills/INV_1_<BillEntryID>_a.jpg",
+            // which is then joined to the current host.
             string pathToCreateDir = billpath.Remove(0, 1);
             string showReceiptPath = "http://" + authority + pathToCreateDir;
 

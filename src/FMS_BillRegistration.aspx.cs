@@ -201,6 +201,8 @@ public partial class FMS_BillRegistration : System.Web.UI.Page
         txtBillReceivingDay.Text = string.Empty;
         txtBillDueDays.Text = string.Empty;
         txtEstimatedAmount.Text = string.Empty;
+        ddlExpenceType.SelectedIndex = 0;
+        IsGSTApplicable.Checked = false;
         txtBranchName.Focus();
     }
 
@@ -548,11 +550,11 @@ public partial class FMS_BillRegistration : System.Web.UI.Page
         {
             
 
-            // When no row matches the search, dt stays null and the Columns.Add below throws; the
-            // empty catch then ends the export silently.
+            // When no row matches the search, dt stays an empty copy of the list's columns, so the
+            // export holds the header and no rows.
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
 
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
@@ -579,14 +581,15 @@ public partial class FMS_BillRegistration : System.Web.UI.Page
                 {
                     dt.Rows[i]["SL#"] = i + 1;
                 }
-                // The export writes to the response. Any exception, including the thread abort a
-                // response end can raise, is swallowed by the empty catch below.
+                // The export writes to the response. Any exception is shown below; the thread abort
+                // a response end raises is raised again at the end of the catch.
                 ExportToExcel.ConvertDtToExcel(dt, "FMS_BillRegistration","");
             }
         }
 
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
 

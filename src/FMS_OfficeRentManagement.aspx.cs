@@ -235,6 +235,7 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
     {
         htmlUpdate.Visible = false;
         htmlSave.Visible = true;
+        trActive.Visible = false;
         vsMasterID = System.Guid.Empty;
         txtBranchName.Text = string.Empty;
         lblBranchAddress.Text = string.Empty;
@@ -399,10 +400,11 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
                     }
 
                     string strBranchName = Helper.GetName(txtBranchName.Text).Trim();
-                    // The stored name is the branch name part, an underscore, and the uploaded
-                    // file name. With the setting RentDocs, branch X and file a.jpg, the file is
-                    // written as <root>\RentDocs\X_a.jpg and recorded as ~/RentDocs/X_a.jpg.
-                    string newname = strBranchName + "_" + strFileName;
+                    // The stored name is the branch name part, the record's key and the uploaded
+                    // file name, joined by underscores. With the setting RentDocs, branch X and file
+                    // a.jpg, the file is written as <root>\RentDocs\X_<RentID>_a.jpg and recorded as
+                    // ~/RentDocs/X_<RentID>_a.jpg.
+                    string newname = strBranchName + "_" + dr["RentID"] + "_" + strFileName;
 
                     string path = strPath + "\\" + newname;
                     imgUpload.SaveAs(path);
@@ -584,7 +586,7 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
                     }
 
                     string strBranchName = Helper.GetName(txtBranchName.Text).Trim();
-                    string newname = strBranchName + "_" + strFileName;
+                    string newname = strBranchName + "_" + dr["RentID"] + "_" + strFileName;
 
                     string path = strPath + "\\" + newname;
                     imgUpload.SaveAs(path);
@@ -829,7 +831,7 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
             // Exports the same rows the grid shows, using the same search filter.
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     string strSearch = txtSearch.Text.Replace("'", "''");
@@ -858,8 +860,9 @@ public partial class FMS_OfficeRentManagement : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dt, "OfficeRentMaster", string.Empty);
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     #endregion

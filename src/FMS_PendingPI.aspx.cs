@@ -364,6 +364,7 @@ public partial class FMS_PendingPI : System.Web.UI.Page
 
             bool isApproved = false;
             bool isPartialApproved = false;
+            bool isRejected = false;
 
             // Every detail row and the summary are written inside this transaction, so a failure
             // rolls back all of them together.
@@ -382,15 +383,20 @@ public partial class FMS_PendingPI : System.Web.UI.Page
                     {
                         isApproved = true;
                     }
+                    if (chkIsReject.Checked)
+                    {
+                        isRejected = true;
+                    }
                     CeaseFireLibrary.TransactionManager.FMS_Update_PIDetail(PIDetailID, chkIsApproved.Checked, chkIsReject.Checked, string.Empty, UpdatedBy, trn);
                 }
 
-                // The summary is marked approved if any line was approved. When no line was
-                // approved, the partial flag is set instead, so a fully rejected indent is stored
-                // as partial.
-                if (isApproved == false)
+                // The summary is marked approved when every item was approved, and partially
+                // approved when some items were approved and others rejected. A fully rejected
+                // indent carries neither flag.
+                if (isApproved && isRejected)
                 {
                     isPartialApproved = true;
+                    isApproved = false;
                 }
 
                 CeaseFireLibrary.TransactionManager.FMS_Update_PISummary(PISummarymID, isApproved, isPartialApproved, string.Empty, UpdatedBy, trn);

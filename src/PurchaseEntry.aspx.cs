@@ -415,6 +415,7 @@ public partial class FMS_PurchaseEntry : System.Web.UI.Page
 
             // A bill scan is required. Without one, or with the wrong type, nothing is saved.
             String filepath = String.Empty;
+            Guid POSummaryID = Guid.NewGuid();
 
             if (fuBill.HasFile)
             {
@@ -443,9 +444,10 @@ public partial class FMS_PurchaseEntry : System.Web.UI.Page
                         Directory.CreateDirectory(ActualPath);
                     }
 
-                    // The supplier name and bill number become part of a single file name. For
-                    // example, supplier "A/B", bill "7" and upload "bill.jpg" give "A_B_7_bill.jpg".
-                    String file = ToFileNamePart(txtPurchaseSupplierName.Text.ToString())+"_"+ToFileNamePart(BillNo)+"_"+fileName;
+                    // The supplier name, bill number and purchase key become part of a single file
+                    // name. For example, supplier "A/B", bill "7" and upload "bill.jpg" give
+                    // "A_B_7_<POSummaryID>_bill.jpg".
+                    String file = ToFileNamePart(txtPurchaseSupplierName.Text.ToString())+"_"+ToFileNamePart(BillNo)+"_"+POSummaryID+"_"+fileName;
                     string savepath = ActualPath + "\\" + file;
                     
                     // The bill image is written to disk before the transaction starts. A rollback
@@ -471,8 +473,6 @@ public partial class FMS_PurchaseEntry : System.Web.UI.Page
             #endregion
 
             #region Save
-
-            Guid POSummaryID = Guid.NewGuid();
 
             System.Data.Common.DbTransaction dbTrans = CeaseFireLibrary.TransactionManager.CreateTransaction();
 

@@ -56,8 +56,28 @@ public class BillTests
 
         await browser.Get("/FMS/BillEntry.aspx");
         await browser.Post(target: "lbtnBillPath", row: billNo);
-        Assert.EndsWith("/Bills/inv_" + billType[6..] + "_bill.png", browser.Response.RequestMessage.RequestUri.AbsolutePath);
+        Assert.Matches("/Bills/inv_" + billType[6..] + "_[0-9a-f-]{36}_bill\\.png$", browser.Response.RequestMessage.RequestUri.AbsolutePath);
         Assert.Equal(scan, browser.Html);
+    }
+
+    [Fact]
+    public async Task BillsOfOneNumberKeepTheirOwnScans()
+    {
+        var (browser, billType, vendor) = await Masters("/FMS/BillEntry.aspx");
+        foreach (string amount in new[] { "100", "200" })
+        {
+            var bill = Bill(billType, vendor, "same");
+            bill["txtBillAmount"] = amount;
+            await browser.Post(bill, button: "btnSave", files: new() { ["fuBill"] = ("bill.png", System.Text.Encoding.ASCII.GetBytes("scan of " + amount)) });
+            Assert.Equal("Record added successfully !", browser.Message);
+        }
+        foreach (string amount in new[] { "100", "200" })
+        {
+            await browser.Get("/FMS/BillEntry.aspx");
+            await browser.Post(new() { ["txtSearch"] = billType }, button: "btnSearch");
+            await browser.Post(target: "lbtnBillPath", row: amount + ".00");
+            Assert.Equal("scan of " + amount, browser.Html);
+        }
     }
 
     [Fact]

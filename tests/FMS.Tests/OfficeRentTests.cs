@@ -37,7 +37,7 @@ public class OfficeRentTests
         Assert.Contains("01/04/2023", row.TextContent);
         Assert.Contains("31/03/2026", row.TextContent);
         var link = row.QuerySelector("a[href*='RentDocs']");
-        Assert.EndsWith($"/RentDocs/DELHI BRANCH_lease{tag}.jpg", Uri.UnescapeDataString(link.GetAttribute("href")));
+        Assert.Matches($"/RentDocs/DELHI BRANCH_[0-9a-f-]{{36}}_lease{tag}\\.jpg$", Uri.UnescapeDataString(link.GetAttribute("href")));
 
         await browser.Post(target: "lnkUpdate", row: "LANDLORD " + tag);
         Assert.Equal("01/04/2023", browser.Document.QuerySelector("[name$=txtContractStartDate]").GetAttribute("value"));
@@ -54,6 +54,28 @@ public class OfficeRentTests
 
         await browser.Get(link.GetAttribute("href"));
         Assert.Equal(document, browser.Html);
+    }
+
+    [Fact]
+    public async Task ContractsOfOneBranchKeepTheirOwnDocuments()
+    {
+        string tag = Guid.NewGuid().ToString("N")[..8].ToUpper();
+        var browser = await Open();
+        foreach (string landlord in new[] { tag + " FIRST", tag + " SECOND" })
+        {
+            var contract = Contract(landlord);
+            contract["txtBranchName"] = "DELHI BRANCH [DEL]";
+            await browser.Post(contract, button: "btnSave", files: new() { ["imgUpload"] = ("lease.jpg", System.Text.Encoding.ASCII.GetBytes("deed of " + landlord)) });
+            Assert.Equal("Record added successfully !", browser.Message);
+        }
+        await browser.Post(button: "btnCancel");
+        await browser.Post(new() { ["txtSearch"] = tag }, button: "btnSearch");
+        foreach (string landlord in new[] { tag + " FIRST", tag + " SECOND" })
+        {
+            var row = browser.Document.QuerySelectorAll("tr").Single(r => r.TextContent.Contains(landlord));
+            Assert.Equal("deed of " + landlord, await new HttpClient().GetStringAsync(new Uri(new Uri(Browser.BaseUrl + "/FMS/"),
+                row.QuerySelector("a[href*='RentDocs']").GetAttribute("href"))));
+        }
     }
 
     [Fact]

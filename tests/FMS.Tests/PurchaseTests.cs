@@ -1,3 +1,5 @@
+using System.Diagnostics;
+
 namespace FMS.Tests;
 
 /// <summary>The purchase chain: indent, approval, purchase entry, consumption. E1001 is the PI approver (web.config).</summary>
@@ -57,6 +59,13 @@ public class PurchaseTests
         return browser.Document.QuerySelector("[name$='txtPINumber']").GetAttribute("value");
     }
 
+    /// <summary>One line of values from the test database.</summary>
+    private static string Sql(string query)
+    {
+        var psql = Process.Start(new ProcessStartInfo("psql", ["-h", "127.0.0.1", "-U", "fms", "-d", "fms", "-tAc", query]) { RedirectStandardOutput = true });
+        return psql.StandardOutput.ReadToEnd().Trim();
+    }
+
     private static string CheckBox(Browser browser, string name, params string[] rowTexts) =>
         browser.Document.QuerySelectorAll("tr").Single(r => rowTexts.All(r.TextContent.Contains))
             .QuerySelector($"input[name$='{name}']").GetAttribute("name");
@@ -103,7 +112,9 @@ public class PurchaseTests
         await browser.Post(new() { ["txtPurchaseSupplierName"] = vendor, ["txtBillNo"] = "b-" + tag }, button: "btnSave",
             files: new() { ["fuBill"] = ("bill.png", [1, 2, 3]) });
         Assert.Equal("Record updated successfully !", browser.Message);
-        Assert.Equal([1, 2, 3], await new HttpClient().GetByteArrayAsync($"{Browser.BaseUrl}/Bills/{vendor}_b-{tag}_bill.png"));
+        string bill = Sql($"select billpath from fms_posummary where billno = 'b-{tag}'");
+        Assert.Matches($"^~/Bills/{vendor}_b-{tag}_[0-9a-f-]{{36}}_bill\\.png$", bill);
+        Assert.Equal([1, 2, 3], await new HttpClient().GetByteArrayAsync(Browser.BaseUrl + bill[1..]));
         Assert.DoesNotContain("ALPHA " + tag, browser.Html);
 
         await browser.Get("/FMS/ItemConsumption.aspx");
@@ -150,6 +161,54 @@ public class PurchaseTests
         await browser.Post(target: "lnkUpdate", row: clip.Split(" [")[0]);
         await browser.Post(button: "btnUpdatePI");
         Assert.Equal($"Please Approved/Reject Item:{clip.Split(" [")[0]} !", browser.Message);
+    }
+
+    [Fact]
+    public async Task RejectedAndMixedIndentsAreStoredSo()
+    {
+        string tag = NewTag();
+        var browser = await Approver();
+        string clip = await NewItem(browser, "clip", tag), pin = await NewItem(browser, "pin", tag), tack = await NewItem(browser, "tack", tag);
+        string clipName = clip.Split(" [")[0], pinName = pin.Split(" [")[0], tackName = tack.Split(" [")[0];
+        string rejected = await RaisePI(browser, tag, clip), mixed = await RaisePI(browser, tag, pin, tack);
+
+        await browser.Get("/FMS/PendingPI.aspx");
+        await browser.Post(target: "lnkUpdate", row: clipName);
+        await browser.Post(new() { [CheckBox(browser, "chkIsReject", clipName)] = "on" }, button: "btnUpdatePI");
+        Assert.Equal("Record updated successfully !", browser.Message);
+        Assert.DoesNotContain(clipName, browser.Html);
+        Assert.Equal("false|false", Sql($"select isapproved || '|' || ispartialapproved from fms_pisummary where pinumber = '{rejected}'"));
+
+        await browser.Post(target: "lnkUpdate", row: pinName);
+        await browser.Post(new() { [CheckBox(browser, "chkIsApproved", pinName)] = "on", [CheckBox(browser, "chkIsReject", tackName)] = "on" },
+            button: "btnUpdatePI");
+        Assert.Equal("Record updated successfully !", browser.Message);
+        Assert.Equal("false|true", Sql($"select isapproved || '|' || ispartialapproved from fms_pisummary where pinumber = '{mixed}'"));
+    }
+
+    [Fact]
+    public async Task PurchasesOfOneSupplierKeepTheirOwnBillScans()
+    {
+        string tag = NewTag();
+        var browser = await Approver();
+        string clip = await NewItem(browser, "clip", tag), vendor = await NewVendor(browser, tag);
+        string clipName = clip.Split(" [")[0];
+        for (int i = 0; i < 2; i++)
+        {
+            string pi = await RaisePI(browser, tag, clip);
+            await browser.Get("/FMS/PendingPI.aspx");
+            await browser.Post(target: "lnkUpdate", row: clipName);
+            await browser.Post(new() { [CheckBox(browser, "chkIsApproved", clipName)] = "on" }, button: "btnUpdatePI");
+            await browser.Get("/FMS/PurchaseEntry.aspx");
+            await browser.Post(target: "lnkUpdate", row: "ALPHA " + tag);
+            await browser.Post(new() { ["txtPurchaseSupplierName"] = vendor, ["txtBillNo"] = "b-" + tag }, button: "btnSave",
+                files: new() { ["fuBill"] = ("bill.png", System.Text.Encoding.ASCII.GetBytes("scan of " + pi)) });
+            Assert.Equal("Record updated successfully !", browser.Message);
+        }
+        var rows = Sql($"select s.pinumber || '|' || o.billpath from fms_posummary o join fms_pisummary s using (pisummaryid) where o.billno = 'b-{tag}'").Split('\n');
+        Assert.Equal(2, rows.Length);
+        foreach (string row in rows)
+            Assert.Equal("scan of " + row.Split('|')[0], await new HttpClient().GetStringAsync(Browser.BaseUrl + row.Split('|')[1][1..]));
     }
 
     [Fact]
