@@ -185,16 +185,16 @@ namespace CeaseFireLibrary
         }
 
         /// <summary>Marks the audit plan as audited by this employee.</summary>
-        public static bool FMS_Update_AuditPlanner(Guid auditPlannerID, Guid employeeID)
+        public static bool FMS_Update_AuditPlanner(Guid auditPlannerID, Guid employeeID, DbTransaction tran)
         {
-            return ExecuteNonQuery(null, "update fms_auditplanner set isauditdone = true, auditdoneby = @p1, auditdoneon = now() where auditplannerid = @p0",
+            return ExecuteNonQuery(tran, "update fms_auditplanner set isauditdone = true, auditdoneby = @p1, auditdoneon = now() where auditplannerid = @p0",
                 auditPlannerID, employeeID) > 0;
         }
 
         /// <summary>Closes the supervisor-audit request, done by this employee.</summary>
-        public static bool FMS_Update_SupervisorAuditRequest(Guid requestID, Guid employeeID)
+        public static bool FMS_Update_SupervisorAuditRequest(Guid requestID, Guid employeeID, DbTransaction tran)
         {
-            return ExecuteNonQuery(null, "update fms_supervisorauditrequest set isclosed = true, closedby = @p1, closedon = now() where supervisorauditrequestid = @p0",
+            return ExecuteNonQuery(tran, "update fms_supervisorauditrequest set isclosed = true, closedby = @p1, closedon = now() where supervisorauditrequestid = @p0",
                 requestID, employeeID) > 0;
         }
 

@@ -118,7 +118,7 @@ public partial class FMS_VirtualAudit : System.Web.UI.Page
             {
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    string searchText = txtSearch.Text.Replace("'", "''");
+                    string searchText = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
                     DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Area Name] like '" + searchText + "%' or [Office Name] like '" + searchText + "%'");
                     if (dr != null && dr.Length > 0)
                     {
@@ -174,6 +174,8 @@ public partial class FMS_VirtualAudit : System.Web.UI.Page
         lblVideoRequired.Text = string.Empty;
         lblRemarks.Text = string.Empty;
         lblRequestedDateTime.Text = string.Empty;
+        spanImage.Visible = false;
+        spanVideo.Visible = false;
         fuImage.Focus();
     }
     #endregion
@@ -289,6 +291,8 @@ public partial class FMS_VirtualAudit : System.Web.UI.Page
                     }
                     else
                     {
+                        //**Remove the image saved above, as this answer is not stored
+                        if (fuImage.HasFile) { File.Delete(Server.MapPath(drEmployee["ImagePath"].ToString())); }
                         MessageBox.Show(Message.MessageType.Error, "Please select only avi/mp4/mov/mkv/flv/swf/avchd file !");
                         return;
 
@@ -466,10 +470,10 @@ public partial class FMS_VirtualAudit : System.Web.UI.Page
             if (vsMasterDataSet != null)
             {
                 //**View data to dataTable
-                DataTable DT = null;
+                DataTable DT = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    string searchText = txtSearch.Text.Replace("'", "''");
+                    string searchText = CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text);
                     DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Area Name] like '" + searchText + "%' or [Office Name] like '" + searchText + "%'");
                     if (dr != null && dr.Length > 0)
                     {
@@ -493,6 +497,7 @@ public partial class FMS_VirtualAudit : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -108,7 +108,7 @@ public partial class FMS_AuditPlanner : System.Web.UI.Page
                     // Single quotes are doubled so a name like O'Brien stays inside the LIKE
                     // literal of the DataTable filter. The search runs over the rows cached in
                     // ViewState, not the database, so it only sees what GetData last loaded.
-                    DataRow[] drSearchRow = vsMasterDataSet.Tables[0].Select("[Employee Name] like '%" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] drSearchRow = vsMasterDataSet.Tables[0].Select("[Employee Name] like '%" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (drSearchRow != null && drSearchRow.Length > 0)
                     {
                         grdMasterView.DataSource = drSearchRow.CopyToDataTable();
@@ -564,12 +564,12 @@ public partial class FMS_AuditPlanner : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dtMaster = null;
+                DataTable dtMaster = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // This filter must match the one in FillGridView so the export holds the same
                     // rows the grid shows.
-                    DataRow[] drSearchRow = vsMasterDataSet.Tables[0].Select("[Employee Name] like '%" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] drSearchRow = vsMasterDataSet.Tables[0].Select("[Employee Name] like '%" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (drSearchRow != null && drSearchRow.Length > 0)
                     {
                         dtMaster = drSearchRow.CopyToDataTable();
@@ -591,8 +591,9 @@ public partial class FMS_AuditPlanner : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dtMaster, "AuditPlanner", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -444,7 +444,7 @@ public partial class FMS_AuditorMappingWithBranches : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable dt = null;
+                DataTable dt = vsMasterDataSet.Tables[0].Clone();
                 if (!(String.IsNullOrEmpty(txtSearch.Text)))
                 {
                     DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Office Name] like '%" + EscapeLikeValue(txtSearch.Text) + "%' or [Employee Name] like '%" + EscapeLikeValue(txtSearch.Text) + "%'");
@@ -463,7 +463,10 @@ public partial class FMS_AuditorMappingWithBranches : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(dt, "AuditorMappingWithBranches", "");
             }
         }
-        catch (Exception ex) { }
+        catch (Exception ex)
+        {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
+        }
     }
 
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -125,7 +125,7 @@ public partial class FMS_ComplaintHandelers : System.Web.UI.Page
                     // The typed text is matched as a prefix of the department name, so "Ad" finds
                     // "Admin" and "Adm. Block". Doubling single quotes keeps a name like "O'Neil"
                     // from ending the filter literal early.
-                    DataRow[] Findrows = vsMasterDataSet.Tables[0].Select("[Department Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] Findrows = vsMasterDataSet.Tables[0].Select("[Department Name] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (Findrows != null && Findrows.Length > 0)
                     {
                         // CopyToDataTable throws when given no rows, which is why it only runs
@@ -482,11 +482,11 @@ public partial class FMS_ComplaintHandelers : System.Web.UI.Page
 
             if (vsMasterDataSet != null)
             {
-                DataTable dtRpt = null;
+                DataTable dtRpt = vsMasterDataSet.Tables[0].Clone();
 
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
-                    DataRow[] Findrows = vsMasterDataSet.Tables[0].Select("[Department Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] Findrows = vsMasterDataSet.Tables[0].Select("[Department Name] like '" + CeaseFireLibrary.Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (Findrows != null && Findrows.Length > 0)
                     {
                         dtRpt = Findrows.CopyToDataTable();
@@ -509,8 +509,9 @@ public partial class FMS_ComplaintHandelers : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(dtRpt, "FMS_ComplaintHandlers", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -213,9 +213,8 @@ public partial class FMS_FMSAudit : System.Web.UI.Page
                 #endregion Table
             }
 
-            // Summary, detail rows and the planner update belong to one unit.
-            // FMS_Update_AuditPlanner is not passed this transaction, so a rollback may not cover
-            // its change.
+            // Summary, detail rows and the planner update belong to one unit, all on this
+            // transaction, so a rollback covers the planner update too.
             DbTransaction myTransaction = TransactionManager.CreateTransaction();
 
             try
@@ -233,7 +232,7 @@ public partial class FMS_FMSAudit : System.Web.UI.Page
                     MessageBox.Show(Message.MessageType.Error, "Error in saving record !");
                     return;
                 }
-                if (!TransactionManager.FMS_Update_AuditPlanner(vsMasterID, EmployeeID))
+                if (!TransactionManager.FMS_Update_AuditPlanner(vsMasterID, EmployeeID, myTransaction))
                 {
                     if (myTransaction != null && myTransaction.Connection != null) { myTransaction.Rollback(); }
                     MessageBox.Show(Message.MessageType.Error, "Error in saving record !");

@@ -266,9 +266,9 @@ public partial class FMS_SupervisorAudit : System.Web.UI.Page
                         return;
                     }
                     string _extension = System.IO.Path.GetExtension(fuImage.FileName.ToString());
-                    if (_extension.ToLower() != ".jpeg" && _extension.ToLower() != ".jfif" && _extension.ToLower() != ".png" && _extension.ToLower() != ".exif" && _extension.ToLower() != ".tiff" && _extension.ToLower() != ".gif" && _extension.ToLower() != ".bmp")
+                    if (_extension.ToLower() != ".jpg" && _extension.ToLower() != ".jpeg" && _extension.ToLower() != ".jfif" && _extension.ToLower() != ".png" && _extension.ToLower() != ".exif" && _extension.ToLower() != ".tiff" && _extension.ToLower() != ".gif" && _extension.ToLower() != ".bmp")
                     {
-                        MessageBox.Show(Message.MessageType.Error, "Please select only jpeg/jfif/png/exif/tiff/gif/bmp file !");
+                        MessageBox.Show(Message.MessageType.Error, "Please select only jpg/jpeg/jfif/png/exif/tiff/gif/bmp file !");
                         fuImage.Focus();
                         return;
                     }
@@ -356,7 +356,7 @@ public partial class FMS_SupervisorAudit : System.Web.UI.Page
 
                 // Marks the request held in vsMasterID as done for this employee; it runs only
                 // after the summary and details have saved.
-                if (!TransactionManager.FMS_Update_SupervisorAuditRequest(vsMasterID, _EmployeeID))
+                if (!TransactionManager.FMS_Update_SupervisorAuditRequest(vsMasterID, _EmployeeID, _Transaction))
                 {
                     if (_Transaction != null && _Transaction.Connection != null)
                     {

@@ -101,7 +101,7 @@ public partial class FMS_VirtualAuditRequest : System.Web.UI.Page
                 {
                     // The search is a prefix match on branch name. Quotes are doubled because the
                     // text is placed inside a DataTable.Select string literal.
-                    DataRow[] selectecDtRow = vsMasterDataSet.Tables[0].Select("[Branch Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] selectecDtRow = vsMasterDataSet.Tables[0].Select("[Branch Name] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (selectecDtRow != null && selectecDtRow.Length > 0)
                     {
                         grdMasterView.DataSource = selectecDtRow.CopyToDataTable();
@@ -431,12 +431,12 @@ public partial class FMS_VirtualAuditRequest : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable exportDt = null;
+                DataTable exportDt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // This uses the same filter as FillGridView, so the export matches the rows on
                     // screen.
-                    DataRow[] selectecDtRow = vsMasterDataSet.Tables[0].Select("[Branch Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
+                    DataRow[] selectecDtRow = vsMasterDataSet.Tables[0].Select("[Branch Name] like '" + Helper.EscapeLikeValue(txtSearch.Text) + "%'");
                     if (selectecDtRow != null && selectecDtRow.Length > 0)
                     {
                         exportDt = selectecDtRow.CopyToDataTable();
@@ -457,8 +457,9 @@ public partial class FMS_VirtualAuditRequest : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(exportDt, "FMS_VirtualAuditRequest", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

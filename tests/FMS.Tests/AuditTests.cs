@@ -94,6 +94,12 @@ public class AuditTests
         await browser.Post(new() { ["txtSearch"] = "ANITA" }, target: "lnkExport");
         Assert.Contains("AuditorMappingWithBranches.xls", browser.Response.Content.Headers.ContentDisposition?.ToString());
         Assert.Contains("ANITA SHARMA [E1002]", browser.Html);
+
+        await browser.Get("/FMS/AuditorMappingWithBranches.aspx");
+        await browser.Post(new() { ["txtSearch"] = "NOWHERE" }, target: "lnkExport");
+        Assert.Contains("AuditorMappingWithBranches.xls", browser.Response.Content.Headers.ContentDisposition?.ToString());
+        Assert.Contains("<th>SL#</th>", browser.Html);
+        Assert.DoesNotContain("ANITA SHARMA [E1002]", browser.Html);
     }
 
     [Fact]
@@ -137,6 +143,11 @@ public class AuditTests
             string name = upload.GetAttribute("name");
             files[name] = name.EndsWith("fuImage") ? ("pantry.png", new byte[] { 137, 80, 78, 71 }) : ("pantry.mp4", new byte[] { 0, 0, 0, 24 });
         }
+        // A .jpg photo passes its check, so the first refusal is the .wmv video's.
+        var jpgPhotos = files.ToDictionary(f => f.Key, f => f.Key.EndsWith("fuImage") ? ("pantry.jpg", new byte[] { 255, 216, 255, 224 }) : ("pantry.wmv", new byte[] { 48, 38, 178, 117 }));
+        await browser.Post(Answers(browser, false), button: "btnSave", files: jpgPhotos);
+        Assert.Equal("Please select only avi/mp4/mov/mkv/flv/swf/avchd file !", browser.Message);
+
         await browser.Post(Answers(browser, false), button: "btnSave", files: files);
         Assert.Equal("Record updated successfully !", browser.Message);
         Assert.Null(browser.Document.QuerySelector("[id$=cardInput]"));
