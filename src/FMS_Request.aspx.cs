@@ -107,8 +107,8 @@ public partial class FMS_Request : System.Web.UI.Page
             CFGetEmployeeSignatureAPI_Data signature = null;
             string YourBaseURL2 = (Environment.GetEnvironmentVariable("FMS_HOAPI") ?? ConfigurationManager.AppSettings["HOApiBaseURL"]) + "/app/api/rest/EmployeeList/GetEmployeeSignature?tocken=YOUR_API_TOKEN&EmpCode=E00001";
             var httpWebRequest2 = HttpWebRequest.Create(YourBaseURL2);
-            httpWebRequest1.Method = "GET";
-            httpWebRequest1.ContentType = "application/json";
+            httpWebRequest2.Method = "GET";
+            httpWebRequest2.ContentType = "application/json";
             var httpWebResponse2 = httpWebRequest2.GetResponse();
             Stream dataStream2 = httpWebResponse2.GetResponseStream();
             // Open the stream using a StreamReader for easy access.

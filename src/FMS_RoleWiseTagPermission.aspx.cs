@@ -197,6 +197,8 @@ public partial class FMS_RoleWiseTagPermission : System.Web.UI.Page
         vsMasterID = Guid.Empty;        
         // Index 0 is the first role that BindRole loaded.
         ddlRole.SelectedIndex = 0;
+        chkPendingPI.Checked = chkPendingPO.Checked = chkVOC.Checked = chkItemMinimumLevel.Checked = chkFMSAudit.Checked =
+            chkSupervisorAudit.Checked = chkVirtualAudit.Checked = chkSupervisorAuditChart.Checked = chkJobSkillAuditChart.Checked = false;
         ddlRole.Focus();
     }
     #region Save, Update, Cancel,AddNew,Export,Search
@@ -505,7 +507,7 @@ public partial class FMS_RoleWiseTagPermission : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable exportDt = null;
+                DataTable exportDt = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // This must use the same filter as FillGridView so that the export holds
@@ -532,8 +534,9 @@ public partial class FMS_RoleWiseTagPermission : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(exportDt, "FMS_RoleWiseTagPermission", "");
             }
         }
-        catch (Exception)
+        catch (Exception exp)
         {
+            MessageBox.Show(Message.MessageType.Error, exp.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)

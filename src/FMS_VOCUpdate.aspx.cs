@@ -346,7 +346,7 @@ public class FMS_VOCUpdate : System.Web.UI.Page
         {
             if (this.vsMasterDataSet != null)
             {
-                DataTable dtExport = null;
+                DataTable dtExport = this.vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(this.txtSearch.Text))
                 {
                     DataRow[] dr = vsMasterDataSet.Tables[0].Select("[Department Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
@@ -369,7 +369,7 @@ public class FMS_VOCUpdate : System.Web.UI.Page
                 ExportToExcel.ConvertDtToExcel(dtExport, "FMS_VoiceOfCustomer", "");
             }
         }
-        catch (Exception ex) { }
+        catch (Exception ex) { MessageBox.Show(Message.MessageType.Error, ex.Message); }
     }
     #endregion
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -375,12 +375,12 @@ public partial class FMS_VoiceOfCustomer : System.Web.UI.Page
         {
             if (vsMasterDataSet != null)
             {
-                DataTable exportTable = null;
+                DataTable exportTable = vsMasterDataSet.Tables[0].Clone();
                 if (!string.IsNullOrEmpty(txtSearch.Text))
                 {
                     // Export uses the same prefix filter as the grid, so the file matches what is
-                    // shown. When a search finds nothing, exportTable stays null, the next line
-                    // throws, and the empty catch drops it without a message.
+                    // shown. When a search finds nothing, the file holds the header alone, as the
+                    // grid shows no rows.
                     DataRow[] foundrows = vsMasterDataSet.Tables[0].Select("[Department Name] like '" + txtSearch.Text.Replace("'", "''") + "%'");
                     if (foundrows != null && foundrows.Length > 0)
                     {
@@ -400,9 +400,9 @@ public partial class FMS_VoiceOfCustomer : System.Web.UI.Page
                 CeaseFireLibrary.ExportToExcel.ConvertDtToExcel(exportTable, "FMS_VoiceOfCustomer", "");
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-
+            MessageBox.Show(Message.MessageType.Error, ex.Message);
         }
     }
     protected void btnSearch_Click(object sender, EventArgs e)
