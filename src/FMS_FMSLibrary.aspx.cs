@@ -451,6 +451,12 @@ public partial class FMS_FMSLibrary : System.Web.UI.Page
 
                 row["FilePath"] = name;
             }
+            else if (row["FilePath"] == DBNull.Value)
+            {
+                MessageBox.Show(Message.MessageType.Error, "Please upload file !");
+                txtDocumentName.Focus();
+                return;
+            }
             #endregion
             TransactionManager.Update(row, "FMS_Library");
             MessageBox.Show(Message.MessageType.Success, "Record added successfully !");
